@@ -73,22 +73,22 @@ namespace mivenia.powerpoint.core
         private static extern int MarkierteGruppieren();
 
         [DllImport(MiveniaDll, EntryPoint = "getTopWortList", SetLastError = true)]
-        private static extern int GetWortList([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetWortList([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getTopOrtList", SetLastError = true)]
-        private static extern int GetOrtList([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetOrtList([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getKategorienList", SetLastError = true)]
-        private static extern int GetKategorienList([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetKategorienList([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getKategoriebaum", SetLastError = true)]
-        private static extern int GetKategoriebaum([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetKategoriebaum([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getOrtbaum", SetLastError = true)]
-        private static extern int GetOrtbaum([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetOrtbaum([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getWortbaum", SetLastError = true)]
-        private static extern int GetWortbaum([MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+        private static extern int GetWortbaum([MarshalAs(UnmanagedType.LPStr)] ref string values, string prefix);
 
         /// <summary>
         /// Search order: the assembly's own directory first, then the "pixafepath" setting, then

@@ -223,7 +223,7 @@ namespace com.mivenia.framework.common
                     bool parsen = false;
                     try
                     {
-                        System.Globalization.IFormatProvider provider = new System.Globalization.CultureInfo("de-DE", true);
+                        System.IFormatProvider provider = new System.Globalization.CultureInfo("de-DE", true);
                         // First try German culture, where "31.01.2020 12:30:45" parses directly;
                         // failure is swallowed and falls through to the next attempt.
                         datum = Convert.ToDateTime(datumAlsString + " " + uhrzeitAlsString, provider);
@@ -238,7 +238,7 @@ namespace com.mivenia.framework.common
                         //Alternativ in der en-US versuchen.
                         try
                         {
-                            System.Globalization.IFormatProvider provider = new System.Globalization.CultureInfo("en-US", true);
+                            System.IFormatProvider provider = new System.Globalization.CultureInfo("en-US", true);
                             // Second try with US culture, where "01/31/2020" reads as
                             // month/day/year.
                             datum = Convert.ToDateTime(datumAlsString + " " + uhrzeitAlsString, provider);

@@ -5,7 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using com.mivenia.framework.common.extensions;
 using System.Configuration;
 
 
@@ -411,34 +410,34 @@ namespace com.mivenia.thesaurus.core
         /// </summary>
         [DllImport(MiveniaDll, EntryPoint = "getKategoriebaum", SetLastError = true)]
         static extern int GetKategoriebaum(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getOrtbaum", SetLastError = true)]
         static extern int GetOrtbaum(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
 
 
         [DllImport(MiveniaDll, EntryPoint = "getWortbaum", SetLastError = true)]
         static extern int GetWortbaum(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
 
         //the top list functions
         [DllImport(MiveniaDll, EntryPoint = "getTopWortList", SetLastError = true)]
         static extern int GetWortList(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getTopOrtList", SetLastError = true)]
         static extern int GetOrtList(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
 
         [DllImport(MiveniaDll, EntryPoint = "getKategorienList", SetLastError = true)]
         static extern int GetKategorienList(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values,
+            [MarshalAs(UnmanagedType.LPStr)] ref string values,
             string prefix);
         #endregion
 

@@ -348,7 +348,7 @@ namespace com.mivenia.framework.common.logging
 
         private static void InitDebugAppender() {
             // This overload has no filter, so the debug file gets every level.
-            _debugAppender = AddAppender("log/debug.log", "[%-5level] [%date] %indentation%message [%class.%method|%file:%line]%newline");
+            _debugAppender = AddAppender("log/debug.log", "[%-5level] [%date] %property{indentation}%message [%property{class}.%property{method}|%property{file}:%property{line}]%newline");
 
             _debugFile = _debugAppender.File;
         }
@@ -367,7 +367,7 @@ namespace com.mivenia.framework.common.logging
 
         private static void InitErrorAppender() {
             // Error and Fatal both go to the error file.
-            _errorAppender = AddAppender("log/error.log", "[%class.%method %file:%line \t%message%newline", Level.Error, Level.Fatal);
+            _errorAppender = AddAppender("log/error.log", "[%property{class}.%property{method} %property{file}:%property{line} \t%message%newline", Level.Error, Level.Fatal);
 
             _errorFile = _errorAppender.File;
         }

@@ -103,27 +103,27 @@ namespace com.mivenia.framework.common.logging
                 _methodName = Na;
                 return false;
             }
+            finally
+            {
+                LoggingEventCreated();
+            }
         }
 
         public Logger(log4net.ILog logger)
         {
             _log = logger;
-            // Subscribes to a static event; the handler keeps this instance alive until Dispose
-            // removes it.
-            LoggingEvent.Created += LoggingEventCreated;
         }
 
-        private void LoggingEventCreated(ISetLocationInformation iSetter)
+        private void LoggingEventCreated()
         {
-            // The event fires for every logger, so only events from this wrapper's own log4net
-            // logger get the stored location.
-            if (_log.Logger.Name.Equals(iSetter.LoggerName))
-            {
-                // Uses the fields set by the last GetCallerLocation call; they are instance state,
-                // so parallel calls on one wrapper can mix locations.
-                iSetter.LocationInformation = new LocationInfo(_className, _methodName, _fileName, _lineNumber);
-                iSetter.Indentation = LogManager.Indentation;
-            }
+            // Stock log4net cannot change an event's location, so the location found by the last
+            // GetCallerLocation call and the indentation go to the thread's context properties,
+            // which the layouts print with %property{...}.
+            ThreadContext.Properties["class"] = _className;
+            ThreadContext.Properties["method"] = _methodName;
+            ThreadContext.Properties["file"] = _fileName;
+            ThreadContext.Properties["line"] = _lineNumber;
+            ThreadContext.Properties["indentation"] = LogManager.Indentation;
         }
 
         #region ILog Members
@@ -418,13 +418,8 @@ namespace com.mivenia.framework.common.logging
             }
         }
 
-        /// <summary>
-        /// Needed to remove the static event subscription; without it the wrapper is never
-        /// collected and keeps stamping events.
-        /// </summary>
         public void Dispose()
         {
-            LoggingEvent.Created -= LoggingEventCreated;
         }
 
         #endregion
