@@ -258,9 +258,9 @@ namespace com.mivenia.minoVan
         {
             _countCorrect = _countWrong = _countWrongCase = 0;
             _fileWithoutExtension = file;
-            // CodeBase is a URI, so the directory comes back as "file:\..." and the six-character
-            // prefix is cut off to get a file-system path.
-            string wakedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            // Location is a file-system path on every platform (CodeBase is a URI whose "file:"
+            // prefix differs between Windows and Mono).
+            string wakedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (wakedir.StartsWith("file:\\")) // dirty, aber geht
             {
                 wakedir = wakedir.Substring(6);
