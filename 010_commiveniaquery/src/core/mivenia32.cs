@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 
 using Microsoft.Win32;
 
@@ -2083,7 +2083,7 @@ namespace com.mivenia.query.core
         /// Static fields are initialised in textual order before the static constructor runs, so
         /// the logger exists by the time GetMiveniaPath runs from there.
         /// </summary>
-        private static readonly com.mivenia.query.common.logging.ILog Logger = LogManager.GetLogger(typeof(Mivenia32));
+        private static readonly com.mivenia.framework.common.logging.ILog Logger = LogManager.GetLogger(typeof(Mivenia32));
 
         #endregion
     }

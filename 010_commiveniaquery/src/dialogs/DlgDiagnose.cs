@@ -8,10 +8,12 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.mivenia.query.common;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 using com.mivenia.query.debugservice;
 using com.mivenia.query.tools;
+using com.mivenia.video.tools;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 

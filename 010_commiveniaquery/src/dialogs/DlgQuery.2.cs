@@ -10,9 +10,10 @@ using System.Security.Principal;
 using System.Windows.Forms;
 
 using com.mivenia.query.common;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 using com.mivenia.query.lorneRaService;
+using com.mivenia.video.dialogs;
 using ICSharpCode.SharpZipLib.Zip;
 
 #endregion

@@ -9,10 +9,11 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using com.mivenia.query.common;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 using com.mivenia.query.lorneRaService;
 using com.mivenia.query.tools;
+using com.mivenia.video.tools;
 
 #pragma warning restore 1591
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 
 namespace com.mivenia.query.main
 {

@@ -3,7 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using com.mivenia.query.common;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 
 namespace com.mivenia.query.main
