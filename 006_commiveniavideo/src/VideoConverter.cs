@@ -2027,7 +2027,8 @@ namespace com.mivenia.video
 
             public static Image GetPictureFromIPicture(object picture)
             {
-                return AxHost.GetPictureFromIPicture(picture);
+                // Mono lacks AxHost.GetPictureFromIPicture: the picture converts to an Image through its TypeConverter.
+                return (Image)System.ComponentModel.TypeDescriptor.GetConverter(picture).ConvertTo(picture, typeof(Image));
             }
         }
 

@@ -308,11 +308,11 @@ namespace com.mivenia.video.dialogs {
             bool warning = false;
             bool error = false;
             long errorSize, warningSize, infoSize, tracingSize, miveniaSize;
-                LogManager.GetFileSize(LogManager.Logfiles.MiveniaDiagnosticLog, out miveniaSize, ref warning, ref error);
+                LogManager.GetFileSize(LogManager.Logfiles.MiveniaTrace, out miveniaSize, ref warning, ref error);
                 LogManager.GetFileSize(LogManager.Logfiles.Error, out errorSize, ref warning, ref error);
                 LogManager.GetFileSize(LogManager.Logfiles.Warning, out warningSize, ref warning, ref error);
-                LogManager.GetFileSize(LogManager.Logfiles.Debug, out tracingSize, ref warning, ref error);
-                LogManager.GetFileSize(LogManager.Logfiles.Info, out infoSize, ref warning, ref error);
+                LogManager.GetFileSize(LogManager.Logfiles.Trace, out tracingSize, ref warning, ref error);
+                LogManager.GetFileSize(LogManager.Logfiles.Information, out infoSize, ref warning, ref error);
 
             IconWarningOnSize.Visible = (warning && !error);
             IconErrorOnSize.Visible = error;

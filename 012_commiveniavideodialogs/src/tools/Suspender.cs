@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 
-namespace com.mivenia.gfx.tools
+namespace com.mivenia.video.tools
 {
     /// <summary>
     /// Meant to be used in a using block. Construction shows the wait cursor and disables every
