@@ -6,7 +6,7 @@
 //   <folder>/queryfiles.xml   the list (name, approved, date, description, attributes, author, downloads)
 //   <folder>/<name>           each query file (the SD.csv text: one "name;statement;description" a line)
 //   <folder>/debug/           each diagnostics upload as <n>.zip with its DebugInfo as <n>.xml
-// Start: mono miveniaServices.exe [folder] [prefix ...]   (default: data beside the exe, http://127.0.0.1:8080/)
+// Start: mono miveniaServices.exe [folder] [prefix ...]   (default: data beside the exe, http://127.0.0.1:8731/)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,7 +51,7 @@ namespace com.mivenia.stubs.services
         public static void Main(string[] args)
         {
             var folder = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-            var prefixes = args.Length > 1 ? args.Skip(1).ToArray() : new[] { "http://127.0.0.1:8080/" };
+            var prefixes = args.Length > 1 ? args.Skip(1).ToArray() : new[] { "http://127.0.0.1:8731/" };
             using (var server = new MiveniaServices(folder, prefixes))
             {
                 server.Start();
@@ -146,6 +146,7 @@ namespace com.mivenia.stubs.services
                     w.WriteStartElement("soap", "Fault", SoapNs);
                     w.WriteElementString("faultcode", "soap:Server");
                     w.WriteElementString("faultstring", e.Message);
+                    w.WriteElementString("detail", "");
                     w.WriteEndElement();
                 });
                 return;
@@ -164,19 +165,21 @@ namespace com.mivenia.stubs.services
         }
 
         // The answer of one call as the inner XML of its result element (null for a void call).
+        // The parameters are taken in the order of the client's method.
         private string Answer(XmlElement call)
         {
             var files = ReadIndex();
+            var args = call.ChildNodes.OfType<XmlElement>().Select(e => e.InnerText).ToArray();
             switch (call.LocalName)
             {
                 case "GetVersions":
                     return FileInfos(files, call.NamespaceURI);
                 case "GetVersionsForKeyword":
-                    var word = Arg(call, "wort") ?? "";
+                    var word = args[0];
                     return FileInfos(files.Where(f => new[] { f.DateiName, f.Description, f.Attributes, f.Author }
                         .Any(s => s != null && s.IndexOf(word, StringComparison.CurrentCultureIgnoreCase) >= 0)), call.NamespaceURI);
                 case "CountDownload":
-                    var name = Arg(call, "dateiName");
+                    var name = args[0];
                     var entry = files.FirstOrDefault(f => f.DateiName == name);
                     if (entry == null)
                         throw new FileNotFoundException("Die Datei ist nicht vorhanden: " + name);
@@ -184,9 +187,10 @@ namespace com.mivenia.stubs.services
                     WriteIndex(files);
                     return null;
                 case "UploadFile":
-                    // A published file arrives as Globals.ZipFile made it: a zip holding SD.csv.
-                    var fileName = Path.GetFileName(Arg(call, "dateiName"));
-                    using (var zip = new ZipArchive(new MemoryStream(Convert.FromBase64String(Arg(call, "data")))))
+                    // (dateiName, data, description, attributes, author); the data
+                    // arrives as Globals.ZipFile made it: a zip holding SD.csv.
+                    var fileName = Path.GetFileName(args[0]);
+                    using (var zip = new ZipArchive(new MemoryStream(Convert.FromBase64String(args[1]))))
                     using (var sd = zip.GetEntry("SD.csv").Open())
                     using (var target = File.Create(Path.Combine(_folder, fileName)))
                         sd.CopyTo(target);
@@ -196,9 +200,9 @@ namespace com.mivenia.stubs.services
                         DateiName = fileName,
                         Approved = true,
                         DatePublished = DateTime.Now,
-                        Description = Arg(call, "description"),
-                        Attributes = Arg(call, "attributes"),
-                        Author = Arg(call, "author")
+                        Description = args[2],
+                        Attributes = args[3],
+                        Author = args[4]
                     });
                     WriteIndex(files);
                     return null;
@@ -206,20 +210,13 @@ namespace com.mivenia.stubs.services
                     // Diagnostics: the zip and its DebugInfo, side by side under the next number.
                     var debug = Directory.CreateDirectory(Path.Combine(_folder, "debug")).FullName;
                     var number = Directory.GetFiles(debug, "*.zip").Length + 1;
-                    var args = call.ChildNodes.OfType<XmlElement>().ToArray();
-                    File.WriteAllBytes(Path.Combine(debug, number + ".zip"), Convert.FromBase64String(args[0].InnerText));
-                    File.WriteAllText(Path.Combine(debug, number + ".xml"), args[1].OuterXml, Encoding.UTF8);
+                    File.WriteAllBytes(Path.Combine(debug, number + ".zip"), Convert.FromBase64String(args[0]));
+                    File.WriteAllText(Path.Combine(debug, number + ".xml"),
+                        call.ChildNodes.OfType<XmlElement>().ElementAt(1).OuterXml, new UTF8Encoding(false));
                     return null;
                 default:
                     throw new NotSupportedException("Unbekannte Operation: " + call.LocalName);
             }
-        }
-
-        private static string Arg(XmlElement call, string name)
-        {
-            var e = call.ChildNodes.OfType<XmlElement>()
-                .FirstOrDefault(c => string.Equals(c.LocalName, name, StringComparison.OrdinalIgnoreCase));
-            return e == null ? null : e.InnerText;
         }
 
         // StructureQueryFileInfo[]: CountQueries is the number of queries (lines) in the file.
