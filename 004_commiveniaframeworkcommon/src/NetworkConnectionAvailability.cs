@@ -84,7 +84,10 @@ namespace com.mivenia.framework.common
 
                 // The wait handle is passed as user state and is signalled on completion; no code
                 // here waits on it.
-                pingSender.SendAsync("www.vendor-site.example", timeout, buffer, options, waiter);
+                // Mono resolves the host name at once and throws where .NET reports the error
+                // through PingCompleted: both mean offline.
+                try { pingSender.SendAsync("www.vendor-site.example", timeout, buffer, options, waiter); }
+                catch (System.Net.Sockets.SocketException) { IsOnline = false; }
             }
         }
 
