@@ -6,7 +6,7 @@
 //   <folder>/queryfiles.xml   the list (name, approved, date, description, attributes, author, downloads)
 //   <folder>/<name>           each query file (the SD.csv text: one "name;statement;description" a line)
 //   <folder>/debug/           each diagnostics upload as <n>.zip with its DebugInfo as <n>.xml
-// Start: mono miveniaServices.exe [folder] [prefix ...]   (default: data beside the exe, http://127.0.0.1:8080/)
+// Start: mono miveniaServices.exe [folder] [prefix ...]   (default: queryfiles beside the exe, http://127.0.0.1:8080/)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,7 +50,7 @@ namespace com.mivenia.stubs.services
 
         public static void Main(string[] args)
         {
-            var folder = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+            var folder = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "queryfiles");
             var prefixes = args.Length > 1 ? args.Skip(1).ToArray() : new[] { "http://127.0.0.1:8080/" };
             using (var server = new MiveniaServices(folder, prefixes))
             {
