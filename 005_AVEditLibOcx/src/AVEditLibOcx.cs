@@ -357,7 +357,7 @@ namespace AVEditLibOcx {
         }
 
         public void Dispose() {
-            this.Finalize();
+            typeof(ICAVPropeEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // This keeps the finalizer from running again once Dispose has already run it.
             System.GC.SuppressFinalize(this);
         }
@@ -373,7 +373,7 @@ namespace AVEditLibOcx {
     [System.Runtime.InteropServices.ComSourceInterfaces("AVEditLibOcx.ICAVConverterEvents\x0\x0")]
     [System.Runtime.InteropServices.Guid("615D9771-7E32-41C5-BC28-0116250A9CF4")]
     [System.Runtime.InteropServices.ComImport()]
-    public class CAVConverterClass : ICAVConverter, CAVConverter, ICAVConverterEvents_Event {
+    public partial class CAVConverterClass : ICAVConverter, CAVConverter, ICAVConverterEvents_Event {
         // Methods
         [System.Runtime.InteropServices.DispId(0xc9), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Native), System.Runtime.InteropServices.PreserveSig]
         public virtual extern bool AVLibLoaded();

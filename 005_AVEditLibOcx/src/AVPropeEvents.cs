@@ -15,7 +15,7 @@ public interface ICAVPropeEvents
 {
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(201)]
-    void OnStreamInOpen([In][MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, out bool Ret);
+    void OnStreamInOpen([In][MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, ref bool Ret);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(202)]
@@ -27,11 +27,11 @@ public interface ICAVPropeEvents
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(203)]
-    void OnStreamInRead([In][Out][MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, out int Ret);
+    void OnStreamInRead([In][Out][MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, ref int Ret);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(204)]
-    void OnStreamInWrite([In][MarshalAs(UnmanagedType.Struct)] object Buff, [In] int Count, out int Ret);
+    void OnStreamInWrite([In][MarshalAs(UnmanagedType.Struct)] object Buff, [In] int Count, ref int Ret);
 
     /// <summary>
     /// The 64-bit offset is split into two 32-bit halves, and the result comes back the same way in
@@ -39,7 +39,7 @@ public interface ICAVPropeEvents
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(221)]
-    void OnStreamInSeek([In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, out int RetLow, out int RetHigh);
+    void OnStreamInSeek([In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, ref int RetLow, ref int RetHigh);
 }
 
 /// <summary>

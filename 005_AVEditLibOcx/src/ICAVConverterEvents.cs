@@ -22,10 +22,10 @@ namespace AVEditLibOcx
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         [DispId(0xd6)]
-        void IsInStreamed([In] int ATaskIndex, [Out] out bool Ret);
+        void IsInStreamed([In] int ATaskIndex, ref bool Ret);
         [DispId(0xd7)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IsOutStreamed([In] int ATaskIndex, [Out] out bool Ret);
+        void IsOutStreamed([In] int ATaskIndex, ref bool Ret);
         [DispId(0xda)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void OnInFrameReadClose([In] int ATaskIndex);
@@ -91,7 +91,7 @@ namespace AVEditLibOcx
         /// </summary>
         [DispId(0xce)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamInRead([In] int ATaskIndex, [In, Out, MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, [Out] out int Ret);
+        void OnStreamInRead([In] int ATaskIndex, [In, Out, MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, ref int Ret);
         /// <summary>
         /// The offset and the resulting position are 64-bit values split into halves. For example,
         /// OffsetHigh 0 and OffsetLow -1 stand for 4294967295, not -1, when Low is read as
@@ -99,17 +99,17 @@ namespace AVEditLibOcx
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         [DispId(0xd0)]
-        void OnStreamInSeek([In] int ATaskIndex, [In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, [Out] out int RetLow, [Out] out int RetHigh);
+        void OnStreamInSeek([In] int ATaskIndex, [In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, ref int RetLow, ref int RetHigh);
         [DispId(0xcf)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamInWrite([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.Struct)] object Buff, [In] int Count, [Out] out int Ret);
+        void OnStreamInWrite([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.Struct)] object Buff, [In] int Count, ref int Ret);
         /// <summary>
         /// APrivateData is the string given to the matching Add...Task call. The handler must set
         /// Ret to report whether opening succeeded.
         /// </summary>
         [DispId(0xcc)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamInOpen([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, [Out] out bool Ret);
+        void OnStreamInOpen([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, ref bool Ret);
         [DispId(210)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void OnStreamOutClose([In] int ATaskIndex);
@@ -119,16 +119,16 @@ namespace AVEditLibOcx
         /// </summary>
         [DispId(0xd3)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamOutRead([In] int ATaskIndex, [In, Out, MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, [Out] out int Ret);
+        void OnStreamOutRead([In] int ATaskIndex, [In, Out, MarshalAs(UnmanagedType.Struct)] ref object Buffer, [In] int Count, ref int Ret);
         [DispId(0xd5)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamOutSeek([In] int ATaskIndex, [In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, [Out] out int RetLow, [Out] out int RetHigh);
+        void OnStreamOutSeek([In] int ATaskIndex, [In] int OffsetLow, [In] int OffsetHigh, [In] CTSeekOrigin Origin, ref int RetLow, ref int RetHigh);
         [DispId(0xd4)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamOutWrite([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.Struct)] object Buffer, [In] int Count, [Out] out int Ret);
+        void OnStreamOutWrite([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.Struct)] object Buffer, [In] int Count, ref int Ret);
         [DispId(0xd1)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void OnStreamOutOpen([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, [Out] out bool Ret);
+        void OnStreamOutOpen([In] int ATaskIndex, [In, MarshalAs(UnmanagedType.BStr)] string APrivateData, [In] int AFlags, ref bool Ret);
         /// <summary>
         /// AStopHook is by reference, so the handler can set it to ask the control to stop calling
         /// this hook. ABitmapData is by reference for in-place edits. AUpdate and AStopHook are

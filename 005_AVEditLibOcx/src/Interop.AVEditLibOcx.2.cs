@@ -12,7 +12,7 @@ namespace AVEditLibOcx
     [ComImport()]
     [ComSourceInterfaces("AVEditLibOcx.ICAVPlayerEvents\0\0")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class CAVPlayerClass : ICAVPlayer, CAVPlayer, ICAVPlayerEvents_Event {
+    public partial class CAVPlayerClass : ICAVPlayer, CAVPlayer, ICAVPlayerEvents_Event {
         
         /// <summary>
         /// Methods marked PreserveSig return the native bool directly, so a failure arrives as
@@ -212,7 +212,7 @@ namespace AVEditLibOcx
     [ComImport()]
     [ComSourceInterfaces("AVEditLibOcx.ICAVPropeEvents\0\0")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class CAVPropeClass : ICAVPrope, CAVPrope, ICAVPropeEvents_Event {
+    public partial class CAVPropeClass : ICAVPrope, CAVPrope, ICAVPropeEvents_Event {
         
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         [PreserveSig()]

@@ -4,6 +4,8 @@ namespace AVEditLibOcx {
   using System.Threading;
   using System.Collections;
 
+  // These three enums stand again, fuller, in Interop.AVEditLibOcx.2.cs, which is built.
+#if false
   /// <summary>
   /// These values cross COM as integers and must match the native component, so they must not be
   /// renumbered.
@@ -41,6 +43,8 @@ namespace AVEditLibOcx {
     FROM_CURR = 1,
     FROM_END = 2,
   }
+
+#endif
 
   /// <summary>
   /// One instance exists per registered handler, and only one of its delegate fields is ever set.
@@ -872,7 +876,7 @@ namespace AVEditLibOcx {
     /// object is collected.
     /// </summary>
     public void Dispose() {
-      Finalize();
+      typeof(ICAVPlayerEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
       GC.SuppressFinalize(this);
     }
 
