@@ -204,7 +204,7 @@ namespace com.mivenia.minoVan
         /// </summary>
         public List<string> Corrections { get { return (!_isCorrect && !_isMultiPart) ? _correctionSuggestions : new List<string>(); } }
 
-        public List<string> WordStems { get { return (!_isMultiPart) ? _wordStems : new List<string>(); } }
+        public List<string> WordStems { get { return (_isCorrect && !_isMultiPart) ? _wordStems : new List<string>(); } }
 
         public IEnumerable<string> Meanings
         {
