@@ -214,31 +214,31 @@ namespace com.mivenia.query.core
         public delegate int ReorgfunktionsDelegate();
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getKategoriebaum", SetLastError = true )]
-        private static extern int GetKategoriebaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetKategoriebaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                     string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getOrtbaum", SetLastError = true )]
-        private static extern int GetOrtbaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetOrtbaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                 string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getWortbaum", SetLastError = true )]
-        private static extern int GetWortbaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetWortbaum( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                 string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getPersonList", SetLastError = true )]
-        private static extern int GetPersonList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetPersonList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                     string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getTopWortList", SetLastError = true )]
-        private static extern int GetWortList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetWortList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                 string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getTopOrtList", SetLastError = true )]
-        private static extern int GetOrtList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetOrtList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                 string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getKategorienList", SetLastError = true )]
-        private static extern int GetKategorienList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.AnsiBStr )] ref string values,
+        private static extern int GetKategorienList( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.LPStr )] ref string values,
                                                         string prefix );
 
         [System.Runtime.InteropServices.DllImport( MiveniaDll, EntryPoint = "getCountPicForBegriff", SetLastError = true )]

@@ -37,8 +37,8 @@ namespace com.mivenia.query.dialogs
             try
             {
                 Globals.ZipFile(tmp);
-                _webservice.UploadQueryFile(Path.GetFileName(_dlgQuery.CurrentFileName), File.ReadAllBytes(tmp),
-                    _txtBeschreibung.Text, _txtAttribute.Text, _txtAutor.Text, _dlgQuery.AnzahlAbfragen);
+                _webservice.UploadFile(Path.GetFileName(_dlgQuery.CurrentFileName), File.ReadAllBytes(tmp),
+                    _txtBeschreibung.Text, _txtAttribute.Text, _txtAutor.Text);
             }
             catch (Exception ex)
             {

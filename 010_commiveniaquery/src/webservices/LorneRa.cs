@@ -27,9 +27,9 @@ namespace com.mivenia.query.lorneRaService
         }
 
         [SoapDocumentMethod(Ns + "GetVersionsForKeyword", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public StructureQueryFileInfo[] GetVersionsForKeyword(string keyword)
+        public StructureQueryFileInfo[] GetVersionsForKeyword(string wort)
         {
-            return (StructureQueryFileInfo[])Invoke("GetVersionsForKeyword", new object[] { keyword })[0];
+            return (StructureQueryFileInfo[])Invoke("GetVersionsForKeyword", new object[] { wort })[0];
         }
 
         [SoapDocumentMethod(Ns + "CountDownload", RequestNamespace = Ns, ResponseNamespace = Ns)]
@@ -39,11 +39,11 @@ namespace com.mivenia.query.lorneRaService
         }
 
         /// <summary>Legt eine gezippte Abfragedatei (SD.csv) mit ihren Angaben auf dem Server ab.</summary>
-        [SoapDocumentMethod(Ns + "UploadQueryFile", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public bool UploadQueryFile(string dateiName, [XmlElement(DataType = "base64Binary")] byte[] content,
-            string description, string attributes, string author, int countQueries)
+        [SoapDocumentMethod(Ns + "UploadFile", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public void UploadFile(string dateiName, [XmlElement(DataType = "base64Binary")] byte[] data,
+            string description, string attributes, string author)
         {
-            return (bool)Invoke("UploadQueryFile", new object[] { dateiName, content, description, attributes, author, countQueries })[0];
+            Invoke("UploadFile", new object[] { dateiName, data, description, attributes, author });
         }
     }
 
