@@ -119,13 +119,14 @@ static void txn(void)
 	if (db && sqlite3_get_autocommit(db)) sqlite3_exec(db, "BEGIN", 0, 0, 0);
 }
 
-/* the reorganised tree of one type: each term stands for itself, its basis and their Oberbegriffe */
+/* the reorganised tree of one type: each term stands for itself, its basis and their Oberbegriffe (a synonym's own
+   Oberbegriff, the "Synonyme" node, only groups it) */
 static int baum(int typ)
 {
 	return run("DELETE FROM BAUM WHERE begriff IN (SELECT id FROM BEGRIFF WHERE typ = ?1);"
 		"WITH RECURSIVE z(begriff, vorfahr) AS (SELECT id, id FROM BEGRIFF WHERE typ = ?1 "
 		"UNION SELECT id, basis FROM BEGRIFF WHERE typ = ?1 AND basis IS NOT NULL "
-		"UNION SELECT z.begriff, g.vater FROM z JOIN BEGRIFF g ON g.id = z.vorfahr WHERE g.vater IS NOT NULL) "
+		"UNION SELECT z.begriff, g.vater FROM z JOIN BEGRIFF g ON g.id = z.vorfahr WHERE g.vater IS NOT NULL AND g.basis IS NULL) "
 		"INSERT INTO BAUM SELECT begriff, vorfahr FROM z", "i", typ);
 }
 
