@@ -20,7 +20,8 @@ CREATE TABLE BILDBEGRIFF(bild INTEGER NOT NULL REFERENCES BILD(id), begriff INTE
   PRIMARY KEY(bild, begriff) ON CONFLICT IGNORE);
 -- the reorganised trees (DBReorg*): a picture of term "begriff" counts for "vorfahr" (itself, its Oberbegriffe, its basis)
 CREATE TABLE BAUM(begriff INTEGER NOT NULL, vorfahr INTEGER NOT NULL, PRIMARY KEY(begriff, vorfahr) ON CONFLICT IGNORE);
-CREATE TABLE MARKIERUNG(userid INTEGER NOT NULL, bild INTEGER NOT NULL, PRIMARY KEY(userid, bild) ON CONFLICT IGNORE);
+-- a picture marked again counts as found (lorneRa) and stays marked once
+CREATE TABLE MARKIERUNG(userid INTEGER NOT NULL, bild INTEGER NOT NULL, PRIMARY KEY(userid, bild) ON CONFLICT REPLACE);
 -- plain views for the queries users write (select BildID from SCHLAGWORT where BildID = SCHLAGWORT.bild AND ...)
 CREATE VIEW SCHLAGWORT AS SELECT bb.bild AS bild, g.name AS name FROM BILDBEGRIFF bb JOIN BEGRIFF g ON g.id = bb.begriff WHERE g.typ = 1;
 CREATE VIEW KATEGORIE AS SELECT bb.bild AS bild, g.name AS name FROM BILDBEGRIFF bb JOIN BEGRIFF g ON g.id = bb.begriff WHERE g.typ = 2;
