@@ -20,8 +20,11 @@ namespace tests.Picdb
         public void GetMiveniaServiceProxy_ReadsTheRegistry()
         {
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\mivenia"))
-                key.SetValue("ServiceProxyURL", "http://localhost:8080/");
-            Assert.Equal("http://localhost:8080/", Ppt.GetMiveniaServiceProxy());
+            {
+                key.SetValue("ServiceProxyURL", "http://localhost:3128/");
+                Assert.Equal("http://localhost:3128/", Ppt.GetMiveniaServiceProxy());
+                key.DeleteValue("ServiceProxyURL");
+            }
         }
 
         [Fact]
