@@ -1399,7 +1399,8 @@ namespace com.mivenia.video
                 // handled twice.
                 _isWorking = _timer.Enabled = false;
 
-                Assert.AssertTrue(_videoConverter.TasksCount > 0, "_videoConverter.TasksCount <= 0");
+                // A cancel by EndError may come before any task was queued (an invalid position or angle).
+                Assert.AssertTrue(cancel || _videoConverter.TasksCount > 0, "_videoConverter.TasksCount <= 0");
                 // AddTask appends, and StartConversion needs at least one queued task. Clearing
                 // the list here means the next step's queue holds only its own task.
                 _videoConverter.ClearTasks();

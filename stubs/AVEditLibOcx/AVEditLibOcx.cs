@@ -94,8 +94,8 @@ namespace AVEditLibOcx
 
         public CAVConverterClass() { _prope = new CAVPropeClass(this); Init(); }
 
-        /// <summary>Puts the engine into the licensed state. Only tests call this, with their own call.</summary>
-        public static void LicenseForTests() { _licensed = true; }
+        /// <summary>Puts the engine into (or out of) the licensed state. Only tests call this, with their own call.</summary>
+        public static void LicenseForTests(bool licensed = true) { _licensed = licensed; }
 
         public void SetLicenseKey(string ASeed, string ALiscenseKey) { Log("licence key given for '" + ASeed + "'"); }
         public bool AVLibLoaded() { return _loaded; }
