@@ -6,7 +6,8 @@ namespace com.mivenia.query.dialogs
 {
     /// <summary>
     /// ComboBox, die vor dem Wechsel der Auswahl SelectedIndexChanging meldet; ein Handler kann den
-    /// Wechsel mit Cancel verwerfen, dann bleibt die bisherige Auswahl stehen.
+    /// Wechsel mit Cancel verwerfen, dann bleibt die bisherige Auswahl stehen. Dass keine Auswahl
+    /// mehr besteht (Eintrag entfernt, Liste geleert), meldet sie nicht.
     /// </summary>
     public class ComboBoxCommitable : ComboBox
     {
@@ -18,7 +19,12 @@ namespace com.mivenia.query.dialogs
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             if (_reverting) return;
-            if (SelectedIndex != _committedIndex && SelectedIndex >= 0 && SelectedIndexChanging != null)
+            if (SelectedIndex < 0)
+            {
+                _committedIndex = -1;
+                return;
+            }
+            if (SelectedIndex != _committedIndex && SelectedIndexChanging != null)
             {
                 var args = new CancelEventArgs();
                 SelectedIndexChanging(this, args);

@@ -27,6 +27,6 @@ namespace com.mivenia.query.dialogs
             CancelButton = DialogBuilder.AddButton(this, 0, "Abbrechen", DialogResult.Cancel);
         }
 
-        public string Suchbegriff { get { return _cbBegriff.Text; } }
+        public string Suchbegriff { get { return _cbBegriff.Text; } set { _cbBegriff.Text = value; } }
     }
 }

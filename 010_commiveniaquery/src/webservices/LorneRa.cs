@@ -17,7 +17,11 @@ namespace com.mivenia.query.lorneRaService
 
         public LorneRa()
         {
-            Url = ConfigurationManager.AppSettings["lorneRaServiceUrl"];
+            string urlSetting = ConfigurationManager.AppSettings["lorneRaServiceUrl"];
+            if (urlSetting != null)
+            {
+                Url = urlSetting;
+            }
         }
 
         [SoapDocumentMethod(Ns + "GetVersions", RequestNamespace = Ns, ResponseNamespace = Ns)]

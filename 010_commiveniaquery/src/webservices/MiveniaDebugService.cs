@@ -17,7 +17,11 @@ namespace com.mivenia.query.debugservice
 
         public MiveniaDebugService()
         {
-            Url = ConfigurationManager.AppSettings["miveniaDebugServiceUrl"];
+            string urlSetting = ConfigurationManager.AppSettings["miveniaDebugServiceUrl"];
+            if (urlSetting != null)
+            {
+                Url = urlSetting;
+            }
         }
 
         [SoapDocumentMethod(Ns + "Upload", RequestNamespace = Ns, ResponseNamespace = Ns)]
