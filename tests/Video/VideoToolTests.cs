@@ -207,9 +207,11 @@ namespace tests.Video
         {
             var file = Film();
             CAVConverterClass.LicenseForTests();
-            var main = new DlgVideoconverterMain(file, "grepmode silent");
-            main.Show();
-            Assert.True(main.IsDisposed || !main.Visible);
+            using (var main = new DlgVideoconverterMain(file, "grepmode silent"))
+            {
+                main.Show();
+                Assert.False(main.Visible);
+            }
             Assert.True(File.Exists(Path.ChangeExtension(file, ".bmp")));
             Assert.True(File.Exists(Path.ChangeExtension(file, ".ok")));
             Assert.False(File.Exists(Path.ChangeExtension(file, ".err")));
