@@ -2202,10 +2202,10 @@ namespace com.mivenia.video
                 // Both parts are written next to the source, named with the suffixes "-1" and "-2"
                 // and the source extension.
                 _splitOutputFileName2 = Path.Combine(dir,
-                                                     Path.GetFileNameWithoutExtension(_currentVideoFileName) + "-1" +
+                                                     Path.GetFileNameWithoutExtension(_currentVideoFileName) + "-2" +
                                                      Path.GetExtension(_currentVideoFileName));
                 _splitOutputFileName1 = Path.Combine(dir,
-                                                     Path.GetFileNameWithoutExtension(_currentVideoFileName) + "-2" +
+                                                     Path.GetFileNameWithoutExtension(_currentVideoFileName) + "-1" +
                                                      Path.GetExtension(_currentVideoFileName));
                 // Example: a 60 s clip split at 20,000,000 µs gives a first part from 0 to 20 s
                 // and a second part that starts at 20 s and runs 40 s.

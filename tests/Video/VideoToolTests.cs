@@ -146,6 +146,8 @@ namespace tests.Video
         public void Split_TwoFilesOfTheRightLengths()
         {
             var files = Operate(Open(Film()), vc => vc.Split(Second * 3 / 2));
+            Assert.EndsWith("clip-1.mp4", files[0]);
+            Assert.EndsWith("clip-2.mp4", files[1]);
             Assert.Equal(1.5, Probe(files[0]).Item1, 1);
             Assert.Equal(2.5, Probe(files[1]).Item1, 1);
         }
