@@ -96,7 +96,7 @@ namespace com.mivenia.query.dialogs
         {
             get
             {
-                return _lstFiles;
+                return _gefilterteFiles;
             }
         }
 
