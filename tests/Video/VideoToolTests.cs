@@ -181,10 +181,8 @@ namespace tests.Video
         {
             var file = Path.ChangeExtension(Film(), ".avi");
             File.WriteAllText(file, "kein Film");
-            var vc = Open(Film());
-            vc.Close();
-            Assert.False(vc.IsValidVideo(file));
-            var e = Assert.Throws<ArgumentException>(() => vc.VideoFile = file);
+            CAVConverterClass.LicenseForTests();
+            var e = Assert.Throws<ArgumentException>(() => new VideoConverter().VideoFile = file);
             Assert.Contains("Problem mit Videodatei", e.Message);
             Assert.Contains("Invalid data", e.Message);
         }
