@@ -12,7 +12,7 @@ using Lassalle.Flow.Layout;
 using Lassalle.Flow.Layout.Hierarchic;
 using Lassalle.Flow.Layout.Tree;
 using Lassalle.PrnFlow;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 
 namespace com.mivenia.query.dialogs {

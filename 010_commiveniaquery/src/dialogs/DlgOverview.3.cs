@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Web.Services.Description;
 using System.Windows.Forms;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
 using ICSharpCode.SharpZipLib.Zip;
 using Lassalle.Flow;
@@ -796,7 +796,7 @@ namespace com.mivenia.query.dialogs
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     // Exports the content of the flow view into a Metafile
-                    Metafile mf = _canvas.ExportMetafile(false, true, true);
+                    Image mf = _canvas.ExportMetafile(false, true, true);
                     System.Drawing.Imaging.ImageFormat imgFormat = System.Drawing.Imaging.ImageFormat.Bmp;
                     // FilterIndex is 1-based and follows the order of the entries in Filter. The
                     // two lists must change together. Any other index keeps the Bmp default.

@@ -15,7 +15,7 @@ namespace com.mivenia.query.dialogs
     using Lassalle.Flow.Layout.Tree;
     using Lassalle.Flow.SVG;
 
-    using com.mivenia.query.common.logging;
+    using com.mivenia.framework.common.logging;
     using com.mivenia.query.core;
 
     #endregion
@@ -524,6 +524,23 @@ namespace com.mivenia.query.dialogs
                 }
             }
 
+            /// <summary>
+            /// Art des Knotens als Name, nach der die Knotenlisten filtern.
+            /// </summary>
+            public string Typ
+            {
+                get
+                {
+                    switch (_type)
+                    {
+                        case BegriffsTyp.Schlagwort: return "MiveniaStoNode";
+                        case BegriffsTyp.Ort: return "MiveniaOrtNode";
+                        case BegriffsTyp.Kategorie: return "MiveniaKatNode";
+                        default: return "MiveniaPerNode";
+                    }
+                }
+            }
+
             public BegriffsTyp BType
             {
                 get
@@ -815,39 +832,6 @@ namespace com.mivenia.query.dialogs
                 get
                 {
                     return _showKategorien;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Iterator über alle Knoten der Zeichenfläche.
-        /// </summary>
-        private IEnumerable<Node> Nodes
-        {
-            get
-            {
-                // Only Node items are returned, so links and other canvas items are skipped. The
-                // result is built lazily on each enumeration.
-                foreach (Item item in _canvas.Items)
-                {
-                    if (item is Node)
-                    {
-                        yield return item as Node;
-                    }
-                }
-            }
-        }
-
-        private IEnumerable<MiveniaNode> MiveniaNodes
-        {
-            get
-            {
-                foreach (Node node in Nodes)
-                {
-                    if (node is MiveniaNode)
-                    {
-                        yield return node as MiveniaNode;
-                    }
                 }
             }
         }

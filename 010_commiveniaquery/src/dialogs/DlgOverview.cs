@@ -12,14 +12,11 @@ using Lassalle.Flow.Layout.Tree;
 using Lassalle.PrnFlow;
 using Microsoft.Win32;
 using com.mivenia.query.common;
-using com.mivenia.query.common.logging;
+using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
-using com.mivenia.query.metadaten;
-using com.mivenia.query.networking;
-using com.mivenia.query.picdb;
-using com.mivenia.query.ribeka;
-using com.mivenia.query.res;
 using com.mivenia.query.tools;
+using com.mivenia.framework.common;
+using com.mivenia.video.tools;
 
 namespace com.mivenia.query.dialogs
 {

@@ -1,9 +1,9 @@
 namespace com.mivenia.query.dialogs
 {
-	using com.mivenia.query.common.logging;
+	using com.mivenia.framework.common.logging;
 	using com.mivenia.query.core;
-	using com.mivenia.query.dialogs.settings;
 	using com.mivenia.query.tools;
+	using com.mivenia.video.tools;
 	using Lassalle.Flow;
 	using Lassalle.Flow.Layout.Hierarchic;
 	using Lassalle.Flow.Layout.Tree;
@@ -16,6 +16,7 @@ namespace com.mivenia.query.dialogs
 	using ToolStripLabel = System.Windows.Forms.ToolStripLabel;
 	using ToolStripSeparator = System.Windows.Forms.ToolStripSeparator;
 	using Zoom = Lassalle.Flow.Zoom;
+	using Orientation = Lassalle.Flow.Layout.Tree.Orientation;
 
 	public partial class DlgOverview : Form
 	{
