@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.framework.common;
+using com.mivenia.query.dialogs;
+using com.mivenia.query.lorneRaService;
 using com.mivenia.stubs.services;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
@@ -74,6 +76,18 @@ namespace tests.Services
         public void Dispose() => _timer.Dispose();
     }
 
+    /// <summary>Sends what the code asks of RemoteDownloadPath's host to the stand-in (a hosts entry, in-process).</summary>
+    public sealed class DownloadHost : IWebRequestCreate
+    {
+        private static string _target;
+
+        static DownloadHost() => WebRequest.RegisterPrefix("http://www.mivenia.example/", new DownloadHost());
+
+        public static void PointAt(string url) => _target = url;
+
+        public WebRequest Create(Uri uri) => WebRequest.CreateDefault(new Uri(new Uri(_target), uri.PathAndQuery));
+    }
+
     public class OnlineJobsTests
     {
         private static T Field<T>(object o, string name) =>
@@ -90,14 +104,202 @@ namespace tests.Services
             client.GetType().GetProperty("Url").SetValue(client, url);
         }
 
-        private static com.mivenia.video.dialogs.DlgDiagnose VideoDiagnose(string serverUrl)
+        /// <summary>A diagnose dialog (010's or 012's) pointed at the server, online or offline, contact not wanted.</summary>
+        private static T Diagnose<T>(T dlg, string serverUrl, bool online = true) where T : Form
         {
-            var dlg = new com.mivenia.video.dialogs.DlgDiagnose();
             PointAt(dlg, "_webService", serverUrl + "debugservice/MiveniaDebugService.asmx");
-            Field<NetworkConnectionAvailability>(dlg, "_networkConnectionAvailability").IsOnline = true;
+            Field<NetworkConnectionAvailability>(dlg, "_networkConnectionAvailability").IsOnline = online;
             Field<CheckBox>(dlg, "chkContactAllowed").Checked = false;
-            Field<TextBox>(dlg, "txtDiagnosedaten").Text = "Diagnosedaten des Videotools";
+            Field<TextBox>(dlg, "txtDiagnosedaten").Text = "Diagnosedaten von " + typeof(T).Namespace;
             return dlg;
+        }
+
+        private static com.mivenia.video.dialogs.DlgDiagnose VideoDiagnose(string serverUrl) =>
+            Diagnose(new com.mivenia.video.dialogs.DlgDiagnose(), serverUrl);
+
+        /// <summary>lorneRa's window, online, its query service on the stand-in.</summary>
+        private static DlgQuery Query(string serverUrl)
+        {
+            var dlg = new DlgQuery();
+            PointAt(dlg, "_webservice", serverUrl + "lorneRa/LorneRa.asmx");
+            Field<NetworkConnectionAvailability>(dlg, "_networkConnectionAvailability").IsOnline = true;
+            return dlg;
+        }
+
+        private static string[] Listed(DlgQuery dlg) => Field<DataGridView>(dlg, "dataGridView1").Rows.Cast<DataGridViewRow>()
+            .Select(r => ((StructureQueryFileInfo)r.DataBoundItem).DateiName).ToArray();
+
+        /// <summary>"Daten vom Server laden" (its handler is wired in Load, after the sign-in).</summary>
+        private static void ShowRemoteList(DlgQuery dlg)
+        {
+            Field<RadioButton>(dlg, "radioButtonUseRemoteFile").Checked = true;
+            Call(dlg, "RadioButtonUseRemoteFileCheckedChanged", dlg, EventArgs.Empty);
+        }
+
+        /// <summary>Picks a row of the remote list, as a click on it does.</summary>
+        private static void Select(DlgQuery dlg, int row)
+        {
+            var grid = Field<DataGridView>(dlg, "dataGridView1");
+            grid.CurrentCell = grid.Rows[row].Cells[0];
+        }
+
+        /// <summary>Lets the window's background work (download, unzip) finish.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            for (var i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void RemoteListShowsTheApprovedServerFiles()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            {
+                ShowRemoteList(dlg);
+
+                Assert.Equal(new[] { "Schlagworte.pql", "Personen.pql" }, Listed(dlg));
+                var first = (StructureQueryFileInfo)Field<DataGridView>(dlg, "dataGridView1").Rows[0].DataBoundItem;
+                Assert.Equal(new object[] { "mivenia Team", "Schlagwort Ort", 2, new DateTime(2011, 3, 14, 10, 20, 0) },
+                    new object[] { first.Author, first.Attributes, first.CountQueries, first.DatePublished });
+            }
+        }
+
+        [Fact]
+        public void KeywordSearchListsTheMatchingFiles()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            using (new Dialogs(f => { Field<TextBox>(f, "_txtSuchbegriff").Text = "Person"; return DialogResult.OK; }))
+            {
+                Call(dlg, "BtnSucheBegriffClick", dlg, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Personen.pql" }, Listed(dlg));
+            }
+        }
+
+        [Fact]
+        public void FilterByAuthorNarrowsTheList()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            using (new Dialogs(f => { Field<TextBox>(f, "_txtAutor").Text = "Hanna"; return DialogResult.OK; }))
+            {
+                ShowRemoteList(dlg);
+
+                Call(dlg, "BtnFilterClick", dlg, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Personen.pql" }, Listed(dlg));
+            }
+        }
+
+        [Fact]
+        public void DownloadOpensTheQueryFileAndIsCounted()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            {
+                DownloadHost.PointAt(server.Url);
+                ShowRemoteList(dlg);
+                Select(dlg, 1);
+                var statements = Field<ComboBox>(dlg, "_cbStatements");
+
+                Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty);
+                Pump(() => statements.Items.Count > 0);
+
+                Assert.Equal(new object[] { "Bilder einer Person", "Bilder einer Person mit Schlagwort" }, statements.Items.Cast<object>());
+                Assert.Contains("<Downloads>4</Downloads>", File.ReadAllText(Path.Combine(server.Folder, "queryfiles.xml")));
+            }
+        }
+
+        [Fact]
+        public void DownloadOfAFileNotThereIsCancelled()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            using (var dialogs = new Dialogs())
+            {
+                DownloadHost.PointAt(server.Url);
+                ShowRemoteList(dlg);
+                File.Delete(Path.Combine(server.Folder, "Personen.pql"));
+                Select(dlg, 1);
+
+                Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty);
+                Pump(() => dialogs.Titles.Count > 0);
+
+                Assert.Equal(new[] { "" }, dialogs.Titles); // "Download abgebrochen."
+                Assert.Empty(Field<ComboBox>(dlg, "_cbStatements").Items);
+            }
+        }
+
+        [Fact]
+        public void ListWithServerDownFallsBackToLocalFiles()
+        {
+            using (var dlg = Query(StandIn.DownUrl))
+            using (var dialogs = new Dialogs())
+            {
+                ShowRemoteList(dlg);
+
+                Assert.Equal(new[] { "mivenia Query-Server" }, dialogs.Titles);
+                Assert.True(Field<RadioButton>(dlg, "radioButtonUseLocalFile").Checked);
+            }
+        }
+
+        [Fact]
+        public void PublishedQueryFileAppearsInTheNextList()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var file = Path.Combine(folder, "Veroeffentlicht.pql");
+            File.WriteAllText(file, "Bilder mit Schlagwort;select BildID from SCHLAGWORT where BildID = SCHLAGWORT.bild;Alle Bilder mit Schlagwort\n");
+            using (var server = new StandIn())
+            using (var dlg = Query(server.Url))
+            using (var dialogs = new Dialogs())
+            {
+                Call(dlg, "ReadFile", file);
+                dlg.CurrentFileName = file;
+                var upload = new DlgUpload(dlg, Field<LorneRa>(dlg, "_webservice"));
+
+                Call(upload, "BtnUploadClick", upload, EventArgs.Empty);
+                ShowRemoteList(dlg);
+
+                Assert.Equal(new[] { "mivenia Query-Server" }, dialogs.Titles);
+                Assert.Contains("Veroeffentlicht.pql", Listed(dlg));
+                Assert.StartsWith("Bilder mit Schlagwort;", File.ReadAllText(Path.Combine(server.Folder, "Veroeffentlicht.pql")));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void QueryDiagnoseSendsZipAndDebugInfoToServer()
+        {
+            using (var server = new StandIn())
+            using (var dlg = Diagnose(new com.mivenia.query.dialogs.DlgDiagnose(), server.Url))
+            using (var dialogs = new Dialogs())
+            {
+                Call(dlg, "BtnSendDataClick", dlg, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Diagnosedaten Senden" }, dialogs.Titles);
+                Assert.Contains("<ModuleName>lorneRa</ModuleName>", File.ReadAllText(Path.Combine(server.Folder, "debug", "1.xml")));
+            }
+        }
+
+        [Fact]
+        public void QueryDiagnoseOfflineSavesTheZip()
+        {
+            var target = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            using (var dlg = Diagnose(new com.mivenia.query.dialogs.DlgDiagnose(), StandIn.DownUrl, online: false))
+            using (new Dialogs())
+            {
+                Field<FolderBrowserDialog>(dlg, "_folderBrowserDialog").SelectedPath = target;
+
+                Call(dlg, "BtnSendDataClick", dlg, EventArgs.Empty);
+
+                Assert.True(File.Exists(Path.Combine(target, "miveniaDiagnose.zip")));
+            }
+            Directory.Delete(target, true);
         }
 
         [Fact]
@@ -113,7 +315,7 @@ namespace tests.Services
                 Assert.Contains("<ModuleName>elbeLio</ModuleName>", File.ReadAllText(Path.Combine(server.Folder, "debug", "1.xml")));
                 using (var zip = new ZipFile(Path.Combine(server.Folder, "debug", "1.zip")))
                 using (var log = new StreamReader(zip.GetInputStream(zip.GetEntry("diagnose.log"))))
-                    Assert.StartsWith("Diagnosedaten des Videotools", log.ReadToEnd());
+                    Assert.StartsWith("Diagnosedaten von com.mivenia.video.dialogs", log.ReadToEnd());
             }
         }
 
