@@ -169,7 +169,8 @@ namespace com.mivenia.stubs.services
         private string Answer(XmlElement call)
         {
             var files = ReadIndex();
-            var args = call.ChildNodes.OfType<XmlElement>().Select(e => e.InnerText).ToArray();
+            var parts = call.ChildNodes.OfType<XmlElement>().ToArray();
+            var args = parts.Select(e => e.InnerText).ToArray();
             switch (call.LocalName)
             {
                 case "GetVersions":
@@ -187,8 +188,8 @@ namespace com.mivenia.stubs.services
                     WriteIndex(files);
                     return null;
                 case "UploadFile":
-                    // (dateiName, data, description, attributes, author); the data
-                    // arrives as Globals.ZipFile made it: a zip holding SD.csv.
+                    // (dateiName, data, description, attributes, author); the data arrives as
+                    // Globals.ZipFile made it: a zip holding SD.csv.
                     var fileName = Path.GetFileName(args[0]);
                     using (var zip = new ZipArchive(new MemoryStream(Convert.FromBase64String(args[1]))))
                     using (var sd = zip.GetEntry("SD.csv").Open())
@@ -211,8 +212,7 @@ namespace com.mivenia.stubs.services
                     var debug = Directory.CreateDirectory(Path.Combine(_folder, "debug")).FullName;
                     var number = Directory.GetFiles(debug, "*.zip").Length + 1;
                     File.WriteAllBytes(Path.Combine(debug, number + ".zip"), Convert.FromBase64String(args[0]));
-                    File.WriteAllText(Path.Combine(debug, number + ".xml"),
-                        call.ChildNodes.OfType<XmlElement>().ElementAt(1).OuterXml, new UTF8Encoding(false));
+                    File.WriteAllText(Path.Combine(debug, number + ".xml"), parts[1].OuterXml, new UTF8Encoding(false));
                     return null;
                 default:
                     throw new NotSupportedException("Unbekannte Operation: " + call.LocalName);
