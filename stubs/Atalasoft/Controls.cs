@@ -73,6 +73,7 @@ namespace Atalasoft.Imaging.Drawing
             using (Graphics g = Graphics.FromImage(_image.Bitmap))
             using (Brush brush = new SolidBrush(fill.Color))
             using (Brush outlineBrush = new SolidBrush(outline.Color))
+            using (Font f = ByName(font))
             {
                 g.TextRenderingHint = FontQuality == FontQuality.Default ? TextRenderingHint.SystemDefault : TextRenderingHint.AntiAlias;
                 g.SmoothingMode = SmoothingLevel > 0 ? SmoothingMode.AntiAlias : SmoothingMode.None;
@@ -82,9 +83,9 @@ namespace Atalasoft.Imaging.Drawing
                 {
                     for (int dx = -1; dx <= 1; dx++)
                         for (int dy = -1; dy <= 1; dy++)
-                            g.DrawString(text, font, outlineBrush, dx, dy);
+                            g.DrawString(text, f, outlineBrush, dx, dy);
                 }
-                g.DrawString(text, font, brush, 0, 0);
+                g.DrawString(text, f, brush, 0, 0);
             }
         }
 
@@ -92,9 +93,16 @@ namespace Atalasoft.Imaging.Drawing
         {
             using (Bitmap b = new Bitmap(1, 1))
             using (Graphics g = Graphics.FromImage(b))
+            using (Font f = ByName(font))
             {
-                return g.MeasureString(text, font);
+                return g.MeasureString(text, f);
             }
+        }
+
+        // libgdiplus cannot measure or draw with fonts of a PrivateFontCollection: the font goes by its family name.
+        private static Font ByName(Font font)
+        {
+            return new Font(font.FontFamily.Name, font.Size, font.Style, font.Unit);
         }
     }
 }

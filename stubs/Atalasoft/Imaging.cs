@@ -54,14 +54,16 @@ namespace Atalasoft.Imaging
 
         public int CountColors()
         {
-            using (Bitmap b = Bitmap.Clone(new Rectangle(0, 0, Width, Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            BitmapData bd = Bitmap.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            HashSet<int> colors = new HashSet<int>();
+            int[] row = new int[Width];
+            for (int y = 0; y < Height; y++)
             {
-                BitmapData bd = b.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly, b.PixelFormat);
-                int[] px = new int[Width * Height];
-                System.Runtime.InteropServices.Marshal.Copy(bd.Scan0, px, 0, px.Length);
-                b.UnlockBits(bd);
-                return new HashSet<int>(px).Count;
+                System.Runtime.InteropServices.Marshal.Copy(bd.Scan0 + y * bd.Stride, row, 0, Width);
+                colors.UnionWith(row);
             }
+            Bitmap.UnlockBits(bd);
+            return colors.Count;
         }
 
         /// <summary>The embedded ICC profile (read with exiftool on first use), or null.</summary>

@@ -25,6 +25,7 @@ using com.mivenia.framework.common.logging;
 using com.mivenia.gfx.main;
 using com.mivenia.gfx.xmp;
 using com.mivenia.metadata;
+using com.mivenia.video.dialogs;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using Shell32;

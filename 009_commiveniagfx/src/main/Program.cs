@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 using com.mivenia.gfx.dialogs;
+using com.mivenia.video.dialogs;
 
 namespace com.mivenia.gfx.main
 {
