@@ -531,6 +531,8 @@ namespace com.mivenia.gfx.dialogs
 		{
 			using (LogManager.GetTracer(Logger))
 			{
+				// Mono raises Closing on Application.Exit as well (Windows does not): the planned shutdown passes.
+				if (_appIsShutDown) return;
 				if (MessageBox.Show(this,
 				                    "Der gfx-Kernel kann nur von mivenia geschlossen werden." +
 				                    Environment.NewLine + Environment.NewLine +
@@ -1039,10 +1041,10 @@ namespace com.mivenia.gfx.dialogs
 							    {
 							        Logger.Info("Beende den GFX Kernel planmäßig durch Beenden von mivenia.");
 							        External.CloseHandle(mHandle);
-							        Application.Exit();
 							        // After this flag is set, DiagnoseError no longer brings the
 							        // window back while the application exits.
 							        _appIsShutDown = true;
+							        Application.Exit();
 							    }
 							    else
 							    {
