@@ -23,6 +23,7 @@ namespace tests.Video
     public class VideoToolTests
     {
         private const long Second = 1000000;
+        private const string ShowTraceKey = @"HKEY_CURRENT_USER\Software\VB and VBA Program Settings\PictureDB\picdb";
 
         private static string Run(string tool, string args)
         {
@@ -266,9 +267,13 @@ namespace tests.Video
                 Assert.Equal("", Field<TextBox>(dlg, "txtFehler").Text);
 
                 var tracing = LogManager.IsTraceEnabled;
+                var showTrace = Microsoft.Win32.Registry.GetValue(ShowTraceKey, "ShowTrace", null);
                 Field<CheckBox>(dlg, "_chkTracing").Checked = !tracing;
                 Assert.Equal(!tracing, LogManager.IsTraceEnabled);
                 Field<CheckBox>(dlg, "_chkTracing").Checked = tracing;
+                if (showTrace == null)
+                    using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(ShowTraceKey.Substring(18), true))
+                        key?.DeleteValue("ShowTrace", false);
 
                 Field<Label>(dlg, "_txtSelectedClass").Text = "tests.Video";
                 Field<ComboBox>(dlg, "_cbLevels").SelectedItem = "WARN";
