@@ -5,7 +5,8 @@ sends one request to \\.\mailslot\NAME and prints the answer that comes back on 
     mailslot_request.py [--slot NAME] 'zoom#/tmp/a.jpg#/tmp/a_small.jpg#800#0#'
 
 NAME is the kernel's start argument (default miveniaServer). A mailslot is a Unix datagram socket under MAILSLOT_DIR
-(default /tmp/mailslot), as stubs/kernel32/mailslot.c makes them; the text is UTF-8, the kernel's default encoding."""
+(default /tmp/mailslot), as stubs/kernel32/mailslot.c makes them; the text is UTF-8, the kernel's default encoding.
+It waits MAILSLOT_WAIT seconds (default 60) for the answer; a shutdown gets none while KeepAlive is on."""
 import os
 import socket
 import sys
@@ -23,7 +24,7 @@ s = socket.socket(socket.AF_UNIX, socket.SOCK_DGRAM)
 s.bind(back)
 try:
     s.sendto(args[0].encode("utf-8"), os.path.join(base, name))
-    s.settimeout(60)
+    s.settimeout(float(os.environ.get("MAILSLOT_WAIT", "60")))
     parts = []
     while True:
         try:
