@@ -18,13 +18,11 @@ namespace tests.Gfx
     /// The graphics kernel (weldaria) serving requests in its own worker loop on a mailslot of its own; the host's part
     /// is the README's example script. The images are made here: a JPEG with EXIF, IPTC and GPS, a TIFF, a PNG.
     /// </summary>
-    public class GfxKernelTests
+    public class GfxKernelTests : IClassFixture<GfxKernelTests.Kernel>
     {
         private static readonly string Dir = Path.Combine(Path.GetTempPath(), "gfxtests" + Process.GetCurrentProcess().Id) + "/";
         private static readonly string Slot = "gfxtest" + Process.GetCurrentProcess().Id;
         private static readonly string Script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../009_commiveniagfx/examples/mailslot_request.py"));
-        private static readonly object StartLock = new object();
-        private static DlgGfxMain _kernel;
 
         private static string Run(string file, string args, string wait = "60")
         {
@@ -52,12 +50,14 @@ namespace tests.Gfx
             }
         }
 
-        /// <summary>Starts the kernel once; the images are made first.</summary>
-        private static void Start()
+        /// <summary>Makes the images and starts the kernel as the program does: its window runs the message loop, and
+        /// its Load starts the worker loop. At the end only this window closes, the way a planned shutdown passes.</summary>
+        public class Kernel : IDisposable
         {
-            lock (StartLock)
+            private DlgGfxMain _kernel;
+
+            public Kernel()
             {
-                if (_kernel != null) return;
                 Directory.CreateDirectory(Dir);
                 Image("photo.jpg", ImageFormat.Jpeg, Color.Green);
                 Run("exiftool", "-q -overwrite_original -Make=Canon \"-Model=Canon EOS 5D\" -FNumber=2.8 -ExposureTime=0.004 -ISO=200 -FocalLength=50 -Flash#=16 " +
@@ -65,7 +65,6 @@ namespace tests.Gfx
                     "-IPTC:Keywords=Berg -IPTC:City=Berlin \"-IPTC:Caption-Abstract=Ein Test\" " + Dir + "photo.jpg");
                 Image("scan.tif", ImageFormat.Tiff, Color.Green);
                 Image("web.png", ImageFormat.Png, Color.White);
-                // as the program does: the window runs its message loop, and its Load starts the worker loop
                 Thread ui = new Thread(() =>
                 {
                     _kernel = new DlgGfxMain(Slot);
@@ -76,12 +75,21 @@ namespace tests.Gfx
                 while (_kernel == null || !_kernel.IsHandleCreated) Thread.Sleep(50);
                 Thread.Sleep(500);
             }
+
+            public void Dispose()
+            {
+                typeof(DlgGfxMain).GetField("_appIsShutDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_kernel, true);
+                _kernel.Invoke((MethodInvoker)_kernel.Close);
+            }
+        }
+
+        public GfxKernelTests(Kernel kernel)
+        {
         }
 
         /// <summary>Sends the request through the example script; the files named are copies made first.</summary>
         private static string Ask(string request, params string[] copies)
         {
-            Start();
             for (int i = 0; i < copies.Length; i += 2)
             {
                 File.Copy(Dir + copies[i], Dir + copies[i + 1], true);
@@ -267,7 +275,6 @@ namespace tests.Gfx
         [Fact]
         public void ShutdownUnderKeepAliveGetsNoAnswerAndTheKernelServesOn()
         {
-            Start();
             Setting("KeepAlive", "Ja");
             try
             {
