@@ -173,11 +173,16 @@ namespace tests.Gfx
         }
 
         [Fact]
-        public void RotateTurnsTheImageInPlaceAndKeepsItsExif()
+        public void RotateTurnsTheImageInPlaceAndKeepsItsExifButTheOrientation()
         {
-            Assert.Equal("FunctionCodeRotate done.", Ask("rotate#$turn.jpg#$turn.jpg#90#", "photo.jpg", "turn.jpg"));
+            // taken turned right ("Right Top"): turned by 90 degrees, the orientation tag goes
+            File.Copy(Dir + "photo.jpg", Dir + "turn.jpg", true);
+            Run("exiftool", "-q -overwrite_original -Orientation#=6 " + Dir + "turn.jpg");
+            Assert.Equal("FunctionCodeRotate done.", Ask("rotate#$turn.jpg#$turn.jpg#90#"));
             Assert.Equal(new Size(300, 400), SizeOf("turn.jpg"));
-            Assert.Equal("Canon EOS 5D", new ExifAnalyzer(Dir + "turn.jpg").GetTagByNameIgnoreCase("Model"));
+            ExifAnalyzer turned = new ExifAnalyzer(Dir + "turn.jpg");
+            Assert.Equal("Canon EOS 5D", turned.GetTagByNameIgnoreCase("Model"));
+            Assert.Equal("", turned.GetTagByNameIgnoreCase("Orientation"));
         }
 
         [Fact]

@@ -2684,7 +2684,7 @@ namespace com.mivenia.gfx.dialogs
 								{
 									newExif.Add(tag);
 								}
-								else
+								else if (!eraseOrientation)
 								{
 									newExif.Add(tag);
 								}
