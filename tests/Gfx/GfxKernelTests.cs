@@ -80,6 +80,8 @@ namespace tests.Gfx
             {
                 typeof(DlgGfxMain).GetField("_appIsShutDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_kernel, true);
                 _kernel.Invoke((MethodInvoker)_kernel.Close);
+                Directory.Delete(Dir, true);
+                File.Delete("/tmp/mailslot/" + Slot);
             }
         }
 
