@@ -117,10 +117,11 @@ namespace tests.Services
         private static com.mivenia.video.dialogs.DlgDiagnose VideoDiagnose(string serverUrl) =>
             Diagnose(new com.mivenia.video.dialogs.DlgDiagnose(), serverUrl);
 
-        /// <summary>lorneRa's window, online, its query service on the stand-in.</summary>
+        /// <summary>lorneRa's window, online, its query service on the stand-in (the splash closes as after Load).</summary>
         private static DlgQuery Query(string serverUrl)
         {
             var dlg = new DlgQuery();
+            Field<Form>(dlg, "_splashDialog").Close();
             PointAt(dlg, "_webservice", serverUrl + "lorneRa/LorneRa.asmx");
             Field<NetworkConnectionAvailability>(dlg, "_networkConnectionAvailability").IsOnline = true;
             return dlg;
