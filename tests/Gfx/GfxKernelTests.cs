@@ -244,6 +244,27 @@ namespace tests.Gfx
         }
 
         [Fact]
+        public void GetIptcDataWithoutIptcTakesTheXmpFields()
+        {
+            File.Copy(Dir + "photo.jpg", Dir + "xmp.jpg", true);
+            Run("exiftool", "-q -overwrite_original -IPTC:all= \"-XMP-dc:Description=Am See\" -XMP-dc:Subject=Berg -XMP-dc:Subject=See " +
+                "-XMP-dc:Creator=Max,Muster -XMP-photoshop:City=Bonn " + Dir + "xmp.jpg");
+            Assert.Equal(string.Join("#", "Am See", "Max,Muster", "", "", "Berg,See", "", "", "", "", "", "", "", "Bonn", "", "", "", "", "") + "#",
+                Ask("getIPTCData#$xmp.jpg#"));
+        }
+
+        [Fact]
+        public void GetIptcDataWithoutIptcAndXmpTakesTheShellProperties()
+        {
+            File.Copy(Dir + "photo.jpg", Dir + "shell.jpg", true);
+            Run("exiftool", "-q -overwrite_original -IPTC:all= -XMP:all= -XPTitle=Titel -XPSubject=Thema \"-XPAuthor=Erika Muster\" " +
+                "\"-XPKeywords=Baum;Wald\" -XPComment=Notiz " + Dir + "shell.jpg");
+            // the author becomes "first,last name", the subject serves as caption and object name
+            Assert.Equal(string.Join("#", "Thema", "Erika,Muster", "Titel", "Notiz", "Baum,Wald", "", "Erika,Muster", "", "", "", "Thema", "", "", "", "", "", "", "") + "#",
+                Ask("getIPTCData#$shell.jpg#"));
+        }
+
+        [Fact]
         public void GetIptcDataRefusesAReplyOverFiveThousandCharacters()
         {
             File.Copy(Dir + "photo.jpg", Dir + "many.jpg", true);
