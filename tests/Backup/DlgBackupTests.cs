@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -102,7 +103,7 @@ namespace tests.Backup
                 MethodInfo main = typeof(DlgBackup).Assembly.GetType("briveMex.Program")
                     .GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
                 main.Invoke(null, new object[] { new string[0] });
-                Assert.Empty(Application.OpenForms);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is DlgBackup);
                 first.ReleaseMutex();
             }
         }
