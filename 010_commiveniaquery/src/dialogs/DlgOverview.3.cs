@@ -55,9 +55,8 @@ namespace com.mivenia.query.dialogs
                 }
                 else
                 {
-                    // Selects the first real term. If the top list is empty, only index 0 exists
-                    // and this throws.
-                    toolStripComboBoxFavoriten.SelectedIndex = 1;
+                    // Selects the first real term, or the empty entry when the top list is empty.
+                    toolStripComboBoxFavoriten.SelectedIndex = toolStripComboBoxFavoriten.Items.Count > 1 ? 1 : 0;
                 }
             }
             // True only if the term is in the top list; setting SelectedIndex to it has already
@@ -102,7 +101,7 @@ namespace com.mivenia.query.dialogs
                 }
                 else
                 {
-                    toolStripComboBoxFavoriten.SelectedIndex = 1;
+                    toolStripComboBoxFavoriten.SelectedIndex = toolStripComboBoxFavoriten.Items.Count > 1 ? 1 : 0;
                 }
             }
             return match > 0;

@@ -78,7 +78,12 @@ namespace com.mivenia.query.dialogs
         {
             ToolStripButton B(string text, EventHandler click) => new ToolStripButton(text, null, click) { DisplayStyle = ToolStripItemDisplayStyle.Text };
             ToolStripMenuItem M(string text, EventHandler click) => new ToolStripMenuItem(text, null, click);
-            ToolStrip S(params ToolStripItem[] items) => new ToolStrip(items) { Dock = DockStyle.None, GripStyle = ToolStripGripStyle.Hidden };
+            ToolStrip S(params ToolStripItem[] items)
+            {
+                var strip = new ToolStrip { Dock = DockStyle.None, GripStyle = ToolStripGripStyle.Hidden };
+                strip.Items.AddRange(items);
+                return strip;
+            }
             Label L(string text) => new Label { Text = text, AutoSize = true };
             SuspendLayout();
 
