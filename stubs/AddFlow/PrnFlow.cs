@@ -27,6 +27,7 @@ namespace Lassalle.PrnFlow
 
         public void PageSetup()
         {
+            if (!HasPrinter()) return;
             using (var dialog = new PageSetupDialog { Document = _document })
                 dialog.ShowDialog();
         }
@@ -34,6 +35,7 @@ namespace Lassalle.PrnFlow
         public void Preview(AddFlow flow)
         {
             _flow = flow;
+            if (!HasPrinter()) return;
             using (var dialog = new PrintPreviewDialog { Document = _document })
                 dialog.ShowDialog();
         }
@@ -41,7 +43,15 @@ namespace Lassalle.PrnFlow
         public void Print(AddFlow flow)
         {
             _flow = flow;
-            _document.Print();
+            if (HasPrinter()) _document.Print();
+        }
+
+        /// <summary>Without a printer System.Drawing.Printing lays out no page (under Mono: a CUPS printer); says so.</summary>
+        private bool HasPrinter()
+        {
+            if (_document.PrinterSettings.IsValid) return true;
+            MessageBox.Show("Es ist kein Drucker eingerichtet.", "Drucken", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return false;
         }
 
         private void PrintPage(object sender, PrintPageEventArgs e)
