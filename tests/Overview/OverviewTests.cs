@@ -185,7 +185,7 @@ namespace tests.Overview
         [Fact]
         public void Refresh_DropsTheExpansion_ClearEmptiesTheGraph()
         {
-            Registry.CurrentUser.OpenSubKey(Key, true).SetValue("UebersichtStufe1", "2");
+            Registry.SetValue(@"HKEY_CURRENT_USER\" + Key, "UebersichtStufe1", "2");
             Start("admin");
             Show("Orte", "Rom");
             Press(N("Urlaub"), MouseButtons.Right);
