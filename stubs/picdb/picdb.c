@@ -2,7 +2,7 @@
    pictures with keywords, categories, places and persons (terms as trees with synonyms), the marks of each user,
    runs the SQL the callers build and checks rights. The data lies in a SQLite file: $PICDB_DATABASE, else
    picdb.sqlite beside this library, created from picdb-schema.sql and picdb-sample.sql (beside it) when missing.
-   Lists go back '~'-separated; 0 means success. Term types: 1 Schlagwort, 2 Kategorie, 3 Ort, 4 Person. */
+   List entries each end in '~'; 0 means success. Term types: 1 Schlagwort, 2 Kategorie, 3 Ort, 4 Person. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <sqlite3.h>
@@ -81,14 +81,16 @@ static long long one(const char *sql, const char *fmt, ...)
 	return r;
 }
 
-/* rows joined by '~', columns by '#' */
+/* each row ends in '~' (the callers skip the empty entry after the last one), columns joined by '#' */
 static int liste(char **out, sqlite3_stmt *st)
 {
 	size_t len;
 	FILE *f = open_memstream(out, &len);
-	for (int r = 0; st && sqlite3_step(st) == SQLITE_ROW; r++)
+	while (st && sqlite3_step(st) == SQLITE_ROW) {
 		for (int c = 0; c < sqlite3_column_count(st); c++)
-			fprintf(f, "%s%s", c ? "#" : r ? "~" : "", (const char *)sqlite3_column_text(st, c) ?: "");
+			fprintf(f, "%s%s", c ? "#" : "", (const char *)sqlite3_column_text(st, c) ?: "");
+		fputc('~', f);
+	}
 	fclose(f);
 	sqlite3_finalize(st);
 	return !st;

@@ -69,7 +69,9 @@ namespace com.mivenia.framework.common.logging
 
             try {
                 // Tracing stays off unless the registry value reads "ja" in any letter case; a
-                // missing or empty value leaves it off.
+                // missing or empty value leaves it off. Switching it off here must not overwrite
+                // the stored value of an earlier read before it is read again.
+                _tracingInRegistryFound = false;
                 IsTraceEnabled = false;
                 using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(MiveniaRegistryKey, true)) {
                    if (registryKey != null) {

@@ -836,6 +836,42 @@ namespace com.mivenia.query.dialogs
             }
         }
 
+        // Nodes and MiveniaNodes stand in DlgOverview.cs too; that copy is built.
+#if false
+        /// <summary>
+        /// Iterator über alle Knoten der Zeichenfläche.
+        /// </summary>
+        private IEnumerable<Node> Nodes
+        {
+            get
+            {
+                // Only Node items are returned, so links and other canvas items are skipped. The
+                // result is built lazily on each enumeration.
+                foreach (Item item in _canvas.Items)
+                {
+                    if (item is Node)
+                    {
+                        yield return item as Node;
+                    }
+                }
+            }
+        }
+
+        private IEnumerable<MiveniaNode> MiveniaNodes
+        {
+            get
+            {
+                foreach (Node node in Nodes)
+                {
+                    if (node is MiveniaNode)
+                    {
+                        yield return node as MiveniaNode;
+                    }
+                }
+            }
+        }
+
+#endif
         /// <summary>
         /// Prüft, ob eine Netzwerkverbindung besteht.
         /// </summary>
