@@ -384,6 +384,7 @@ namespace briveMex
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Über mivenia Backup";
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DlgAboutBox_KeyDown);
             this._layoutPanel.ResumeLayout(false);
             this._layoutPanel.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
