@@ -11,7 +11,7 @@ using com.mivenia.query.common;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
-using com.mivenia.query.debugservice;
+using com.mivenia.video.debugservice;
 using com.mivenia.query.tools;
 using com.mivenia.video.tools;
 using ICSharpCode.SharpZipLib.Zip;
