@@ -258,13 +258,8 @@ namespace com.mivenia.minoVan
         {
             _countCorrect = _countWrong = _countWrongCase = 0;
             _fileWithoutExtension = file;
-            // Location is a file-system path on every platform (CodeBase is a URI whose "file:"
-            // prefix differs between Windows and Mono).
+            // Location is a file-system path on every platform, so no URI prefix has to be cut off.
             string wakedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            if (wakedir.StartsWith("file:\\")) // dirty, aber geht
-            {
-                wakedir = wakedir.Substring(6);
-            }
             // All dictionary files sit in the "dict" subfolder next to the assembly and share the
             // base name, with endings .a, .d, .t and the optional user file .u.
             wakedir += "\\dict\\";

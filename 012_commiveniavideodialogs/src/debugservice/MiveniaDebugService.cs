@@ -8,7 +8,7 @@ namespace com.mivenia.video.debugservice
 {
     /// <summary>
     /// SOAP client of the mivenia debug service (takes the zipped diagnose data). The address comes from
-    /// the program's App.config (elbeLio.exe.config), appSettings "miveniaDebugServiceUrl".
+    /// the program's App.config (elbeLio, lorneRa and weldaria each), appSettings "miveniaDebugServiceUrl".
     /// </summary>
     [WebServiceBinding(Name = "MiveniaDebugServiceSoap", Namespace = MiveniaDebugService.Ns)]
     public class MiveniaDebugService : SoapHttpClientProtocol
