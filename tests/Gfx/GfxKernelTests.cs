@@ -54,7 +54,7 @@ namespace tests.Gfx
         /// its Load starts the worker loop. At the end only this window closes, the way a planned shutdown passes.</summary>
         public class Kernel : IDisposable
         {
-            private DlgGfxMain _kernel;
+            internal static DlgGfxMain Window;
 
             public Kernel()
             {
@@ -67,19 +67,19 @@ namespace tests.Gfx
                 Image("web.png", ImageFormat.Png, Color.White);
                 Thread ui = new Thread(() =>
                 {
-                    _kernel = new DlgGfxMain(Slot);
-                    Application.Run(_kernel);
+                    Window = new DlgGfxMain(Slot);
+                    Application.Run(Window);
                 }) { IsBackground = true };
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
-                while (_kernel == null || !_kernel.IsHandleCreated) Thread.Sleep(50);
+                while (Window == null || !Window.IsHandleCreated) Thread.Sleep(50);
                 Thread.Sleep(500);
             }
 
             public void Dispose()
             {
-                typeof(DlgGfxMain).GetField("_appIsShutDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_kernel, true);
-                _kernel.Invoke((MethodInvoker)_kernel.Close);
+                typeof(DlgGfxMain).GetField("_appIsShutDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Window, true);
+                Window.Invoke((MethodInvoker)Window.Close);
                 Directory.Delete(Dir, true);
                 File.Delete("/tmp/mailslot/" + Slot);
             }
@@ -99,8 +99,13 @@ namespace tests.Gfx
             return Run("python3", Script + " --slot " + Slot + " \"" + request.Replace("$", Dir) + "\"");
         }
 
+        /// <summary>Waits until the window has done what the last request handed it (it stores the EXIF mode), so
+        /// that the test's own registry access does not meet the window's: Mono's registry loses values then.</summary>
+        private static void Idle() => Kernel.Window.Invoke((MethodInvoker)delegate { });
+
         private static void Setting(string name, string value)
         {
+            Idle();
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\VB and VBA Program Settings\PictureDB\picdb"))
             {
                 if (value == null) key.DeleteValue(name, false);
@@ -113,6 +118,7 @@ namespace tests.Gfx
         {
             Setting("GeoDatenPruefen", geoDataChecked);
             Ask("getImageHasGPSData#$web.png#");
+            Idle();
         }
 
         private static Size SizeOf(string name)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -144,14 +145,41 @@ namespace tests.Services
             grid.CurrentCell = grid.Rows[row].Cells[0];
         }
 
-        /// <summary>Lets the window's background work (download, unzip) finish.</summary>
-        private static void Pump(Func<bool> done)
+        /// <summary>Starts the window's background work (download, unzip) and lets it finish on this thread, as the
+        /// program's message loop does. Under Mono every WinForms context posts to the thread that made the first
+        /// control of the process, here perhaps another test's; so the workers report to a queue this loop empties.</summary>
+        private static void Pump(Action start, Func<bool> done)
         {
-            for (var i = 0; i < 200 && !done(); i++)
+            var previous = SynchronizationContext.Current;
+            var posts = new ConcurrentQueue<Action>();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new QueueContext(posts));
+            try
             {
-                Application.DoEvents();
-                Thread.Sleep(50);
+                start();
+                for (var i = 0; i < 200 && !done(); i++)
+                {
+                    Application.DoEvents();
+                    while (posts.TryDequeue(out var post)) post();
+                    Thread.Sleep(50);
+                }
             }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+            }
+        }
+
+        private sealed class QueueContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Action> _posts;
+
+            public QueueContext(ConcurrentQueue<Action> posts) => _posts = posts;
+
+            public override void Post(SendOrPostCallback d, object state) => _posts.Enqueue(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         [Fact]
@@ -208,8 +236,7 @@ namespace tests.Services
                 Select(dlg, 1);
                 var statements = Field<ComboBox>(dlg, "_cbStatements");
 
-                Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty);
-                Pump(() => statements.Items.Count > 0);
+                Pump(() => Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty), () => statements.Items.Count > 0);
 
                 Assert.Equal(new object[] { "Bilder einer Person", "Bilder einer Person mit Schlagwort" }, statements.Items.Cast<object>());
                 Assert.Contains("<Downloads>4</Downloads>", File.ReadAllText(Path.Combine(server.Folder, "queryfiles.xml")));
@@ -228,8 +255,7 @@ namespace tests.Services
                 File.Delete(Path.Combine(server.Folder, "Personen.pql"));
                 Select(dlg, 1);
 
-                Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty);
-                Pump(() => dialogs.Titles.Count > 0);
+                Pump(() => Call(dlg, "BtnAbfrageEinlesenClick", dlg, EventArgs.Empty), () => dialogs.Titles.Count > 0);
 
                 Assert.Equal(new[] { "" }, dialogs.Titles); // "Download abgebrochen."
                 Assert.Empty(Field<ComboBox>(dlg, "_cbStatements").Items);

@@ -88,6 +88,9 @@ namespace com.mivenia.gfx.dialogs
 		private const string MiveniaRegistryKey = "Software\\VB and VBA Program Settings\\PictureDB\\picdb";
 		private const string MiveniaFastExifSetting = "GeoDatenPruefen";
 	    private const string MiveniaKeepAliveSetting = "KeepAlive";
+		// The worker reads these settings while the window writes them. Mono's registry loses values
+		// when two threads open the same key at once, so each access holds this lock.
+		private static readonly object RegistryLock = new object();
 
 		/// <summary>
 		/// MailSlotWriteMessage refuses replies longer than this many characters. DoGetIptcData
@@ -433,6 +436,7 @@ namespace com.mivenia.gfx.dialogs
 			{
 				try
 				{
+					lock (RegistryLock)
 					using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(MiveniaRegistryKey, true))
 					{
 						if (key != null)
@@ -475,6 +479,7 @@ namespace com.mivenia.gfx.dialogs
             {
                 try
                 {
+                    lock (RegistryLock)
                     using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(MiveniaRegistryKey, true))
                     {
                         if (key != null)
@@ -4720,6 +4725,7 @@ namespace com.mivenia.gfx.dialogs
 				btnNoSpeed.Visible = b;
 				try
 				{
+					lock (RegistryLock)
 					using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(MiveniaRegistryKey, true))
 					{
 						if (key != null)
