@@ -72,8 +72,7 @@ namespace tests.Gfx
                 }) { IsBackground = true };
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
-                while (Window == null || !Window.IsHandleCreated) Thread.Sleep(50);
-                Thread.Sleep(500);
+                while (Window == null || !Window.IsHandleCreated || !File.Exists("/tmp/mailslot/" + Slot)) Thread.Sleep(50);
             }
 
             public void Dispose()
