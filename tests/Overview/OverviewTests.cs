@@ -130,6 +130,17 @@ namespace tests.Overview
         }
 
         [Fact]
+        public void TopBegriffe_OffersTheFourLists_AndDrawsFromTheChosenOne()
+        {
+            var button = F<ToolStripDropDownButton>("toolStripDropDownButtonBegriffe");
+            button.ShowDropDown();
+            var items = button.DropDownItems.Cast<ToolStripItem>().ToList();
+            Assert.Equal(new[] { "Schlagworte", "Orte", "Kategorien", "Personen" }, items.Select(i => i.Text));
+            items[1].PerformClick();
+            Assert.Equal("Deutschland", Root.Text);
+        }
+
+        [Fact]
         public void Graph_ShowsTheRelatedTermsOfTheChosenTerm()
         {
             Show("Orte", "Rom");

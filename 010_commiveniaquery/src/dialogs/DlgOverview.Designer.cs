@@ -88,11 +88,12 @@ namespace com.mivenia.query.dialogs
             SuspendLayout();
 
             // Grafik: Werkzeugleisten über der Zeichenfläche, rechts die Einstellungen
-            toolStripDropDownButtonBegriffe = new ToolStripDropDownButton("Top-Begriffe", null,
+            toolStripDropDownButtonBegriffe = new ToolStripDropDownButton("Top-Begriffe");
+            toolStripDropDownButtonBegriffe.DropDownItems.AddRange(new ToolStripItem[] {
                 schlagworteToolStripMenuItemSchlagworte = M("Schlagworte", SchlagworteToolStripMenuItemSchlagworteClick1),
                 orteToolStripMenuItemOrte = M("Orte", OrteToolStripMenuItemOrteClick1),
                 kategorienToolStripMenuItemKategorien = M("Kategorien", KategorienToolStripMenuItemKategorienClick1),
-                personenToolStripMenuItemPersonen = M("Personen", PersonenToolStripMenuItemPersonenClick1));
+                personenToolStripMenuItemPersonen = M("Personen", PersonenToolStripMenuItemPersonenClick1) });
             toolStripComboBoxFavoriten = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 250 };
             toolStrip1 = S(toolStripDropDownButtonBegriffe, toolStripComboBoxFavoriten);
             toolStrip2 = S(toolStripButtonAddSchlagwort = B("Schlagwort", ToolStripButtonAddSchlagwortClick),
