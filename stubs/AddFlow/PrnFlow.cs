@@ -43,7 +43,10 @@ namespace Lassalle.PrnFlow
         public void Print(AddFlow flow)
         {
             _flow = flow;
-            if (HasPrinter()) _document.Print();
+            if (!HasPrinter()) return;
+            // Mono's preview leaves its PreviewPrintController on the document
+            _document.PrintController = new StandardPrintController();
+            _document.Print();
         }
 
         /// <summary>Without a printer System.Drawing.Printing lays out no page (under Mono: a CUPS printer); says so.</summary>
