@@ -57,10 +57,12 @@ namespace Atalasoft.Imaging.Drawing
         public Canvas(AtalaImage image)
         {
             _image = image;
-            // System.Drawing cannot draw on indexed bitmaps.
+            // System.Drawing cannot draw on indexed bitmaps, and libgdiplus's Clone into 32 bpp stays indexed: drawn anew.
             if ((image.Bitmap.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
             {
-                image.Bitmap = image.Bitmap.Clone(new Rectangle(0, 0, image.Width, image.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                Bitmap argb = new Bitmap(image.Width, image.Height);
+                using (Graphics g = Graphics.FromImage(argb)) g.DrawImage(image.Bitmap, 0, 0, image.Width, image.Height);
+                image.Bitmap = argb;
             }
         }
 

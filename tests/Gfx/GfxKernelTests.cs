@@ -213,6 +213,16 @@ namespace tests.Gfx
         }
 
         [Fact]
+        public void AnnotateDrawsOnAPaletteImage()
+        {
+            Image("palette.gif", ImageFormat.Gif, Color.White);
+            string font = Directory.GetFiles("/usr/share/fonts", "DejaVuSans.ttf", SearchOption.AllDirectories).Concat(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories)).First();
+            Assert.Equal("OK#", Ask("annotate#$palette.gif#$palette_signed.gif#mivenia#" + font + "#50#0#0#1#0#0#1#9##", "palette.gif", "palette_signed.gif"));
+            using (Bitmap b = new Bitmap(Dir + "palette_signed.gif"))
+                Assert.Contains(Enumerable.Range(266, 134).SelectMany(x => Enumerable.Range(200, 100).Select(y => b.GetPixel(x, y))), c => c.R > 200 && c.G < 80 && c.B < 80);
+        }
+
+        [Fact]
         public void ConvertTifWritesAJpegBesideTheName()
         {
             Assert.Equal("OK#", Ask("convertTIF#$scan.tif#$#"));
