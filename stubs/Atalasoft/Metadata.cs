@@ -104,8 +104,8 @@ namespace Atalasoft.Imaging.Metadata
     /// <summary>IPTC datasets; adding one with the section, id and index of a present one replaces it.</summary>
     public class IptcCollection : Collection<IptcTag>
     {
-        // IPTC text is kept in the single-byte code page of the original platform (Latin-1 here).
-        internal static readonly Encoding Text = Encoding.GetEncoding(28591);
+        // IPTC text is in the character set that dataset 1:90 declares: UTF-8 for ESC % G, else Latin-1.
+        internal Encoding Text => LookupTag(1, 90, 0)?.Data == "\u001B%G" ? Encoding.UTF8 : Encoding.GetEncoding(28591);
 
         protected override void InsertItem(int index, IptcTag item)
         {
@@ -144,7 +144,7 @@ namespace Atalasoft.Imaging.Metadata
             {
                 int section = b[p + 1], id = b[p + 2], len = b[p + 3] << 8 | b[p + 4];
                 int index = col.Count(t => t.Section == section && t.ID == id);
-                col.Add(new IptcTag(section, id, index, IptcCollection.Text.GetString(b, p + 5, Math.Min(len, b.Length - p - 5))));
+                col.Add(new IptcTag(section, id, index, col.Text.GetString(b, p + 5, Math.Min(len, b.Length - p - 5))));
                 p += 5 + len;
             }
             return col;
