@@ -1733,7 +1733,7 @@ namespace com.mivenia.video
                     StartLoop();
                     while (_videoConverter.AVPrope.Decode(-1))
                     {
-                        if ((CurrentPositionInMicroSeconds < desirePts && desirePts < DurationInMicroSeconds) || IncLoop())
+                        if ((CurrentPositionInMicroSeconds >= desirePts && desirePts < DurationInMicroSeconds) || IncLoop())
                             break;
                     }
                     // The position is stored so later calls take the shortcut above.
@@ -1899,7 +1899,7 @@ namespace com.mivenia.video
                         StartLoop();
                         while (_videoConverter.AVPrope.Decode(-1))
                         {
-                            if ((CurrentPositionInMicroSeconds < desirePts && desirePts < DurationInMicroSeconds) || IncLoop())
+                            if ((CurrentPositionInMicroSeconds >= desirePts && desirePts < DurationInMicroSeconds) || IncLoop())
                                 break;
                         }
                         SafeDeleteCurrentVideoScreenshot();

@@ -125,7 +125,7 @@ namespace tests.Video
             Assert.True(vc.DecodeFirst());
             Assert.Equal(0, vc.CurrentPositionInMicroSeconds);
             Assert.True(vc.DecodeFrame(2100000));
-            Assert.Equal("00:00:02:000", vc.CurrentPosition);
+            Assert.Equal("00:00:02:120", vc.CurrentPosition);
             Assert.True(vc.DecodePrevious());
             Assert.Equal(1960000, vc.CurrentPositionInMicroSeconds);
         }
