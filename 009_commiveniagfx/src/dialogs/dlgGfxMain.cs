@@ -3087,7 +3087,7 @@ namespace com.mivenia.gfx.dialogs
 				{
 					OpenImage(fileIn);
 					TransformImage(fileOut, new RotateCommand(dx));
-					RotateExifData(fileIn, dx);
+					RotateExifData(fileOut, dx);
 					reply = "FunctionCodeRotate done.";
 				}
 				catch (Exception exc)
