@@ -280,7 +280,8 @@ namespace tests.Services
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             var file = Path.Combine(folder, "Veroeffentlicht.pql");
-            File.WriteAllText(file, "Bilder mit Schlagwort;select BildID from SCHLAGWORT where BildID = SCHLAGWORT.bild;Alle Bilder mit Schlagwort\n");
+            File.WriteAllText(file, "Bilder mit Schlagwort;select BildID from SCHLAGWORT where BildID = SCHLAGWORT.bild;Alle Bilder mit Schlagwort\n" +
+                                    "Dackel;select BildID from SCHLAGWORT where BildID = SCHLAGWORT.bild and SCHLAGWORT.name = 'Dackel';~Bilder mit Dackel\n");
             using (var server = new StandIn())
             using (var dlg = Query(server.Url))
             using (var dialogs = new Dialogs())
@@ -294,7 +295,9 @@ namespace tests.Services
 
                 Assert.Equal(new[] { "mivenia Query-Server" }, dialogs.Titles);
                 Assert.Contains("Veroeffentlicht.pql", Listed(dlg));
-                Assert.StartsWith("Bilder mit Schlagwort;", File.ReadAllText(Path.Combine(server.Folder, "Veroeffentlicht.pql")));
+                var published = File.ReadAllText(Path.Combine(server.Folder, "Veroeffentlicht.pql"));
+                Assert.StartsWith("Bilder mit Schlagwort;", published);
+                Assert.Contains(";~Bilder mit Dackel", published);
             }
             Directory.Delete(folder, true);
         }

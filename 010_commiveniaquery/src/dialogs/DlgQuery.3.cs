@@ -481,7 +481,7 @@ namespace com.mivenia.query.dialogs
 					{
 						foreach (String description in _mapSqlStatements.Keys)
 						{
-							var statement = description + @";" + FlatString(_mapSqlStatements[description]) + @";" + FlatString(_mapDescriptions[description]);
+							var statement = description + @";" + FlatString(_mapSqlStatements[description]) + @";" + (_mapFlagBildsuche[description] ? "~" : "") + FlatString(_mapDescriptions[description]);
 							output.WriteLine(statement);
 						}
 						return true;
