@@ -47,6 +47,15 @@ namespace tests.Framework
         }
 
         [Fact]
+        public void InfoFormat_ShowsTheCallerAsInfoDoes()
+        {
+            Log.InfoFormat("format-{0}", "7f3"); int line = Line();
+
+            string entry = ReadLines(LogManager.DebugFile).Single(l => l.Contains("format-7f3"));
+            Assert.Contains("[tests.Framework.LogManagerTests.InfoFormat_ShowsTheCallerAsInfoDoes|LogManagerTests.cs:" + line + "]", entry);
+        }
+
+        [Fact]
         public void Warnings_AreCountedReportedSavedAndCleared()
         {
             int[] health = null;

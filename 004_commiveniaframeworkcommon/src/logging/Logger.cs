@@ -59,9 +59,9 @@ namespace com.mivenia.framework.common.logging
                 StackFrame stackFrame;
                 MethodBase callerMethodBase;
                 Boolean allowMore;
-                // With only one caller name, just that method and GetCallerLocation itself are
-                // skipped; the tracer path also skips the tracer constructor, Dispose and
-                // GetTracer.
+                // With only one caller name, just that method, its *Format variant and
+                // GetCallerLocation itself are skipped; the tracer path also skips the tracer
+                // constructor, Dispose and GetTracer.
                 Boolean loggerCreateBypass = caller2 == null && caller3 == null && caller4 == null;
                 do
                 {
@@ -74,7 +74,7 @@ namespace com.mivenia.framework.common.logging
                         return false;
                     }
                     String source = String.Format("{0}.{1}", callerMethodBase.ReflectedType.FullName, callerMethodBase.Name);
-                    allowMore = loggerCreateBypass ? (source == caller || source == LocalMethodGetcallerlocation) : (source == caller || source == caller2 || source == caller3 || source == caller4 || source == LocalMethodGetcallerlocation);
+                    allowMore = loggerCreateBypass ? (source == caller || source == caller + "Format" || source == LocalMethodGetcallerlocation) : (source == caller || source == caller2 || source == caller3 || source == caller4 || source == LocalMethodGetcallerlocation);
                 }
                 while (allowMore);
 
