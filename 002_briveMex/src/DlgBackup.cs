@@ -122,6 +122,8 @@ namespace briveMex
             {
                 if (!_bAuthenticated)
                     throw new Exception("Kennung und Passwort des mivenia Admins benötigt.");
+                if (_txtBackupPath.Text.Trim().Length == 0)
+                    throw new Exception("Backup-Pfad benötigt.");
 
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia");
                 string miveniaPath = (string)key.GetValue("Programmverzeichnis");
