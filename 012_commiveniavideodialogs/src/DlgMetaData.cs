@@ -22,7 +22,5 @@ namespace com.mivenia.video.dialogs
             };
             Controls.Add(_txtMetaData);
         }
-
-        public string MetaData { get { return _txtMetaData.Text; } }
     }
 }

@@ -11,7 +11,7 @@ using Atalasoft.Imaging.ImageProcessing;
 
 namespace Atalasoft.Imaging.Drawing
 {
-    public enum FontQuality { Default, AntiAliased, ClearType }
+    public enum FontQuality { Default, AntiAliased }
 
     public abstract class Fill
     {
@@ -201,9 +201,9 @@ namespace Atalasoft.Imaging.ImageProcessing.Transforms
 
 namespace Atalasoft.Imaging.WinControls
 {
-    public enum AutoZoomMode { None, BestFit, BestFitShrinkOnly, FitToWidth, FitToHeight }
+    public enum AutoZoomMode { None, BestFit }
 
-    public enum ScrollBarVisibility { None, Standard, Always }
+    public enum ScrollBarVisibility { Standard }
 
     public class Magnifier
     {

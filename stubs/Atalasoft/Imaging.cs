@@ -142,7 +142,7 @@ namespace Atalasoft.Imaging
 
 namespace Atalasoft.Imaging.ColorManagement
 {
-    public enum ColorSpace { Gray = 0x47524159, Rgb = 0x52474220, Cmyk = 0x434D594B, Lab = 0x4C616220 }
+    public enum ColorSpace { }
 
     public class ColorProfile
     {

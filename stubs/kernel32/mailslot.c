@@ -57,11 +57,11 @@ static intptr_t to_handle(int fd)
 	return handle;
 }
 
-/* Per read handle of a mailslot (by descriptor number): its socket, the pipe end that feeds the handle, and the
-   length of the message last moved into the pipe. */
+/* Per read handle of a mailslot (by descriptor number): its socket, the pipe end that feeds the handle, the
+   length of the message last moved into the pipe, and the maximum message size and read timeout it was made with. */
 #define SLOTS 4096
 static int slot_socket[SLOTS], slot_feed[SLOTS];
-static intptr_t slot_chars[SLOTS];
+static intptr_t slot_chars[SLOTS], slot_max[SLOTS], slot_timeout[SLOTS];
 
 /* The socket address of a mailslot name; makes the folders on the way. */
 static int slot_address(const char *name, struct sockaddr_un *addr)
@@ -103,6 +103,8 @@ intptr_t CreateMailslot(const char *name, int maxMessageSize, int readTimeout, v
 	slot_socket[h] = s;
 	slot_feed[h] = p[1];
 	slot_chars[h] = 0;
+	slot_max[h] = maxMessageSize;
+	slot_timeout[h] = readTimeout;
 	return h;
 }
 
@@ -128,8 +130,8 @@ int GetMailslotInfo(intptr_t handle, intptr_t *maxMessageSize, intptr_t *nextSiz
 	int pending = 0;
 	if (handle < 0 || handle >= SLOTS || !slot_feed[handle] || ioctl((int)handle, FIONREAD, &pending) < 0)
 		return 0;
-	*maxMessageSize = 0;
-	*readTimeout = -1;
+	*maxMessageSize = slot_max[handle];
+	*readTimeout = slot_timeout[handle];
 	*nextSize = -1;
 	*messageCount = 0;
 	if (pending == 0) {
