@@ -15,8 +15,21 @@ namespace tests.Backup
     /// Drives DlgBackup as briveMex's Program does: new, Authenticate(logon, cryptedPW), SetNewBackupPath, then the
     /// buttons of the shown window.
     /// </summary>
-    public class DlgBackupTests : tests.Picdb.PicdbTest
+    public class DlgBackupTests : tests.Picdb.PicdbTest, IDisposable
     {
+        private readonly object _programmverzeichnis = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\mivenia", "Programmverzeichnis", null);
+
+        /// <summary>Mono keeps HKLM machine-wide: the mivenia folder goes back to what it was.</summary>
+        void IDisposable.Dispose()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\mivenia"))
+            {
+                if (_programmverzeichnis == null) key.DeleteValue("Programmverzeichnis", false);
+                else key.SetValue("Programmverzeichnis", _programmverzeichnis);
+            }
+            Dispose();
+        }
+
         static string Dir(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), "briveMexTest_" + name + "_" + Guid.NewGuid().ToString("N"));

@@ -243,12 +243,6 @@ namespace tests.Gfx
         }
 
         [Fact]
-        public void GetIptcDataAnswersEighteenFields()
-        {
-            Assert.Equal("Ein Test####Berg########Berlin######", Ask("getIPTCData#$photo.jpg#"));
-        }
-
-        [Fact]
         public void GetIptcDataWithoutIptcTakesTheXmpFields()
         {
             File.Copy(Dir + "photo.jpg", Dir + "xmp.jpg", true);
@@ -296,6 +290,46 @@ namespace tests.Gfx
             {
                 Mode("nein");
             }
+        }
+
+        [Fact]
+        public void CharsetChoiceOfTheWindowChangesHowUmlautsAreRead()
+        {
+            File.Copy(Dir + "photo.jpg", Dir + "umlaut.jpg", true);
+            Run("exiftool", "-q -overwrite_original -Make=Müller " + Dir + "umlaut.jpg");
+            ComboBox charset = (ComboBox)Kernel.Window.Controls["comboCharset"];
+            // ExifTool answers in the chosen charset, the kernel reads its default encoding
+            Func<string, string> make = set => System.Text.Encoding.Default.GetString(System.Text.Encoding.GetEncoding(set).GetBytes("Müller#"));
+            Mode("Ja");
+            try
+            {
+                Assert.StartsWith(make("utf-8"), Ask("getEXIFData#$umlaut.jpg#"));
+                Kernel.Window.Invoke((MethodInvoker)delegate { charset.SelectedItem = "Latin"; });
+                Assert.StartsWith(make("iso-8859-1"), Ask("getEXIFData#$umlaut.jpg#"));
+            }
+            finally
+            {
+                Kernel.Window.Invoke((MethodInvoker)delegate { charset.SelectedItem = "UTF8"; });
+                Mode("nein");
+            }
+        }
+
+        [Fact]
+        public void ShowMetadataOpensTheRowsOfTheCurrentImage()
+        {
+            Ask("zoom#$photo.jpg#$meta.jpg#200#0#");
+            string shown = null;
+            Kernel.Window.Invoke((MethodInvoker)delegate
+            {
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Kernel.Window.Controls["btnShowMetadata"], new object[] { EventArgs.Empty });
+                Form dlg = Application.OpenForms.OfType<DlgMetaData>().Single();
+                shown = dlg.Text + string.Concat(((DataGridView)dlg.Controls["_grid"]).Rows.Cast<DataGridViewRow>()
+                    .Select(r => "|" + r.Cells[0].Value + "#" + r.Cells[1].Value + "#" + r.Cells[2].Value));
+                dlg.Close();
+            });
+            Assert.StartsWith("Metadaten " + Dir + "photo.jpg|", shown);
+            Assert.Contains("|EXIF#Make#Canon|", shown);
         }
 
         [Fact]

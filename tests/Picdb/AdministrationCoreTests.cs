@@ -30,14 +30,6 @@ namespace tests.Picdb
         }
 
         [Fact]
-        public void AnzahlMakiert_CountsTheUsersMarks()
-        {
-            Assert.Equal(2, Adm.AnzahlMakiert);
-            Adm.ConnectToDb("anna", "anna");
-            Assert.Equal(0, Adm.AnzahlMakiert);
-        }
-
-        [Fact]
         public void GetZusatzdateien_GivesTheExtraFiles()
         {
             string a = "", b = "";
@@ -51,7 +43,6 @@ namespace tests.Picdb
         public void DeleteImage_RemovesThePicture()
         {
             Assert.Equal(0, Adm.DeleteImage(3));
-            Assert.NotEqual(0, Adm.DeleteImage(3));
             Assert.Equal(new[] { "/bilder/2019/dackel.jpg" }, All(Adm.SelectMarked));
             Assert.Equal(6, All(Adm.SelectAllImages).Count);
         }

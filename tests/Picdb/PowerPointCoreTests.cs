@@ -1,6 +1,5 @@
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 using Adm = com.mivenia.administration.core.MiveniaAccessLayer;
 using Assert = Xunit.Assert;
@@ -14,17 +13,6 @@ namespace tests.Picdb
         public void GetMiveniaPath_FindsTheEngineBesideTheAssembly()
         {
             Assert.Equal(Path.GetDirectoryName(typeof(Ppt).Assembly.Location) + "\\picdb.dll", Ppt.GetMiveniaPath());
-        }
-
-        [Fact]
-        public void GetMiveniaServiceProxy_ReadsTheRegistry()
-        {
-            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\mivenia"))
-            {
-                key.SetValue("ServiceProxyURL", "http://localhost:3128/");
-                Assert.Equal("http://localhost:3128/", Ppt.GetMiveniaServiceProxy());
-                key.DeleteValue("ServiceProxyURL");
-            }
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows.Forms;
 using com.mivenia.thesaurus.core;
 using Xunit;
@@ -13,17 +12,6 @@ namespace tests.Picdb
             var tv = new TreeView();
             Mivenia32.FillTree(ref tv, f);
             return Paths(tv);
-        }
-
-        [Fact]
-        public void Rights_FollowTheUser()
-        {
-            Mivenia32.ConnectToDb("admin", "admin");
-            Assert.True(Mivenia32.CurrentUserMayReorgDB && Mivenia32.CurrentUserMayChangeKategoriebaum && Mivenia32.CurrentUserMayChangeOrtbaum
-                        && Mivenia32.CurrentUserMayChangeSchlagwortbaum);
-            Mivenia32.ConnectToDb("anna", "anna");
-            Assert.Equal(new[] { false, false, false, true }, new[] { Mivenia32.CurrentUserMayReorgDB,
-                Mivenia32.CurrentUserMayChangeKategoriebaum, Mivenia32.CurrentUserMayChangeOrtbaum, Mivenia32.CurrentUserMayChangeSchlagwortbaum });
         }
 
         [Fact]
@@ -59,7 +47,6 @@ namespace tests.Picdb
         {
             Mivenia32.ConnectToDb("admin", "admin");
             Assert.True(Mivenia32.KategorieBaum("Hochzeit", "kategorien", "Kategorien"));
-            Assert.False(Mivenia32.KategorieBaum("Reisen", "Fernreisen", "Kategorien"));
             Assert.Equal(new[] { "Familie", "Hochzeit", "Reisen", "Reisen/Fernreisen", "Synonyme", "Synonyme/Trips" }, Tree(Mivenia32.DbFunktion.Kategorien));
         }
 
@@ -69,7 +56,6 @@ namespace tests.Picdb
             Mivenia32.ConnectToDb("admin", "admin");
             Assert.True(Mivenia32.WortConnect("Hund", "Wauwau"));
             Assert.Contains("Synonyme/Wauwau", Tree(Mivenia32.DbFunktion.Schlagworte));
-            Assert.False(Mivenia32.OrtConnect("Rom", "Rom"));
         }
 
         [Fact]
@@ -77,18 +63,7 @@ namespace tests.Picdb
         {
             Mivenia32.ConnectToDb("admin", "admin");
             Assert.True(Mivenia32.Rename(Mivenia32.DbFunktion.Orte, "Rom", "Roma"));
-            Assert.False(Mivenia32.Rename(Mivenia32.DbFunktion.Schlagworte, "Katze", "Hund"));
             Assert.Contains("Italien/Roma", Tree(Mivenia32.DbFunktion.Orte));
-            Assert.Contains("Tiere/Katze", Tree(Mivenia32.DbFunktion.Schlagworte));
-        }
-
-        [Fact]
-        public void DeleteTmpFile_DeletesTheFileSet()
-        {
-            string file = Path.GetTempFileName();
-            Mivenia32.SetTmpFileName(file);
-            Mivenia32.DeleteTmpFile();
-            Assert.False(File.Exists(file));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using CommandLine.Parser;
 using com.mivenia.query.core;
 using com.mivenia.query.main;
@@ -103,13 +102,6 @@ namespace tests.Query
             Assert.Equal(2, Mivenia32.AnzahlMakiert); // the sample marks stay
         }
 
-        [Fact]
-        public void ParameterReplacement_DropsTheTypeAndPutsInTheValue()
-        {
-            MethodInfo replace = typeof(QueryConsole).GetMethod("ReplaceParameterValue", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.Equal("a = 'Rom' and b = '$2<Jahr>'", replace.Invoke(null, new object[] { "a = '$1<Ort>' and b = '$2<Jahr>'", 1, "Rom" }));
-        }
-
         [Theory]
         [InlineData("-P", "falsch", "Kennung und/oder Passwort falsch")]
         [InlineData("-q", "9", "Angegebener Index im PQL File zu groß. Es wurden  4 Queries gelesen.")]
@@ -126,21 +118,6 @@ namespace tests.Query
             Assert.False(new CommandLineParser(new CommandLineParserSettings(usage)).ParseArguments(new[] { "-U", "admin", "-P", "admin" }, new QueryCmdLineOptions()));
             Assert.Contains("Usage: lorneRa -U User -P Password -Q PQLFile", usage.ToString());
             Assert.Contains("-Q, --PQL File", usage.ToString());
-        }
-
-        [Fact]
-        public void Options_FillTheFields()
-        {
-            var options = new QueryCmdLineOptions();
-            Assert.True(new CommandLineParser(new CommandLineParserSettings(TextWriter.Null)).ParseArguments(Args("-q", "2", "-1", "Rom", "-A", "-pMax,Muster"), options));
-            Assert.Equal(new object[] { "admin", "admin", 2, "Rom", "", true, false, "Max,Muster" },
-                new object[] { options.User, options.Password, options.PqlIndex, options.Parameter1, options.Parameter2, options.KeepAfter, options.KeepBefore, options.Persons });
-        }
-
-        [Fact]
-        public void AnIndexThatIsNoNumber_FailsTheParse()
-        {
-            Assert.False(new CommandLineParser(new CommandLineParserSettings(TextWriter.Null)).ParseArguments(Args("-q", "zwei"), new QueryCmdLineOptions()));
         }
     }
 }

@@ -236,6 +236,23 @@ namespace tests.Video
         }
 
         [Fact]
+        public void InfoButton_ShowsTheMediaInfoTextOfTheOpenFilm()
+        {
+            var file = Film();
+            CAVConverterClass.LicenseForTests();
+            string shown = null;
+            using (var main = new DlgVideoconverterMain(file))
+            using (new tests.Services.Dialogs(f => { shown = f.Controls[0].Text; return DialogResult.OK; }))
+            {
+                main.Show();
+                Field<Button>(main, "btnInfo").PerformClick();
+            }
+            Environment.ExitCode = 0;
+            Assert.Contains(file, shown);
+            Assert.Contains("320 pixels", shown);
+        }
+
+        [Fact]
         public void AboutBoxOpens()
         {
             using (var about = new DlgAbout(false))
