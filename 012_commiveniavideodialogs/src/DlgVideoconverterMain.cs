@@ -47,6 +47,7 @@ namespace com.mivenia.video.dialogs
         private static string _logpath;
         private ApplicationMode _applicationMode;
         private bool _silentGrep;
+        private bool _appIsShutDown;
 
         private string _options;
         /// <summary>
@@ -105,7 +106,7 @@ namespace com.mivenia.video.dialogs
         }
 
         /// <summary>
-        /// Runs on every close, including Escape, the window button and the Application.Exit in
+        /// Runs on every close, including Escape and the window button, but not the Application.Exit in
         /// FinishConformToMode. The checks have no else. When several of them match, the last
         /// matching block decides Environment.ExitCode and overwrites any .err text written by an
         /// earlier block.
@@ -114,6 +115,8 @@ namespace com.mivenia.video.dialogs
         {
             using (LogManager.GetTracer(Logger))
             {
+                // Mono raises Closing on Application.Exit as well (Windows does not): FinishConformToMode's exit passes.
+                if (_appIsShutDown) return;
                 // _operationsAllowed is false before any film is open and while a split, trim or
                 // rotate runs. A close at such a time is reported as an abort.
                 if (!_operationsAllowed)
@@ -1391,9 +1394,8 @@ namespace com.mivenia.video.dialogs
         }
 
         /// <summary>
-        /// Only Grep and Edit end the program after an operation or a grep save; Standard stays
-        /// open. Application.Exit still raises the Closing handler, and its checks run afterwards
-        /// and can overwrite the exit code set here.
+        /// Only Grep and Edit end the program after an operation or a grep save, with the exit code
+        /// and marker file set here; Standard stays open.
         /// </summary>
         private void FinishConformToMode(bool errorOccured, string errormsg)
         {
@@ -1411,6 +1413,7 @@ namespace com.mivenia.video.dialogs
                         Environment.ExitCode = 0;
                         ClearErrorFile(true);
                     }
+                    _appIsShutDown = true;
                     Application.Exit();
                 }
             }
@@ -1452,9 +1455,6 @@ namespace com.mivenia.video.dialogs
             {
                 using (LogManager.GetTracer(Logger))
                 {
-                    // Buttons are re-enabled before FinishConformToMode, so _operationsAllowed is
-                    // already true when the Closing handler runs. Otherwise the run would be
-                    // reported as aborted.
                     EnableButtonsForOperations(true, false);
                     if (_videoConverterOperations.ErrorOccured)
                     {

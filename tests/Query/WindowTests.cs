@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
@@ -227,6 +228,23 @@ namespace tests.Query
                 Assert.Equal(!tracing, LogManager.IsTraceEnabled);
             }
             LogManager.IsTraceEnabled = tracing;
+        }
+
+        [Fact]
+        public void EscapeWithYes_AsksOnceAndEndsTheProgram()
+        {
+            Dialogs dialogs = null;
+            var ui = new Thread(() =>
+            {
+                var dlg = Window();
+                dlg.BeginInvoke((MethodInvoker)(() => Call(dlg, "DlgQueryKeyDown", dlg, new KeyEventArgs(Keys.Escape))));
+                using (dialogs = new Dialogs(f => DialogResult.Yes))
+                    Application.Run(dlg); // its own message loop, as Program runs it
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(30000), "lorneRa endet nicht");
+            Assert.Equal(new[] { "mivenia Query beenden" }, dialogs.Titles);
         }
 
         [Fact]

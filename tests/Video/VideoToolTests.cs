@@ -236,6 +236,25 @@ namespace tests.Video
         }
 
         [Fact]
+        public void EditModeAfterTrim_EndsWithExitCodeZeroAndNoErrFile()
+        {
+            var file = Film();
+            CAVConverterClass.LicenseForTests();
+            var ui = new Thread(() =>
+            {
+                var main = new DlgVideoconverterMain(file, "editmode");
+                main.Shown += (s, e) => { Call(main, "ButtonLastFrameClick"); Call(main, "BtnTrimClick"); };
+                Application.Run(main); // its own message loop, as Program runs it
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000), "elbeLio endet nicht");
+            Assert.True(File.Exists(Path.ChangeExtension(file, ".ok")));
+            Assert.False(File.Exists(Path.ChangeExtension(file, ".err")));
+            Assert.Equal(0, Environment.ExitCode);
+        }
+
+        [Fact]
         public void AboutBoxOpens()
         {
             using (var about = new DlgAbout(false))

@@ -97,6 +97,7 @@ namespace com.mivenia.query.dialogs
           // nothing else fires for Escape.
           if (ExitApplicationWithQuestion())
           {
+            _appIsShutDown = true;
             Application.Exit();
           }
         }

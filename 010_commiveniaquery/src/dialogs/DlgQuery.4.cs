@@ -315,6 +315,7 @@ namespace com.mivenia.query.dialogs
                 if (CloseApplication())
                 {
                     Logger.Info(@"User selects to close.");
+                    _appIsShutDown = true;
                     Application.Exit();
                 }
             }

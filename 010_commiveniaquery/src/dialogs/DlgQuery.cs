@@ -35,6 +35,7 @@ namespace com.mivenia.query.dialogs
 		private bool _txtResultsBusy;
 		private bool _bAuthenticated;
 		private bool _bMarkierungenBeibehalten;
+		private bool _appIsShutDown;
 
 		private IContainer components;
 		private TextBox _txtUserInput;
@@ -391,6 +392,8 @@ namespace com.mivenia.query.dialogs
 
 		private void DlgQueryClosing(object sender, CancelEventArgs e) {
 			using (LogManager.GetTracer(Logger)) {
+				// Mono raises Closing on Application.Exit as well (Windows does not): the exit asked for already passes.
+				if (_appIsShutDown) return;
 				if (IsDirty) {
 					Logger.Info("Ask to close application with changes...");
 					if (MessageBox.Show(this, "Es gibt noch ungespeicherte Daten. Möchten Sie mivenia Query dennoch beenden?", "mivenia Query beenden?", MessageBoxButtons.YesNo) == DialogResult.No) {
@@ -461,7 +464,9 @@ namespace com.mivenia.query.dialogs
 					}
 				}
 				if (cancelled) {
+					_appIsShutDown = true;
 					Application.Exit();
+					return;
 				}
 
 				LogManager.CheckLogfiles();
