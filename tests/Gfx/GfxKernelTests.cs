@@ -192,13 +192,14 @@ namespace tests.Gfx
             Assert.Equal("", turned.GetTagByNameIgnoreCase("Orientation"));
         }
 
+        private static string Font => File.Exists("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf") ? "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"
+            : Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First();
+
         [Fact]
         public void AnnotateWritesTheTextIntoTheCellOfTheGrid()
         {
-            string font = File.Exists("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf") ? "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"
-                : Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First();
             // red text, white outline, gravity 9: the bottom right cell
-            Assert.Equal("OK#", Ask("annotate#$web.png#$signed.png#mivenia#" + font + "#50#0#0#1#0#0#1#9##", "web.png", "signed.png"));
+            Assert.Equal("OK#", Ask("annotate#$web.png#$signed.png#mivenia#" + Font + "#50#0#0#1#0#0#1#9##", "web.png", "signed.png"));
             using (Bitmap b = new Bitmap(Dir + "signed.png"))
             {
                 Func<int, int, bool> red = (x0, y0) => Enumerable.Range(x0, 133).Any(x => Enumerable.Range(y0, 100).Any(y =>
@@ -216,8 +217,7 @@ namespace tests.Gfx
         public void AnnotateDrawsOnAPaletteImage()
         {
             Image("palette.gif", ImageFormat.Gif, Color.White);
-            string font = Directory.GetFiles("/usr/share/fonts", "DejaVuSans.ttf", SearchOption.AllDirectories).Concat(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories)).First();
-            Assert.Equal("OK#", Ask("annotate#$palette.gif#$palette_signed.gif#mivenia#" + font + "#50#0#0#1#0#0#1#9##", "palette.gif", "palette_signed.gif"));
+            Assert.Equal("OK#", Ask("annotate#$palette.gif#$palette_signed.gif#mivenia#" + Font + "#50#0#0#1#0#0#1#9##", "palette.gif", "palette_signed.gif"));
             using (Bitmap b = new Bitmap(Dir + "palette_signed.gif"))
                 Assert.Contains(Enumerable.Range(266, 134).SelectMany(x => Enumerable.Range(200, 100).Select(y => b.GetPixel(x, y))), c => c.R > 200 && c.G < 80 && c.B < 80);
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 using com.mivenia.query.core;
@@ -234,16 +233,13 @@ namespace tests.Query
         public void EscapeWithYes_AsksOnceAndEndsTheProgram()
         {
             Dialogs dialogs = null;
-            var ui = new Thread(() =>
+            Assert.True(tests.Services.ProgramThread.Run(() =>
             {
                 var dlg = Window();
                 dlg.BeginInvoke((MethodInvoker)(() => Call(dlg, "DlgQueryKeyDown", dlg, new KeyEventArgs(Keys.Escape))));
                 using (dialogs = new Dialogs(f => DialogResult.Yes))
-                    Application.Run(dlg); // its own message loop, as Program runs it
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(30000), "lorneRa endet nicht");
+                    Application.Run(dlg);
+            }, 30000), "lorneRa endet nicht");
             Assert.Single(dialogs.Titles, "mivenia Query beenden"); // the reorganisation may follow, as other tests left the trees
         }
 

@@ -77,6 +77,19 @@ namespace tests.Services
         public void Dispose() => _timer.Dispose();
     }
 
+    /// <summary>Runs a program's window on a thread of its own with its own message loop, as its Program does (Mono's
+    /// Application.Exit posts a quit that would end a later test's message box on the test thread).</summary>
+    public static class ProgramThread
+    {
+        public static bool Run(ThreadStart program, int timeout)
+        {
+            var ui = new Thread(program);
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            return ui.Join(timeout);
+        }
+    }
+
     /// <summary>Sends what the code asks of RemoteDownloadPath's host to the stand-in (a hosts entry, in-process).</summary>
     public sealed class DownloadHost : IWebRequestCreate
     {

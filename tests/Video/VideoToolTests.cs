@@ -257,15 +257,12 @@ namespace tests.Video
         {
             var file = Film();
             CAVConverterClass.LicenseForTests();
-            var ui = new Thread(() =>
+            Assert.True(tests.Services.ProgramThread.Run(() =>
             {
                 var main = new DlgVideoconverterMain(file, "editmode");
                 main.Shown += (s, e) => { Call(main, "ButtonLastFrameClick"); Call(main, "BtnTrimClick"); };
-                Application.Run(main); // its own message loop, as Program runs it
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(60000), "elbeLio endet nicht");
+                Application.Run(main);
+            }, 60000), "elbeLio endet nicht");
             Assert.True(File.Exists(Path.ChangeExtension(file, ".ok")));
             Assert.False(File.Exists(Path.ChangeExtension(file, ".err")));
             Assert.Equal(0, Environment.ExitCode);
