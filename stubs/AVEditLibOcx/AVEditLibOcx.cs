@@ -19,7 +19,7 @@ namespace AVEditLibOcx
 {
     public enum CLogLevel { lglvlNone = 0, lglvlAll = 1 }
 
-    /// <summary>The stand-in seeks by time for every flag, to the key frame at or before the position.</summary>
+    /// <summary>The stand-in seeks by time for every flag, to the frame at or before the position.</summary>
     public enum CSeekFlag { ufrm_bytes, ufrm_frames, ufrm_time, ufrm_keyframe, ufrm_backward }
 
     public struct CTAVRational { public int den; public int num; }
@@ -297,9 +297,7 @@ namespace AVEditLibOcx
         public bool Seek(long APTS, CSeekFlag ASeekFlags)
         {
             if (_file == null || _pts.Count == 0) return false;
-            var i = _pts.FindLastIndex(p => p <= APTS);
-            while (i > 0 && !_key[i]) i--;
-            _next = Math.Max(i, 0);
+            _next = Math.Max(_pts.FindLastIndex(p => p <= APTS), 0);
             return true;
         }
 

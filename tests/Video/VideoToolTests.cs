@@ -17,8 +17,8 @@ using Assert = Xunit.Assert;
 namespace tests.Video
 {
     /// <summary>
-    /// The video tool elbeLio (012 with 006) on a short film made with ffmpeg (4 s, 25 fps, 320x240, a key frame every
-    /// 10 frames, with sound). Except for the licence refusal, the tests license the engine stand-in by their own call.
+    /// The video tool elbeLio (012 with 006) on a short film made with ffmpeg (4 s, 25 fps, 320x240, one key frame
+    /// at the start, with sound). Except for the licence refusal, the tests license the engine stand-in by their own call.
     /// </summary>
     public class VideoToolTests
     {
@@ -40,7 +40,7 @@ namespace tests.Video
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "elbeLio-" + Guid.NewGuid().ToString("N"))).FullName;
             var file = Path.Combine(dir, "clip" + extension);
             Run("ffmpeg", "-v error -f lavfi -i testsrc=size=320x240:rate=25 -f lavfi -i sine=frequency=440:sample_rate=44100 -t 4 " +
-                          "-c:v libx264 -g 10 -pix_fmt yuv420p -c:a aac -shortest \"" + file + "\"");
+                          "-c:v libx264 -g 100 -pix_fmt yuv420p -c:a aac -shortest \"" + file + "\"");
             return file;
         }
 
@@ -127,7 +127,7 @@ namespace tests.Video
             Assert.True(vc.DecodeFrame(2100000));
             Assert.Equal("00:00:02:120", vc.CurrentPosition);
             Assert.True(vc.DecodePrevious());
-            Assert.Equal(1960000, vc.CurrentPositionInMicroSeconds);
+            Assert.Equal(2080000, vc.CurrentPositionInMicroSeconds);
         }
 
         [Fact]
