@@ -365,8 +365,10 @@ static int zugehoerige(char **out, int typ, const char *p, const char *w, const 
 		       const char *von, const char *bis)
 {
 	kriterien(p, w, o, k);
-	return liste(out, prep("SELECT g.name, count(*) FROM BILDBEGRIFF bb JOIN BEGRIFF g ON g.id = bb.begriff "
-		"WHERE g.typ = ?1 AND bb.bild IN (SELECT b.id FROM BILD b WHERE " AUSWAHL ") GROUP BY g.id ORDER BY g.name",
+	/* the terms of the selected pictures, each counting the selected pictures it stands for through BAUM */
+	return liste(out, prep("SELECT g.name, count(DISTINCT t.bild) FROM BEGRIFF g LEFT JOIN TREFFER t ON t.begriff = g.id "
+		"AND t.bild IN (SELECT b.id FROM BILD b WHERE " AUSWAHL ") WHERE g.typ = ?1 AND g.id IN (SELECT bb.begriff "
+		"FROM BILDBEGRIFF bb WHERE bb.bild IN (SELECT b.id FROM BILD b WHERE " AUSWAHL ")) GROUP BY g.id ORDER BY g.name",
 		"iss", typ, von, bis));
 }
 

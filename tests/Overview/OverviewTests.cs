@@ -121,12 +121,13 @@ namespace tests.Overview
         }
 
         [Fact]
-        public void TopList_ListsTermsByCount_AndDrawsTheFirst()
+        public void TopList_ListsTermsByCount_AndDrawsTheFirstWithNoNodeInError()
         {
             Click("orteToolStripMenuItemOrte");
             var items = F<ToolStripComboBox>("toolStripComboBoxFavoriten").Items.Cast<string>().ToArray();
             Assert.Equal(new[] { "", "Deutschland | 5", "Bayern | 4", "München | 3" }, items.Take(4));
             Assert.Equal("Deutschland", Root.Text);
+            Assert.DoesNotContain(Canvas.Nodes.Cast<Node>(), n => n.FillColor == Color.Red);
         }
 
         [Fact]
@@ -157,7 +158,7 @@ namespace tests.Overview
             Show("Orte", "Rom");
             F<TrackBar>("_trackStufe1").Value = 2;
             Raise(F<TrackBar>("_trackStufe1"), "OnMouseLeave", EventArgs.Empty);
-            Assert.Equal(new[] { "Lisa Weber", "Rom", "Urlaub" }, Texts);
+            Assert.Equal(new[] { "Lisa Weber", "Reisen", "Rom", "Urlaub" }, Texts);
         }
 
         [Fact]
@@ -205,7 +206,7 @@ namespace tests.Overview
             Assert.Equal(new[] { "Anna Schmidt", "Fernreisen", "Lisa Weber", "Reisen", "Rom", "Strand", "Urlaub" }, Texts);
             Assert.Equal(N("Urlaub"), N("Strand").InLinks.Cast<Link>().Single().Org);
             Click("toolStripButtonRefresh");
-            Assert.Equal(new[] { "Lisa Weber", "Rom", "Urlaub" }, Texts);
+            Assert.Equal(new[] { "Lisa Weber", "Reisen", "Rom", "Urlaub" }, Texts);
             Click("toolStripButtonClear");
             Assert.Equal(0, Canvas.Nodes.Count);
             Assert.Equal("", F<ToolStripComboBox>("toolStripComboBoxFavoriten").Text);
