@@ -366,9 +366,9 @@ static int zugehoerige(char **out, int typ, const char *p, const char *w, const 
 {
 	kriterien(p, w, o, k);
 	/* the terms of the selected pictures, each counting the selected pictures it stands for through BAUM */
-	return liste(out, prep("SELECT g.name, count(DISTINCT t.bild) FROM BEGRIFF g LEFT JOIN TREFFER t ON t.begriff = g.id "
-		"AND t.bild IN (SELECT b.id FROM BILD b WHERE " AUSWAHL ") WHERE g.typ = ?1 AND g.id IN (SELECT bb.begriff "
-		"FROM BILDBEGRIFF bb WHERE bb.bild IN (SELECT b.id FROM BILD b WHERE " AUSWAHL ")) GROUP BY g.id ORDER BY g.name",
+	return liste(out, prep("WITH auswahl AS (SELECT b.id FROM BILD b WHERE " AUSWAHL ") SELECT g.name, count(DISTINCT "
+		"t.bild) FROM BEGRIFF g LEFT JOIN TREFFER t ON t.begriff = g.id AND t.bild IN auswahl WHERE g.typ = ?1 AND "
+		"g.id IN (SELECT bb.begriff FROM BILDBEGRIFF bb WHERE bb.bild IN auswahl) GROUP BY g.id ORDER BY g.name",
 		"iss", typ, von, bis));
 }
 
