@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
+using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using com.mivenia.framework.common.logging;
@@ -344,54 +345,58 @@ namespace com.mivenia.metadata
                     return;
                 }
 
-                // One negative component turns the whole shift into a subtraction, and every
-                // component is negated. For example, (0,0,-1,2,0,0) becomes "-=0:0:1 -2:0:0", so a
-                // mixed sign ends up in the text.
+                // Positive and negative components are shifted in separate runs, because one shift
+                // text holds a single sign. For example, (0,0,-1,2,0,0) runs "+=0:0:0 2:0:0" and
+                // then "-=0:0:1 0:0:0".
                 bool negative = years < 0 || months < 0 || days < 0 ||
                     hours < 0 || minutes < 0 || seconds < 0;
+                bool positive = years > 0 || months > 0 || days > 0 ||
+                    hours > 0 || minutes > 0 || seconds > 0;
                 bool noChanges = years == 0 && months == 0 && days == 0 &&
                     hours == 0 && minutes == 0 && seconds == 0;
-                string args = negative ? "\"-DateTimeOriginal-=" : "\"-DateTimeOriginal+=";
-                if (negative)
-                {
-                    years *= -1;
-                    months *= -1;
-                    days *= -1;
-                    hours *= -1;
-                    minutes *= -1;
-                    seconds *= -1;
-                }
+                List<string> argsList = new List<string>();
                 // A shift of all zeros does not add anything. It writes DateTimeOriginal from
                 // CreateDate with quotes removed, and an empty CreateDate gives
                 // "-DateTimeOriginal=".
                 if (noChanges)
                 {
                     string createDate = (CreateDate ?? string.Empty).Replace("\"", string.Empty);
-                    args = "\"-DateTimeOriginal=" + createDate + "\" \"" + Filename + "\" -overwrite_original";
+                    argsList.Add("\"-DateTimeOriginal=" + createDate + "\" \"" + Filename + "\" -overwrite_original");
                 }
                 else
                 {
                     // The shift is built as Y:M:D h:m:s. For example, +1 day and 2 hours gives
                     // "-DateTimeOriginal+=0:0:1 2:0:0".
-                    args += years + ":" + months + ":" + days + " " + hours + ":" +
-                    minutes + ":" + seconds + "\" \"" + Filename + "\" -overwrite_original";
-
+                    foreach (int sign in new[] { 1, -1 })
+                    {
+                        if (sign > 0 ? !positive : !negative)
+                        {
+                            continue;
+                        }
+                        string args = sign > 0 ? "\"-DateTimeOriginal+=" : "\"-DateTimeOriginal-=";
+                        args += Math.Max(sign * years, 0) + ":" + Math.Max(sign * months, 0) + ":" + Math.Max(sign * days, 0) + " " + Math.Max(sign * hours, 0) + ":" +
+                        Math.Max(sign * minutes, 0) + ":" + Math.Max(sign * seconds, 0) + "\" \"" + Filename + "\" -overwrite_original";
+                        argsList.Add(args);
+                    }
                 }
-                // -overwrite_original makes the tool replace the file in place, and the tags held
-                // in this object are not read again afterwards.
-                string retValue = ReadToolResults(exiftool, args);
-                // Reformat output
-                retValue = retValue.Replace('\r', ' ');
-                retValue = retValue.Replace('\n', ' ');
-                retValue = retValue.Replace("  ", " ");
-                retValue = retValue.Trim();
-                if (retValue != "1 image files updated")
+                foreach (string args in argsList)
                 {
-                    Logger.Warn("Problem beim Timeshft: " + args + " liefert: " + retValue);
-                }
-                else
-                {
-                    Logger.Info("Timeshift: " + args + " liefert: " + retValue);
+                    // -overwrite_original makes the tool replace the file in place, and the tags held
+                    // in this object are not read again afterwards.
+                    string retValue = ReadToolResults(exiftool, args);
+                    // Reformat output
+                    retValue = retValue.Replace('\r', ' ');
+                    retValue = retValue.Replace('\n', ' ');
+                    retValue = retValue.Replace("  ", " ");
+                    retValue = retValue.Trim();
+                    if (retValue != "1 image files updated")
+                    {
+                        Logger.Warn("Problem beim Timeshft: " + args + " liefert: " + retValue);
+                    }
+                    else
+                    {
+                        Logger.Info("Timeshift: " + args + " liefert: " + retValue);
+                    }
                 }
             }
         }
@@ -745,12 +750,12 @@ namespace com.mivenia.metadata
                             //52 deg 27' 4.63" 
                             string[] parts = latitude.Split(' ');
                             double[] result = new double[3];
-                            // double.Parse uses the current culture, so under a culture with a
-                            // decimal comma "4.63" is not read as 4.63 and may throw. That
-                            // exception is logged, and the property then returns null.
-                            result[0] = double.Parse(parts[0]);
-                            result[1] = double.Parse(parts[2].Remove(parts[2].Length-1));
-                            result[2] = double.Parse(parts[3].Remove(parts[3].Length-1));
+                            // double.Parse uses the invariant culture, so "4.63" is read as
+                            // 4.63 under any culture. A parse exception is logged, and the
+                            // property then returns null.
+                            result[0] = double.Parse(parts[0], CultureInfo.InvariantCulture);
+                            result[1] = double.Parse(parts[2].Remove(parts[2].Length-1), CultureInfo.InvariantCulture);
+                            result[2] = double.Parse(parts[3].Remove(parts[3].Length-1), CultureInfo.InvariantCulture);
                             return result;
                         }
                         catch (Exception ex)
@@ -796,9 +801,9 @@ namespace com.mivenia.metadata
                             //52 deg 27' 4.63" 
                             string[] parts = longitude.Split(' ');
                             double[] result = new double[3];
-                            result[0] = double.Parse(parts[0]);
-                            result[1] = double.Parse(parts[2].Remove(parts[2].Length - 1));
-                            result[2] = double.Parse(parts[3].Remove(parts[3].Length - 1));
+                            result[0] = double.Parse(parts[0], CultureInfo.InvariantCulture);
+                            result[1] = double.Parse(parts[2].Remove(parts[2].Length - 1), CultureInfo.InvariantCulture);
+                            result[2] = double.Parse(parts[3].Remove(parts[3].Length - 1), CultureInfo.InvariantCulture);
                             return result;
                         }
                         catch(Exception ex)
