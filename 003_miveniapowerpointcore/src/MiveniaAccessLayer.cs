@@ -135,14 +135,14 @@ namespace mivenia.powerpoint.core
                             s2 = s2.Replace("/", "\\\\");
 
                             s2 += MiveniaDll;
+                        }
 
-                            if (!File.Exists(s2))
-                            {
-                                // zur Sicherheit nehme ich auch noch einmal den alten Pfad, und gehe ein Directory hoch
-                                s2 = Directory.GetParent(pad).ToString();
-                                s2 = Directory.GetParent(s2).ToString();
-                                s2 += "\\picdb.dll";
-                            }
+                        if (!File.Exists(s2))
+                        {
+                            // zur Sicherheit nehme ich auch noch einmal den alten Pfad, und gehe ein Directory hoch
+                            s2 = Directory.GetParent(pad).ToString();
+                            s2 = Directory.GetParent(s2).ToString();
+                            s2 += "\\picdb.dll";
                         }
                     }
                 }
@@ -160,10 +160,8 @@ namespace mivenia.powerpoint.core
                 }
                 else
                 {
-                    // Opened writable, which needs write access to HKLM. Without it, OpenSubKey
-                    // throws; nothing here catches that, so it escapes from the static
-                    // constructor.
-                    RegistryKey myKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", true);
+                    // Opened read-only, so no write access to HKLM is needed.
+                    RegistryKey myKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", false);
                     if (myKey != null)
                     {
                         // If the value is missing, s becomes just "\picdb.dll". That fails the
@@ -206,9 +204,9 @@ namespace mivenia.powerpoint.core
                 string result = "";
                 try
                 {
-                    // Opened writable although only read. If this throws, the catch logs it and an
+                    // Opened read-only. If this throws, the catch logs it and an
                     // empty string is returned.
-                    RegistryKey myKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", true);
+                    RegistryKey myKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", false);
                     if (myKey != null)
                     {
                         result = (string) myKey.GetValue("ServiceProxyURL");
