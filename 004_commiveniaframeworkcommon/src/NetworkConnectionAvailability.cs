@@ -109,7 +109,7 @@ namespace com.mivenia.framework.common
                         return;
                     }
 
-                    IsOnline = true;
+                    IsOnline = e.Reply != null && e.Reply.Status == IPStatus.Success;
                     ((AutoResetEvent) e.UserState).Set();
                 }
                 catch (Exception) {
