@@ -27,7 +27,7 @@ namespace com.mivenia.framework.common
                                 string[] dom = domain.Split('.');
                                 if (dom[0].Length > 1 && dom[1].Length > 1)
                                 {
-                                    if (dom[1].Length <= 4)
+                                    if (dom[dom.Length - 1].Length <= 4)
                                     {
                                         return true;
                                     }
@@ -340,11 +340,12 @@ namespace com.mivenia.framework.common
                         	}
                         	else
                         	{
-                            	// Non-numeric parts make int.Parse throw; this is outside any try,
-                            	// so the exception reaches the caller.
-                            	stunde = int.Parse(einHeitenUhrzeit[0]);
-                            	minute = int.Parse(einHeitenUhrzeit[1]);
-                            	sekunde = int.Parse(einHeitenUhrzeit[2]);
+                            	// Non-numeric parts make the whole conversion return null.
+                            	if (!int.TryParse(einHeitenUhrzeit[0], out stunde) || !int.TryParse(einHeitenUhrzeit[1], out minute) || !int.TryParse(einHeitenUhrzeit[2], out sekunde))
+                            	{
+                            		Logger.Warn("Die Uhrzeit enthaelt keine Zahlen " + uhrzeitAlsString);
+                            		return null;
+                            	}
                             	
                             	// An out-of-range value falls back to 0 for that field alone, so
                             	// "25:30:10" becomes 00:30:10.
@@ -378,9 +379,17 @@ namespace com.mivenia.framework.common
                             int monat = int.Parse(einHeitenDatum[1]);
                             int tag = int.Parse(einHeitenDatum[2]);
 
-                            // An invalid month or day makes the DateTime constructor throw, which
-                            // is not caught here.
-                            datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
+                            // An invalid month or day makes the DateTime constructor throw; that
+                            // case returns null.
+                            try
+                            {
+                                datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
+                            }
+                            catch (ArgumentOutOfRangeException)
+                            {
+                                Logger.Warn("Ungültiges Datum " + datumAlsString);
+                                return null;
+                            }
                         }
                         else
                         {
@@ -388,7 +397,15 @@ namespace com.mivenia.framework.common
                             int monat = int.Parse(einHeitenDatum[1]);
                             int tag = int.Parse(einHeitenDatum[0]);
 
-                            datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
+                            try
+                            {
+                                datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
+                            }
+                            catch (ArgumentOutOfRangeException)
+                            {
+                                Logger.Warn("Ungültiges Datum " + datumAlsString);
+                                return null;
+                            }
                         }
 
                     }
