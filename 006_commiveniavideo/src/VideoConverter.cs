@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Timers;
@@ -256,6 +257,7 @@ namespace com.mivenia.video
                     }
                     _currentVideoFileName = value;
                     _isOpen = true;
+                    _lastFrame = 0;
                     // The duration must be known before CalculateFrames and the tracking flag,
                     // because both read it.
                     _durationInMicroSeconds = _videoConverter.AVPrope.FileStreamInfo.Duration;
@@ -359,12 +361,12 @@ namespace com.mivenia.video
 
                     _videoDisplayAspectRatio = 0.0;
                     metaDateString = lib.Get(StreamKind.Video, 0, "DisplayAspectRatio");
-                    double.TryParse(metaDateString, out _videoDisplayAspectRatio);
+                    double.TryParse(metaDateString, NumberStyles.Float, CultureInfo.InvariantCulture, out _videoDisplayAspectRatio);
                     Logger.Info("Video Display Aspect Ratio: " + _videoDisplayAspectRatio);
 
                     _videoFrameRate = 0.0;
                     metaDateString = lib.Get(StreamKind.Video, 0, "FrameRate");
-                    double.TryParse(metaDateString, out _videoFrameRate);
+                    double.TryParse(metaDateString, NumberStyles.Float, CultureInfo.InvariantCulture, out _videoFrameRate);
                     Logger.Info("Video Frame Rate: " + _videoFrameRate);
 
                     _videoBitDepth = 0;
@@ -2311,6 +2313,7 @@ namespace com.mivenia.video
                     Logger.Info(sMsg);
                     return false;
                 }
+                _isOpen = true;
                 CloseStream();
                 return true;
             }
