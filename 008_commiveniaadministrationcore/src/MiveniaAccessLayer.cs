@@ -160,8 +160,8 @@ namespace com.mivenia.administration.core
                     {
                         //second: look in config file
                         path = System.Configuration.ConfigurationManager.AppSettings["pixafepath"];
-                        // With no 'pixafepath' setting, the parent folder is not checked and path
-                        // stays null, so only the registry is left.
+                        // With no 'pixafepath' setting, path stays null and the parent folder is checked
+                        // next.
                         if (path != null)
                         {
                             // Throws IndexOutOfRangeException on an empty setting; the catch below
@@ -174,15 +174,15 @@ namespace com.mivenia.administration.core
                             // separators.
                             path = path.Replace("/", @"\\");
                             path += MiveniaDll;
-                            if (!File.Exists(path))
-                            {
-                                //third: look in dir above
-                                path = System.IO.Directory.GetParent(exePath).ToString();
-                                path = System.IO.Directory.GetParent(path).ToString();
-                                // GetParent returns null at a drive root and the next step throws;
-                                // the catch logs it and the registry is still tried.
-                                path += @"\picdb.dll";
-                            }
+                        }
+                        if (!File.Exists(path))
+                        {
+                            //third: look in dir above
+                            path = System.IO.Directory.GetParent(exePath).ToString();
+                            path = System.IO.Directory.GetParent(path).ToString();
+                            // GetParent returns null at a drive root and the next step throws;
+                            // the catch logs it and the registry is still tried.
+                            path += @"\picdb.dll";
                         }
                     }
                 }
@@ -200,7 +200,7 @@ namespace com.mivenia.administration.core
                 else
                 {
                     //if not: search in registry
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\mivenia", true);
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\mivenia", false);
                     if (key != null)
                     {
                         // If the value is missing, the cast gives null and += yields just
@@ -240,7 +240,7 @@ namespace com.mivenia.administration.core
                 try
                 {
                     //search in registry for service proxy address
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\mivenia", true);
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\mivenia", false);
                     if (key != null)
                     {
                         serviceProxy = (string)key.GetValue("ServiceProxyURL");
