@@ -135,7 +135,7 @@ namespace com.mivenia.query.common {
 							return;
 						}
 
-						this.IsOnline = true;
+						this.IsOnline = e.Reply != null && e.Reply.Status == IPStatus.Success;
 						((AutoResetEvent)e.UserState).Set();
 					} catch (Exception) {
 						// If a listener throws while being told the state is online, the state is
