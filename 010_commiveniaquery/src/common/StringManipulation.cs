@@ -29,7 +29,7 @@ namespace com.mivenia.query.common
                                 string[] subparts = domain.Split('.');
                                 if (subparts[0].Length > 1 && subparts[1].Length > 1)
                                 {
-                                    if (subparts[1].Length <= 4)
+                                    if (subparts[subparts.Length - 1].Length <= 4)
                                     {
                                         return true;
                                     }
