@@ -340,11 +340,11 @@ namespace com.mivenia.query.core
                 {
                     // Finde es über die Registry...
                     RegistryKey regkeyRegKeyMachine;
-                    // The key is opened writable although it is only read here. If the value is
+                    // The key is opened read-only, since it is only read here. If the value is
                     // missing, the null string is appended to and gives just "\picdb.dll", which
                     // fails the final existence check.
                     regkeyRegKeyMachine = Registry.LocalMachine.OpenSubKey( @"SOFTWARE\mivenia",
-                                                                            true );
+                                                                            false );
 
                     if ( regkeyRegKeyMachine != null )
                     {
@@ -396,7 +396,7 @@ namespace com.mivenia.query.core
 
                     RegistryKey regkeyRegKeyMachine;
                     regkeyRegKeyMachine = Registry.LocalMachine.OpenSubKey( @"SOFTWARE\mivenia",
-                                                                            true );
+                                                                            false );
 
                     if ( regkeyRegKeyMachine != null )
                     {
