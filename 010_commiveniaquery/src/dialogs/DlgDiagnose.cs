@@ -2171,6 +2171,7 @@ namespace com.mivenia.query.dialogs
                         // picks.
                         if (SaveData(tmp))
                             File.Delete(tmp);
+                        return false;
                     }
                     catch (Exception ex)
                     {
@@ -2180,10 +2181,11 @@ namespace com.mivenia.query.dialogs
 
                         if (SaveData(tmp))
                             File.Delete(tmp);
+                        return false;
                     }
 
-                    // The method returns false only when one of the two email checks stops the
-                    // send. Upload errors are handled above with their own messages.
+                    // The method returns false when one of the two email checks stops the send
+                    // or the upload fails. Upload errors are handled above with their own messages.
                     return true;
                 }
             }
