@@ -568,11 +568,11 @@ namespace com.mivenia.query.dialogs
                 _currentTreeViewInContext = tv;
 
                 // "One level up" needs a grandparent: a node directly under a root has no higher
-                // place to move to. This overrides the permission-based value set by the caller.
+                // place to move to. This is combined with the permission-based value set by the caller.
                 // For example, a node at depth 2 (root, child, node) can move up, but a node at
                 // depth 1 cannot.
                 bool enableZurDasElternteil = (tn.Parent != null) && (tn.Parent.Parent != null);
-                eineEbeneHöherToolStripMenuItem.Enabled = enableZurDasElternteil;
+                eineEbeneHöherToolStripMenuItem.Enabled = eineEbeneHöherToolStripMenuItem.Enabled && enableZurDasElternteil;
 
                 contextMenuStripTree.Show(tv, ScreenPoint);
             }
