@@ -448,6 +448,10 @@ namespace com.mivenia.query.dialogs
 					{
 						CurrentFileName = sfd.FileName;
 					}
+					else if (CurrentFileName.Length == 0)
+					{
+						return;
+					}
 				}
 
 				var fs = new FileStream(CurrentFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
@@ -666,6 +670,7 @@ namespace com.mivenia.query.dialogs
 						{
 							if (CheckUserCancelation(sender, e))
 							{
+								_downloadCanceled = true;
 								Logger.Warn(@"Download cancelled.");
 								return;
 							}
@@ -732,6 +737,7 @@ namespace com.mivenia.query.dialogs
 					{
                         if (CheckUserCancelation(sender, e))
                         {
+                            _unzipCanceled = true;
                             Logger.Warn(@"Unzip wurde abgrbrochen.");
                             return;
                         }
