@@ -153,6 +153,11 @@ namespace com.mivenia.query.main
 								{
 									s = s.Trim();
 									string[] zerlegt = s.Split(';');
+									if (zerlegt.Length < 2)
+									{
+										ShowError("Zeile " + stelle + " im PQL File enthält keine gültige Query (Format: Titel;Abfrage).");
+										return false;
+									}
 
 									// 0: Titel; 1: Abfrage; (Parameter)
 									_geleseneSqlAbfrageInRohformat = UnFlatString(zerlegt[1]);
