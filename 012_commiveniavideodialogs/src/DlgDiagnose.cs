@@ -351,7 +351,7 @@ namespace com.mivenia.video.dialogs {
             var proxy = "";
             try
             {
-                var masterkeyMivenia = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", true);
+                var masterkeyMivenia = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\mivenia", false);
                 if (masterkeyMivenia != null)
                 {
                     proxy = (string)masterkeyMivenia.GetValue("ServiceProxyURL");
@@ -966,7 +966,7 @@ namespace com.mivenia.video.dialogs {
 
         private void BtnSendDataClick(object sender, EventArgs e) {
             using (LogManager.GetTracer(Logger)) {
-            // SendData returns false only when the email checks stop it. SaveData returns false on
+            // SendData returns false when the email checks stop it or the upload fails. SaveData returns false on
             // cancel or a failed move, and then no message is shown.
             var result = IsOnline ? SendData() : SaveData();
             if (result) {
@@ -1045,6 +1045,7 @@ namespace com.mivenia.video.dialogs {
                     if (SaveData(tmpFile)) {
                         File.Delete(tmpFile);
                     }
+                    return false;
                 } catch (Exception e) {
                     MessageBox.Show("Beim Aufruf des mivenia Servers kam es zu einem Fehler: " + Environment.NewLine + Environment.NewLine +
                                     e.Message + Environment.NewLine + Environment.NewLine +
@@ -1053,8 +1054,9 @@ namespace com.mivenia.video.dialogs {
                     if (SaveData(tmpFile)) {
                         File.Delete(tmpFile);
                     }
+                    return false;
                 }
-                // Also reached after a failed upload, once the save fallback has been offered.
+                // Reached only after a successful upload.
                 return true;
             }
             }
@@ -1236,8 +1238,14 @@ namespace com.mivenia.video.dialogs {
         private void BtnSaveAsVideoconverterLogfileClick(object sender, EventArgs e) {
             using (LogManager.GetTracer(Logger)) {
             if (_folderBrowserDialog.ShowDialog() == DialogResult.OK) {
-                File.Copy(_pathElbeLio, Path.Combine(_folderBrowserDialog.SelectedPath, Path.GetFileName(_pathElbeLio)));
-                Logger.Info("Videoconverter-Logfile successfully saved to " + _folderBrowserDialog.SelectedPath);
+                try {
+                    File.Copy(_pathElbeLio, Path.Combine(_folderBrowserDialog.SelectedPath, Path.GetFileName(_pathElbeLio)), true);
+                    Logger.Info("Videoconverter-Logfile successfully saved to " + _folderBrowserDialog.SelectedPath);
+                } catch (Exception ex) {
+                    Logger.Error("Videoconverter-Logfile could not be saved to " + _folderBrowserDialog.SelectedPath + ": " + ex.Message);
+                    MessageBox.Show("Das Videoconverter-Protokoll konnte nicht gespeichert werden: " + ex.Message,
+                                    "Protokoll speichern", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
             }
             }
         }
