@@ -109,7 +109,7 @@ namespace com.mivenia.video.dialogs
         /// Runs on every close, including Escape and the window button, but not the Application.Exit in
         /// FinishConformToMode. The checks have no else. When several of them match, the last
         /// matching block decides Environment.ExitCode and overwrites any .err text written by an
-        /// earlier block.
+        /// earlier block; an error code of 2 or 3 set by DoAutoProcessing is kept.
         /// </summary>
         private void FormMainClosing(object sender, CancelEventArgs e)
         {
@@ -122,13 +122,13 @@ namespace com.mivenia.video.dialogs
                 if (!_operationsAllowed)
                 {
                     SaveErrorFile("Abbruch während Verarbeitung.");
-                    Environment.ExitCode = 1;
+                    Environment.ExitCode = Math.Max(Environment.ExitCode, 1);
                 }
 
                 if ((_applicationMode == ApplicationMode.Grep)&&(!_imageSaved))
                 {
                     SaveErrorFile("Konnte Thumbnail nicht erzeugen.");
-                    Environment.ExitCode = 1;
+                    Environment.ExitCode = Math.Max(Environment.ExitCode, 1);
                 }
 
                 if ((_applicationMode == ApplicationMode.Grep) && (_imageSaved))
@@ -140,7 +140,7 @@ namespace com.mivenia.video.dialogs
                 if (!_silentGrep)
                 {
                     SaveErrorFile("Abbruch ohne Operation.");
-                    Environment.ExitCode = 1;
+                    Environment.ExitCode = Math.Max(Environment.ExitCode, 1);
                 }
             }
         }
@@ -989,6 +989,7 @@ namespace com.mivenia.video.dialogs
                         }
                         finally
                         {
+                            _lastTrackbarPosition = _trackBar.Value;
                             _changingCurrentPosition = false;
                         }
                     }
