@@ -83,8 +83,7 @@ namespace com.mivenia.thesaurus.core
                     else
                     {
                         // Only reached when picdb.dll is not next to the assembly. A missing
-                        // setting leaves s2 null, so File.Exists below is false and the registry
-                        // is tried.
+                        // setting leaves s2 null, so the parent folder is tried next.
                         s2 = ConfigurationManager.AppSettings["pixafepath"];
                         if (s2 != null)
                         {
@@ -94,14 +93,12 @@ namespace com.mivenia.thesaurus.core
                                 s2 = s2 + '/';
                             s2 = s2.Replace("/", "\\\\");
                             s2 = s2 + "picdb.dll";
-                            // The parent-folder fallback is only tried when "pixafepath" is set
-                            // but does not hold the file.
-                            if (!File.Exists(s2))
-                            {
-                                s2 = Directory.GetParent(s).ToString();
-                                s2 = Directory.GetParent(s2).ToString();
-                                s2 = s2 + "\\picdb.dll";
-                            }
+                        }
+                        if (!File.Exists(s2))
+                        {
+                            s2 = Directory.GetParent(s).ToString();
+                            s2 = Directory.GetParent(s2).ToString();
+                            s2 = s2 + "\\picdb.dll";
                         }
                     }
                 }

@@ -260,7 +260,7 @@ namespace com.mivenia.query.core
         /// <summary>
         /// Resolves the full path of picdb.dll and throws if none of the places it searches has the
         /// file. The order is: the directory of this assembly; the 'pixafepath' app setting; the
-        /// parent of the assembly directory, tried only when that setting exists but points
+        /// parent of the assembly directory, tried when that setting is absent or points
         /// nowhere; and finally the ProgrammVerzeichnis value under HKLM\SOFTWARE\mivenia. The
         /// first place where the file exists wins.
         /// </summary>
@@ -289,9 +289,8 @@ namespace com.mivenia.query.core
                     else
                     {
                         // An absent setting gives null, so the parent-directory fallback below is
-                        // skipped and the search goes straight to the registry. An empty setting
-                        // reaches the index check with Length - 1 = -1, and the exception that
-                        // follows is caught and logged further down.
+                        // tried next. An empty setting reaches the index check with Length - 1 = -1,
+                        // and the exception that follows is caught and logged further down.
                         pfadMiveniaPaKonfiguriert = ConfigurationManager.AppSettings["pixafepath"];
                         if ( pfadMiveniaPaKonfiguriert != null )
                         {
@@ -307,20 +306,20 @@ namespace com.mivenia.query.core
                                                                                          "\\\\" );
 
                             pfadMiveniaPaKonfiguriert += MiveniaDll;
+                        }
 
-                            if ( !File.Exists( pfadMiveniaPaKonfiguriert ) )
-                            {
-                                // The configured path did not hold the file, so the value is
-                                // replaced by the parent of the assembly directory. This covers
-                                // installs where this program sits in a subdirectory of the
-                                // library's directory.
-                                pfadMiveniaPaKonfiguriert = Directory.GetParent( s_AssemblyDir )
-                                                                    .ToString();
-                                //Falls Query im PA-Unterverzeichnis liegt: Eine Verzeichnisebene höher
-                                pfadMiveniaPaKonfiguriert = Directory.GetParent( pfadMiveniaPaKonfiguriert )
-                                                                    .ToString();
-                                pfadMiveniaPaKonfiguriert += "\\" + MiveniaDll;
-                            }
+                        if ( !File.Exists( pfadMiveniaPaKonfiguriert ) )
+                        {
+                            // No configured path held the file, so the value is
+                            // replaced by the parent of the assembly directory. This covers
+                            // installs where this program sits in a subdirectory of the
+                            // library's directory.
+                            pfadMiveniaPaKonfiguriert = Directory.GetParent( s_AssemblyDir )
+                                                                .ToString();
+                            //Falls Query im PA-Unterverzeichnis liegt: Eine Verzeichnisebene höher
+                            pfadMiveniaPaKonfiguriert = Directory.GetParent( pfadMiveniaPaKonfiguriert )
+                                                                .ToString();
+                            pfadMiveniaPaKonfiguriert += "\\" + MiveniaDll;
                         }
                     }
                 }
