@@ -556,6 +556,7 @@ namespace com.mivenia.query.common.logging
             try
             {
                 // Pruefen ob es Registrierungseintraege gibt fuer die Debug-Ausgabe nach File
+                _tracingInRegistryFound = false;
                 IsTraceEnabled = false;
                 using (var key = Registry.CurrentUser.OpenSubKey(MiveniaRegistryKey, true))
                 {
