@@ -13,6 +13,7 @@ namespace tests.Framework
         public void CheckEmailAddress_TellsValidFromInvalid()
         {
             Assert.True(StringManipulation.CheckEmailAddress("info@example.org"));
+            Assert.True(StringManipulation.CheckEmailAddress("info@mail.example.org"));
             Assert.False(StringManipulation.CheckEmailAddress("kein-at-zeichen"));
             Assert.False(StringManipulation.CheckEmailAddress("@example.org"));
             Assert.False(StringManipulation.CheckEmailAddress("info@example.museum"));
@@ -61,6 +62,13 @@ namespace tests.Framework
             Assert.Null(StringManipulation.UmwandelnZuDatum("1.2.2020"));
             Assert.Null(StringManipulation.UmwandelnZuDatum("abcdefghij"));
             Assert.Null(StringManipulation.UmwandelnZuDatum(""));
+        }
+
+        [Fact]
+        public void UmwandelnZuDatum_ImpossibleDayOrTimeGivesNull()
+        {
+            Assert.Null(StringManipulation.UmwandelnZuDatum("31.04.2020"));
+            Assert.Null(StringManipulation.UmwandelnZuDatum("31.01.2020 ab:cd:ef"));
         }
     }
 }

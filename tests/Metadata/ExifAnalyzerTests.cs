@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using com.mivenia.metadata;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -46,6 +48,23 @@ namespace tests.Metadata
         }
 
         [Fact]
+        public void GpsPosition_ReadAlikeUnderAGermanCulture()
+        {
+            var exif = new ExifAnalyzer(MakeJpeg("-GPSLatitude=52.4513 -GPSLatitudeRef=N -GPSLongitude=13.29 -GPSLongitudeRef=E"));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new[] { 52.0, 27.0, 4.68 }, (double[])exif.GPSLatitude);
+                Assert.Equal(new[] { 13.0, 17.0, 24.0 }, (double[])exif.GPSLongitude);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void TimeShift_AddsTheShiftToDateTimeOriginal()
         {
             var exif = new ExifAnalyzer(MakeJpeg("-DateTimeOriginal=\"2020:01:31 12:30:45\""));
@@ -65,6 +84,17 @@ namespace tests.Metadata
             exif.Filename = _file;
 
             Assert.Equal("2020:01:30 10:30:45", exif.DateTimeOriginal);
+        }
+
+        [Fact]
+        public void TimeShift_MixedSignsShiftEachPart()
+        {
+            var exif = new ExifAnalyzer(MakeJpeg("-DateTimeOriginal=\"2020:01:31 12:30:45\""));
+
+            exif.TimeShift(0, 0, -1, 2, 0, 0);
+            exif.Filename = _file;
+
+            Assert.Equal("2020:01:30 14:30:45", exif.DateTimeOriginal);
         }
 
         [Fact]

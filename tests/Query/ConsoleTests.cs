@@ -112,6 +112,17 @@ namespace tests.Query
         }
 
         [Fact]
+        public void PqlLineWithoutSemicolon_IsReported()
+        {
+            string pql = Path.GetTempFileName();
+            File.WriteAllText(pql, "Nur ein Titel");
+            string[] args = Args();
+            args[5] = pql;
+            Assert.Contains("Zeile 1 im PQL File enthält keine gültige Query", Console(args));
+            File.Delete(pql);
+        }
+
+        [Fact]
         public void MissingOptions_PrintTheUsage()
         {
             var usage = new StringWriter();

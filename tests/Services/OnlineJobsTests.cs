@@ -374,6 +374,7 @@ namespace tests.Services
                 Call(dlg, "BtnSendDataClick", dlg, EventArgs.Empty);
 
                 Assert.Equal("mivenia Server", dialogs.Titles.First());
+                Assert.DoesNotContain("Diagnosedaten Senden", dialogs.Titles);
                 using (var saved = new ZipFile(Directory.GetFiles(target).Single()))
                     Assert.NotNull(saved.GetEntry("diagnose.log"));
             }

@@ -35,11 +35,11 @@ namespace tests.Video
         }
 
         /// <summary>A new film in its own folder.</summary>
-        private static string Film(string extension = ".mp4")
+        private static string Film(string extension = ".mp4", int seconds = 4)
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "elbeLio-" + Guid.NewGuid().ToString("N"))).FullName;
             var file = Path.Combine(dir, "clip" + extension);
-            Run("ffmpeg", "-v error -f lavfi -i testsrc=size=320x240:rate=25 -f lavfi -i sine=frequency=440:sample_rate=44100 -t 4 " +
+            Run("ffmpeg", "-v error -f lavfi -i testsrc=size=320x240:rate=25 -f lavfi -i sine=frequency=440:sample_rate=44100 -t " + seconds + " " +
                           "-c:v libx264 -g 100 -pix_fmt yuv420p -c:a aac -shortest \"" + file + "\"");
             return file;
         }
@@ -131,6 +131,35 @@ namespace tests.Video
         }
 
         [Fact]
+        public void DecodeLast_AfterAShorterFilmReachesTheEndOfTheNewOne()
+        {
+            var vc = Open(Film(seconds: 2));
+            Assert.True(vc.DecodeLast());
+            vc.VideoFile = Film();
+            Assert.True(vc.DecodeLast());
+            Assert.Equal(3960000, vc.CurrentPositionInMicroSeconds);
+        }
+
+        [Fact]
+        public void TrackBar_OneStepForwardAndBackShowsTheFirstFrameAgain()
+        {
+            var file = Film();
+            CAVConverterClass.LicenseForTests();
+            using (var main = new DlgVideoconverterMain(file))
+            {
+                main.Show();
+                var trackBar = Field<TrackBar>(main, "_trackBar");
+                var scrolled = main.GetType().GetMethod("TrackBarScrolled", BindingFlags.Instance | BindingFlags.NonPublic);
+                trackBar.Value = 1;
+                scrolled.Invoke(main, null);
+                trackBar.Value = 0;
+                scrolled.Invoke(main, null);
+                Assert.Equal(0L, Field<long>(main, "_currentPositionInMicroseconds"));
+            }
+            Environment.ExitCode = 0;
+        }
+
+        [Fact]
         public void SaveCurrentFrame_NumberedImagesInTheFolder()
         {
             var file = Film();
@@ -217,6 +246,18 @@ namespace tests.Video
             Assert.True(File.Exists(Path.ChangeExtension(file, ".ok")));
             Assert.False(File.Exists(Path.ChangeExtension(file, ".err")));
             Assert.Equal(0, Environment.ExitCode);
+        }
+
+        [Fact]
+        public void GrepModeSilent_MissingFileExitCodeTwo()
+        {
+            CAVConverterClass.LicenseForTests();
+            using (var main = new DlgVideoconverterMain(Path.Combine(Path.GetTempPath(), "fehlt-" + Guid.NewGuid().ToString("N") + ".mp4"), "grepmode silent"))
+            {
+                main.Show();
+            }
+            Assert.Equal(2, Environment.ExitCode);
+            Environment.ExitCode = 0;
         }
 
         [Fact]
