@@ -4,7 +4,7 @@ namespace AVEditLibOcx {
   using System.Threading;
   using System.Collections;
 
-  // These three enums stand again, fuller, in Interop.AVEditLibOcx.2.cs, which is built.
+  // These three enums stand again, fuller, in Interop.AVEditLibOcx.Types.cs, which is built.
 #if false
   /// <summary>
   /// These values cross COM as integers and must match the native component, so they must not be
