@@ -46,7 +46,7 @@ namespace com.mivenia.gfx.dialogs
 		/// Property set ID for Shell ExtendedProperty names. The trailing space is needed because
 		/// the numeric property id is appended directly, as in "{...} 2".
 		/// </summary>
-		private const string PropertyAccessor = "{F29F85E0-4FF9-1068-AB91-08002B27B3D9} ";
+		private const string SummaryInformationFmtId = "{F29F85E0-4FF9-1068-AB91-08002B27B3D9} ";
 
 		private const string ServerCallZoom = "zoom";
 		private const string ServerCallGetImageAttributes = "getImageAttributes";
@@ -182,7 +182,7 @@ namespace com.mivenia.gfx.dialogs
                     if (Data.GetType().IsArray)
                     {
                         Array a = (Array)Data;
-                        int stop = Convert.ToInt32(Math.Min(a.Length, 8));
+                        int stop = Math.Min(a.Length, 8);
                         for (int i = 0; i < stop; ++i)
                         {
                             ret += a.GetValue(i).ToString();
@@ -331,7 +331,7 @@ namespace com.mivenia.gfx.dialogs
 
 			public static FontQuality FontQuality
 			{
-				get { return FontQuality.AntiAliased; }
+				get { return Quality; }
 			}
 		}
 
@@ -352,8 +352,8 @@ namespace com.mivenia.gfx.dialogs
 
 		private bool _fastExif;
 
-		readonly string _pipeName;
-		readonly string _pipeNameBack;
+		readonly string _slotName;
+		readonly string _slotNameBack;
 
 		/// <summary>
 		/// Per-request state set by DetermineIptcCodePage and read by CleanString. Both run only on
@@ -384,7 +384,7 @@ namespace com.mivenia.gfx.dialogs
 
 		#region Constructor
 
-		public DlgGfxMain(string pipeName)
+		public DlgGfxMain(string slotName)
 		{
 			using (LogManager.GetTracer(Logger))
 			{
@@ -406,8 +406,8 @@ namespace com.mivenia.gfx.dialogs
 
 				// Requests arrive on \\.\mailslot\<name>; replies go to \\.\mailslot\BACK\<name>,
 				// which this process only opens for writing.
-				_pipeName = Slot + pipeName;
-				_pipeNameBack = @"\\.\mailslot\BACK\" + pipeName;
+				_slotName = Slot + slotName;
+				_slotNameBack = Slot + @"BACK\" + slotName;
 
 				// Synchronous mode makes Open, ApplyCommand and Save finish before they return;
 				// the handlers read _imageViewer.Image right after opening.
@@ -441,8 +441,8 @@ namespace com.mivenia.gfx.dialogs
 					{
 						if (key != null)
 						{
-							String foo = (String) key.GetValue(MiveniaFastExifSetting);
-							if (foo != null && foo.Equals("Ja", StringComparison.CurrentCultureIgnoreCase))
+							String geoDatenPruefen = (String) key.GetValue(MiveniaFastExifSetting);
+							if (geoDatenPruefen != null && geoDatenPruefen.Equals("Ja", StringComparison.CurrentCultureIgnoreCase))
 							{
 								SetFastExif(false);
 								Logger.Info(
@@ -484,8 +484,8 @@ namespace com.mivenia.gfx.dialogs
                     {
                         if (key != null)
                         {
-                            String foo = (String)key.GetValue(MiveniaKeepAliveSetting);
-                            if (foo != null && foo.Equals("Ja", StringComparison.CurrentCultureIgnoreCase))
+                            String keepAlive = (String)key.GetValue(MiveniaKeepAliveSetting);
+                            if (keepAlive != null && keepAlive.Equals("Ja", StringComparison.CurrentCultureIgnoreCase))
                             {
                                 Logger.Info("mivenia Keep Alive ist eingeschaltet!");
                                 isKeepAlive = true;
@@ -892,7 +892,7 @@ namespace com.mivenia.gfx.dialogs
 		/// Returns false instead of throwing so the caller can retry. A message longer than
 		/// MaxMsgSize characters fails on every attempt. Text is written in Encoding.Default.
 		/// </summary>
-		private static bool MailSlotWriteMessage(string pipeName, string message)
+		private static bool MailSlotWriteMessage(string slotName, string message)
 		{
 			using (LogManager.GetTracer(Logger))
 			{
@@ -904,7 +904,7 @@ namespace com.mivenia.gfx.dialogs
 						throw (new Exception("Message too long: " + message.Length.ToString(CultureInfo.InvariantCulture) + " Bytes"));
 					}
 
-					SafeFileHandle hClient = External.CreateFile(pipeName, 2, 1, 0, 3, 128, 0);
+					SafeFileHandle hClient = External.CreateFile(slotName, 2, 1, 0, 3, 128, 0);
 
 					// Non-owning wrapper: disposing the FileStream does not close hClient.
 					SafeFileHandle mfh = new SafeFileHandle(hClient.DangerousGetHandle(), false);
@@ -912,22 +912,22 @@ namespace com.mivenia.gfx.dialogs
 					{
 						if (hClient.IsInvalid)
 						{
-							throw (new Exception("slot is invalid: " + pipeName + " Nachricht " + message));
+							throw (new Exception("slot is invalid: " + slotName + " Nachricht " + message));
 						}
 
 						if (mfh.IsInvalid)
 						{
-							throw (new Exception("SafeFileHandle is invalid: " + pipeName + " Nachricht " + message));
+							throw (new Exception("SafeFileHandle is invalid: " + slotName + " Nachricht " + message));
 						}
 
 						if (hClient.IsClosed)
 						{
-							throw (new Exception("slot is closed: " + pipeName + " Nachricht " + message));
+							throw (new Exception("slot is closed: " + slotName + " Nachricht " + message));
 						}
 
 						if (mfh.IsClosed)
 						{
-							throw(new Exception("SafeFileHandle is closed: " + pipeName + " Nachricht " + message));
+							throw(new Exception("SafeFileHandle is closed: " + slotName + " Nachricht " + message));
 						}
 
 						if (fs.CanWrite)
@@ -966,7 +966,7 @@ namespace com.mivenia.gfx.dialogs
 				// A maximum message size of 0 accepts messages of any size, and a read timeout of
 				// -1 waits forever. Reads below happen only after GetMailslotInfo has reported
 				// queued messages.
-				SafeFileHandle mHandle = External.CreateMailslot(_pipeName, 0, -1, IntPtr.Zero);
+				SafeFileHandle mHandle = External.CreateMailslot(_slotName, 0, -1, IntPtr.Zero);
 				try
 				{
 					while (true)
@@ -982,24 +982,23 @@ namespace com.mivenia.gfx.dialogs
 						}
 
 						IntPtr lpMaximumMessageSize;
-						IntPtr lpMessageSize;
 						IntPtr lpNextSize;
+						IntPtr lpMessageCount;
 						IntPtr lpReadTimeout;
 						if (!External.GetMailslotInfo(mHandle, out lpMaximumMessageSize,
-							out lpMessageSize, out lpNextSize, out lpReadTimeout))
+							out lpNextSize, out lpMessageCount, out lpReadTimeout))
 						{
 							throw (new Exception("GetMailslotInfo nicht möglich"));
 						}
 
-						// The loop treats this value as the number of queued messages and
-						// lpMessageSize as the size of the next one. Info is queried again before
+						// One read per message queued at the first query. Info is queried again before
 						// each read so the size matches the message about to be read. With nothing
 						// queued the loop is skipped and only the sleep below runs.
-						int lNextSize = lpNextSize.ToInt32();
-						for (int lCounter = 0; lCounter < lNextSize; lCounter++)
+						int lMessageCount = lpMessageCount.ToInt32();
+						for (int lCounter = 0; lCounter < lMessageCount; lCounter++)
 						{
 							if (!External.GetMailslotInfo(mHandle, out lpMaximumMessageSize,
-								out lpMessageSize, out lpNextSize, out lpReadTimeout))
+								out lpNextSize, out lpMessageCount, out lpReadTimeout))
 							{
 								throw (new Exception("GetMailslotInfo nicht möglich"));
 							}
@@ -1009,9 +1008,9 @@ namespace com.mivenia.gfx.dialogs
 							// MailSlotReadMessage returns false only when the stream cannot be
 							// read. Its other failures throw, which ends the session through the
 							// catch below instead of retrying here.
-							while (!MailSlotReadMessage(mHandle, lpMessageSize.ToInt32(), out pszRequest) && lRetries > 0)
+							while (!MailSlotReadMessage(mHandle, lpNextSize.ToInt32(), out pszRequest) && lRetries > 0)
 							{
-								Thread.Sleep((int) Sleep);
+								Thread.Sleep(Sleep);
 								lRetries -= 1;
 							}
 
@@ -1066,9 +1065,9 @@ namespace com.mivenia.gfx.dialogs
 							// Each reply opens the BACK slot anew, and this process only opens
 							// that slot for writing. If the slot is not available, every attempt
 							// fails and the session ends once the retries are used up.
-							while (!MailSlotWriteMessage(_pipeNameBack, pszReply) && lRetries > 0)
+							while (!MailSlotWriteMessage(_slotNameBack, pszReply) && lRetries > 0)
 							{
-								Thread.Sleep((int) Sleep);
+								Thread.Sleep(Sleep);
 								lRetries -= 1;
 							}
 
@@ -1080,7 +1079,7 @@ namespace com.mivenia.gfx.dialogs
 						}
 						// Pause in milliseconds between GetMailslotInfo polls, so the thread does
 						// not spin while idle.
-						Thread.Sleep((int) Sleep);
+						Thread.Sleep(Sleep);
 					}
 				}
 				catch (Exception exc)
@@ -1167,7 +1166,7 @@ namespace com.mivenia.gfx.dialogs
                 if (exif.Data.GetType().IsArray)
                 {
                     Array a = (Array) exif.Data;
-                    int stop = Convert.ToInt32(Math.Min(a.Length, 8));
+                    int stop = Math.Min(a.Length, 8);
                     for (int i = 0; i < stop; ++i)
                     {
                         retVal += a.GetValue(i);
@@ -1382,7 +1381,6 @@ namespace com.mivenia.gfx.dialogs
 		{
 			using (LogManager.GetTracer(Logger))
 			{
-				int i;
 				// Subtraction form of Euclid's algorithm. Both arguments must be positive, because
 				// with a zero the loop never ends. Example GgT(28, 10): 18/10, 8/10, 8/2, 6/2,
 				// 4/2, 2/2, giving 2.
@@ -1398,8 +1396,7 @@ namespace com.mivenia.gfx.dialogs
 					}
 				}
 
-				i = a;
-				return i;
+				return a;
 			}
 		}
 
@@ -1432,7 +1429,7 @@ namespace com.mivenia.gfx.dialogs
         /// characters. Replacements run in the listed order, so each pattern only sees the text
         /// left by the ones above it.
         /// </summary>
-        private static string ConvertrStringFromMac(string stringFromMac)
+        private static string ConvertStringFromMac(string stringFromMac)
         {
 			using (LogManager.GetTracer(Logger))
 			{
@@ -1475,7 +1472,7 @@ namespace com.mivenia.gfx.dialogs
 		/// Prepares one metadata value for a '#'-separated reply, in this order: drop a character
 		/// set marker stored as a field value; convert the code page if DetermineIptcCodePage asked
 		/// for it; cut to maxLen; remove '#', the field separator; turn quotes, '^' and '~' into
-		/// '-'; repair umlauts via ConvertrStringFromMac; without a code page conversion, replace
+		/// '-'; repair umlauts via ConvertStringFromMac; without a code page conversion, replace
 		/// every character outside the allowed set with a space; collapse whitespace runs and trim.
 		/// No later step lengthens the text, so the result never exceeds maxLen. Example: "Köln
 		/// #Dom's" becomes "Köln Dom-s".
@@ -1509,7 +1506,7 @@ namespace com.mivenia.gfx.dialogs
 				cleaned = cleaned.Replace("\"", "-");
 				cleaned = cleaned.Replace("^", "-");
 				cleaned = cleaned.Replace("~", "-");
-                cleaned = ConvertrStringFromMac(cleaned);
+                cleaned = ConvertStringFromMac(cleaned);
                 // While a code page conversion is active the whitelist is skipped, so converted
                 // characters outside it are kept.
                 if(!_convertCodeNecessary) 
@@ -1907,7 +1904,7 @@ namespace com.mivenia.gfx.dialogs
 		/// <returns></returns>
 		private static string GetExtendedProperty(ShellFolderItem item, int idItem, Char separator)
 		{
-			// Asks the shell for property idItem of the PropertyAccessor set. A string value is
+			// Asks the shell for property idItem of the SummaryInformationFmtId set. A string value is
 			// returned trimmed. A string array is joined with separator, with leading empty
 			// entries dropped. Any error is logged and gives "".
 			using (LogManager.GetTracer(Logger))
@@ -1917,22 +1914,22 @@ namespace com.mivenia.gfx.dialogs
 
 				try
 				{
-					name = PropertyAccessor + idItem;
+					name = SummaryInformationFmtId + idItem;
 					Object val = item.ExtendedProperty(name);
 
 					if (val != null)
 					{
-						String[] bl = val as String[];
-						String blString = val as String;
+						String[] valueArray = val as String[];
+						String valueString = val as String;
 
-						if (blString != null)
+						if (valueString != null)
 						{
-							sResult = blString;
+							sResult = valueString;
 						}
 
-						if (bl != null)
+						if (valueArray != null)
 						{
-							foreach (string s in bl)
+							foreach (string s in valueArray)
 							{
 								if (string.IsNullOrEmpty(sResult))
 								{
@@ -2065,7 +2062,7 @@ namespace com.mivenia.gfx.dialogs
 				_fileInfoCategories = "";
 				_fileInfoSubject = "";
 
-				bool win7MetadataResolved = GetFileInfos(fileIn);
+				bool fileInfosResolved = GetFileInfos(fileIn);
 
 				try
 				{
@@ -2113,7 +2110,7 @@ namespace com.mivenia.gfx.dialogs
 						String xmpLabel = exifAnalyzer.GetTagByNameAndSectionIgnoreCase("Label", "XMP");
 						if(!string.IsNullOrEmpty(xmpLabel))
 						{
-                            xmpLabel = ConvertrStringFromMac(xmpLabel);
+                            xmpLabel = ConvertStringFromMac(xmpLabel);
 							if (strKategorien.Length > 0)
 							{
 								strKategorien = strKategorien + "," + CleanString(xmpLabel, 29);
@@ -2126,7 +2123,7 @@ namespace com.mivenia.gfx.dialogs
 						String iptcSubLocation = exifAnalyzer.GetTagByNameAndSectionIgnoreCase("Sub-Location", "IPTC");
 						if (!string.IsNullOrEmpty(iptcSubLocation))
 						{
-							iptcSubLocation = ConvertrStringFromMac(iptcSubLocation);
+							iptcSubLocation = ConvertStringFromMac(iptcSubLocation);
 							if (strOrte.Length > 0)
 							{
 								strOrte = strOrte + "," + CleanString(iptcSubLocation, 64);
@@ -2279,7 +2276,7 @@ namespace com.mivenia.gfx.dialogs
 							XmpParser xmpParser = new XmpParser();
 							XmlDocument xmp = xmpParser.ParseFromImage(fileIn);
 
-							if (xmp != (XmlDocument) null)
+							if (xmp != null)
 							{
 								XmpMetadata meta = new XmpMetadata(xmp);
 
@@ -2363,7 +2360,7 @@ namespace com.mivenia.gfx.dialogs
 
 					if (string.IsNullOrEmpty(strObjektbeschreibung))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strObjektbeschreibung = _fileInfoSubject;
 						}
@@ -2375,7 +2372,7 @@ namespace com.mivenia.gfx.dialogs
 					// The shell author was already normalised in GetFileInfos; values from the
 					// file go through CorrectPersonName here. The comma it inserts survives
 					// CleanString, which allows ','.
-					if (string.IsNullOrEmpty(strAutor) && win7MetadataResolved)
+					if (string.IsNullOrEmpty(strAutor) && fileInfosResolved)
 					{
 						strAutor = _fileInfoAuthor;
 					}
@@ -2386,7 +2383,7 @@ namespace com.mivenia.gfx.dialogs
 					strAutor = CleanString(strAutor, 32);
 					Logger.Info("Autor: " + strAutor);
 
-					if (string.IsNullOrEmpty(strAutorname) && win7MetadataResolved)
+					if (string.IsNullOrEmpty(strAutorname) && fileInfosResolved)
 					{
 						strAutorname = _fileInfoAuthor;
 					}
@@ -2399,7 +2396,7 @@ namespace com.mivenia.gfx.dialogs
 
 					if (string.IsNullOrEmpty(strUeberschrift))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strUeberschrift = _fileInfoTitle;
 						}
@@ -2409,7 +2406,7 @@ namespace com.mivenia.gfx.dialogs
 
 					if (string.IsNullOrEmpty(strHinweise))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strHinweise = _fileInfoComment;
 						}
@@ -2422,7 +2419,7 @@ namespace com.mivenia.gfx.dialogs
 					// GetExtendedProperty returned them.
 					if (string.IsNullOrEmpty(strSchlagworte))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strSchlagworte = _fileInfoKeywords;
 						}
@@ -2431,7 +2428,7 @@ namespace com.mivenia.gfx.dialogs
 
 					if (string.IsNullOrEmpty(strKategorien))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strKategorien = _fileInfoCategories;
 						}
@@ -2449,7 +2446,7 @@ namespace com.mivenia.gfx.dialogs
 
 					if (string.IsNullOrEmpty(strObjektname))
 					{
-						if (win7MetadataResolved)
+						if (fileInfosResolved)
 						{
 							strObjektname = _fileInfoSubject;
 						}
@@ -2822,7 +2819,7 @@ namespace com.mivenia.gfx.dialogs
 
 					ExifCollection exifData = GetExifCollection();
 
-					if (cmd != (ImageCommand) null)
+					if (cmd != null)
 					{
 						// CMYK erkannt und Resample -> konvertiere nach RGB
 						if (cmd is ResampleCommand)
@@ -3071,23 +3068,23 @@ namespace com.mivenia.gfx.dialogs
 				}
 				// The angle is parsed with the current culture after '.' becomes ','. Whole angles
 				// such as "90" or "-90" do not depend on the culture.
-				string sx = args.Substring(0, i).Replace('.', ',');
+				string angleText = args.Substring(0, i).Replace('.', ',');
 				if (i == -1)
 				{
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
 				}
-				Logger.Info("Winkel " + sx);
+				Logger.Info("Winkel " + angleText);
 
 				// This is parsed outside the try block, so a non-numeric angle propagates to
 				// ServerTransaction, which ends the session without a reply.
-				double dx = double.Parse(sx);
+				double angle = double.Parse(angleText);
                     
 				try
 				{
 					OpenImage(fileIn);
-					TransformImage(fileOut, new RotateCommand(dx));
-					RotateExifData(fileOut, dx);
+					TransformImage(fileOut, new RotateCommand(angle));
+					RotateExifData(fileOut, angle);
 					reply = "FunctionCodeRotate done.";
 				}
 				catch (Exception exc)
@@ -3254,14 +3251,14 @@ namespace com.mivenia.gfx.dialogs
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
                 }
-                string timeShifYear = args.Substring(0, i);
+                string timeShiftYear = args.Substring(0, i);
                 if (i == -1)
                 {
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
                 }
-                Logger.Info("Jahr += " + timeShifYear);
-                int yearOffset = int.Parse(timeShifYear);
+                Logger.Info("Jahr += " + timeShiftYear);
+                int yearOffset = int.Parse(timeShiftYear);
 
                 args = NextArg(args, ref i);
                 if (i == -1)
@@ -3299,14 +3296,14 @@ namespace com.mivenia.gfx.dialogs
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
                 }
-                string timeShifHour = args.Substring(0, i);
+                string timeShiftHour = args.Substring(0, i);
                 if (i == -1)
                 {
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
                 }
-                Logger.Info("Stunde += " + timeShifHour);
-                int hourOffset = int.Parse(timeShifHour);
+                Logger.Info("Stunde += " + timeShiftHour);
+                int hourOffset = int.Parse(timeShiftHour);
 
                 args = NextArg(args, ref i);
                 if (i == -1)
@@ -3766,8 +3763,8 @@ namespace com.mivenia.gfx.dialogs
 					returnFunctionCode = FunctionCodeIpcError;
 					return returnFunctionCode;
 				}
-            string strBack = args.Substring(0, i);
-            Logger.Info("Back " + strBack);
+            string strOutline = args.Substring(0, i);
+            Logger.Info("Back " + strOutline);
             args = NextArg(args, ref i);
             if (i == -1)
 				{
@@ -3903,10 +3900,10 @@ namespace com.mivenia.gfx.dialogs
 					c.SmoothingLevel = TextParameters.SmoothingLevel;
 					c.FontQuality = TextParameters.FontQuality;
 					TextFormat format = p.GetTextFormat();
-					int back = Convert.ToInt32(strBack);
+					int outline = Convert.ToInt32(strOutline);
 					Color outlineColor;
 					// Outline 1 is white, 2 is black, and anything else is transparent.
-					switch (back)
+					switch (outline)
 					{
 						case 1:
 							outlineColor = Color.White;
@@ -4035,11 +4032,11 @@ namespace com.mivenia.gfx.dialogs
 				{
 					int x = int.Parse(sx);
 					int y = int.Parse(sy);
-					int z = int.Parse(sk);
+					int scale = int.Parse(sk);
 					OpenImage(input);
 					// Forces JPEG output whatever the input format.
 					_currentImageType = ImageType.Jpeg;
-					TransformImage(output, z != 0 ? new ResampleCommand(Resample(x, y, _imageViewer.Image.Width, _imageViewer.Image.Height)) : null);
+					TransformImage(output, scale != 0 ? new ResampleCommand(Resample(x, y, _imageViewer.Image.Width, _imageViewer.Image.Height)) : null);
 					reply = "OK#";
 				}
 				catch (Exception exc)
@@ -4081,12 +4078,12 @@ namespace com.mivenia.gfx.dialogs
 
 				if (ret.Contains("/"))
 				{
-					string[] foo = ret.Split('/');
-					if (foo.Length == 2)
+					string[] teile = ret.Split('/');
+					if (teile.Length == 2)
 					{
 						Int32 iZaehler;
 						Int32 iNenner;
-						if (Int32.TryParse(foo[0], out iZaehler) && Int32.TryParse(foo[1], out iNenner))
+						if (Int32.TryParse(teile[0], out iZaehler) && Int32.TryParse(teile[1], out iNenner))
 						{
 							// Zero or negative parts leave the text unchanged; GgT needs both
 							// values positive.
@@ -4122,8 +4119,8 @@ namespace com.mivenia.gfx.dialogs
 							// We probably have a double --> 200.0/1.0
 							try
 							{
-								double dZaehler = double.Parse(foo[0]);
-								double dNenner = double.Parse(foo[1]);
+								double dZaehler = double.Parse(teile[0]);
+								double dNenner = double.Parse(teile[1]);
 								double dWert = Math.Round(dZaehler / dNenner, 2);
 
 								ret = dWert.ToString(CultureInfo.InvariantCulture);
@@ -4190,13 +4187,13 @@ namespace com.mivenia.gfx.dialogs
 
 					ExifParser exifParser = new ExifParser();
                     ExifCollection exifCol = exifParser.ParseFromImage(strFileIn);
-                    if (exifCol != (ExifCollection) null)
+                    if (exifCol != null)
                     {
                         Logger.Info("Exifdaten im Bild vorhanden.");
-                        TiffTag m = exifCol.LookupTag(ExifTagID.Make, ExifTagIfd.Root);
-                        if (m != (TiffTag) null)
+                        TiffTag makeTag = exifCol.LookupTag(ExifTagID.Make, ExifTagIfd.Root);
+                        if (makeTag != null)
                         {
-                            manufacturer = GetExifDataString(m);
+                            manufacturer = GetExifDataString(makeTag);
                             // There are bugs possible in exif library at this point. Let's just be nice about it.
                             if (manufacturer.Contains("\0"))
                             {
@@ -4207,9 +4204,9 @@ namespace com.mivenia.gfx.dialogs
                                 if (manufacturer.Contains("   "))
                                 {
                                     manufacturer = manufacturer.Replace("   ", "|");
-                                    String[] foo = manufacturer.Split('|');
-                                    manufacturer = foo[0];
-                                    model = foo[1];
+                                    String[] teile = manufacturer.Split('|');
+                                    manufacturer = teile[0];
+                                    model = teile[1];
                                 }
                                 else
                                 {
@@ -4224,10 +4221,10 @@ namespace com.mivenia.gfx.dialogs
                             Logger.Info("Marke: " + manufacturer);
                         }
 
-                        TiffTag mod = exifCol.LookupTag(ExifTagID.Model, ExifTagIfd.Root);
-                        if (mod != (TiffTag) null)
+                        TiffTag modelTag = exifCol.LookupTag(ExifTagID.Model, ExifTagIfd.Root);
+                        if (modelTag != null)
                         {
-                            model = GetExifDataString(mod);
+                            model = GetExifDataString(modelTag);
                             model = model.Replace('\0', ' ');
                             if (model.Length > 41)
                             {
@@ -4237,73 +4234,73 @@ namespace com.mivenia.gfx.dialogs
                             Logger.Info("Modell: " + model);
                         }
                          
-                        TiffTag fla = exifCol.LookupTag(ExifTagID.Flash, ExifTagIfd.Exif);
-                        if (fla != (TiffTag) null)
+                        TiffTag flashTag = exifCol.LookupTag(ExifTagID.Flash, ExifTagIfd.Exif);
+                        if (flashTag != null)
                         {
                             // Blitz im Bild enthalten
-                            string s = GetExifDataString(fla);
+                            string s = GetExifDataString(flashTag);
                             // Flash texts containing "did not" or "no flash" count as no flash;
                             // any other text counts as flash.
                             flash = (s.ToLower().Contains("did not") || s.ToLower().Contains("no flash")) ? "NEIN" : "JA";
                             Logger.Info("Blitz: " + flash);
                         }
 
-                        TiffTag col = exifCol.LookupTag(ExifTagID.ColorSpace, ExifTagIfd.Exif);
-                        if (col != (TiffTag) null)
+                        TiffTag colorSpaceTag = exifCol.LookupTag(ExifTagID.ColorSpace, ExifTagIfd.Exif);
+                        if (colorSpaceTag != null)
                         {
                             // Farbraum enthalten
-                            string s = GetExifDataString(col);
+                            string s = GetExifDataString(colorSpaceTag);
                             // Only the exact text "sRGB" counts as yes here, while DoGetExifData
                             // accepts any text containing "RGB".
                             colorspace = s == "sRGB" ? "JA" : "NEIN";
                             Logger.Info("Farbe: " + colorspace);
                         }
 
-                        TiffTag a = exifCol.LookupTag(ExifTagID.SubjectDistance, ExifTagIfd.Exif);
-                        if (a != (TiffTag) null)
+                        TiffTag subjectDistanceTag = exifCol.LookupTag(ExifTagID.SubjectDistance, ExifTagIfd.Exif);
+                        if (subjectDistanceTag != null)
                         {
-                            foc = KuerzeBruch(GetExifDataString(a), 10);
+                            foc = KuerzeBruch(GetExifDataString(subjectDistanceTag), 10);
                             Logger.Info("Fokus: " + foc);
                         }
 
-                        TiffTag b = exifCol.LookupTag(ExifTagID.FNumber, ExifTagIfd.Exif);
-                        if (b != (TiffTag) null)
+                        TiffTag fNumberTag = exifCol.LookupTag(ExifTagID.FNumber, ExifTagIfd.Exif);
+                        if (fNumberTag != null)
                         {
-                            fstop = KuerzeBruch(GetExifDataString(b), 10);
+                            fstop = KuerzeBruch(GetExifDataString(fNumberTag), 10);
                             Logger.Info("Blende: " + fstop);
                         }
 
-                        TiffTag c = exifCol.LookupTag(ExifTagID.ExposureTime, ExifTagIfd.Exif);
-                        if (c != (TiffTag) null)
+                        TiffTag exposureTimeTag = exifCol.LookupTag(ExifTagID.ExposureTime, ExifTagIfd.Exif);
+                        if (exposureTimeTag != null)
                         {
-                            exp = KuerzeBruch(GetExifDataString(c), 10);
+                            exp = KuerzeBruch(GetExifDataString(exposureTimeTag), 10);
                             Logger.Info("Belichtungszeit: " + exp);
                         }
 
                         {
                             // Focal length
-                            TiffTag fl1 = exifCol.LookupTag(ExifTagID.FocalLength, ExifTagIfd.Exif);
-                            if (fl1 != (TiffTag) null)
+                            TiffTag focalLengthTag = exifCol.LookupTag(ExifTagID.FocalLength, ExifTagIfd.Exif);
+                            if (focalLengthTag != null)
                             {
-                                fl = KuerzeBruch(GetExifDataString(fl1), 10, "mm");
+                                fl = KuerzeBruch(GetExifDataString(focalLengthTag), 10, "mm");
                                 Logger.Info("Brennweite: " + fl);
                             }
                         }
 
                         {
                             // ISO-Speed
-                            TiffTag eos = exifCol.LookupTag(ExifTagID.IsoSpeed, ExifTagIfd.Exif);
-                            if (eos != (TiffTag) null)
+                            TiffTag isoTag = exifCol.LookupTag(ExifTagID.IsoSpeed, ExifTagIfd.Exif);
+                            if (isoTag != null)
                             {
-                                sp = GetExifDataString(eos);
+                                sp = GetExifDataString(isoTag);
                                 Logger.Info("ISO: " + sp);
                             }
                         }
 
-                        TiffTag o = exifCol.LookupTag(ExifTagID.Orientation, ExifTagIfd.Root);
-                        if (o != (TiffTag) null)
+                        TiffTag orientationTag = exifCol.LookupTag(ExifTagID.Orientation, ExifTagIfd.Root);
+                        if (orientationTag != null)
                         {
-                            orient = GetExifDataString(o);
+                            orient = GetExifDataString(orientationTag);
                             // Orientation is sent as "L" or "R", and as "0" for every other value.
                             if (orient.Equals("Left Bottom"))
                             {
@@ -4316,16 +4313,16 @@ namespace com.mivenia.gfx.dialogs
                             Logger.Info("Orientierung: " + orient);
                         }
 
-                        TiffTag t = exifCol.LookupTag(ExifTagID.DateTimeOriginal, ExifTagIfd.Exif);
-                        if (t != (TiffTag) null)
+                        TiffTag dateTimeOriginalTag = exifCol.LookupTag(ExifTagID.DateTimeOriginal, ExifTagIfd.Exif);
+                        if (dateTimeOriginalTag != null)
                         {
                             try
                             {
-                                string dt = GetExifDataString(t);
-                                DateTime? dtFoo = StringManipulation.UmwandelnZuDatum(dt);
+                                string dt = GetExifDataString(dateTimeOriginalTag);
+                                DateTime? parsedDate = StringManipulation.UmwandelnZuDatum(dt);
                                 // If the EXIF date cannot be parsed, the file's last write time is
                                 // used instead.
-                                if (dtFoo == null)
+                                if (parsedDate == null)
                                 {
                                     DateTime tr = File.GetLastWriteTime(strFileIn);
                                     if (tr > DateTime.MinValue && tr < DateTime.MaxValue)
@@ -4341,8 +4338,8 @@ namespace com.mivenia.gfx.dialogs
                                 }
                                 else
                                 {
-                                    datum = ConvertDate(dtFoo.Value);
-                                    uhr = ConvertTime(dtFoo.Value);
+                                    datum = ConvertDate(parsedDate.Value);
+                                    uhr = ConvertTime(parsedDate.Value);
                                 }
                                 Logger.Info("Bilddatum: " + datum + " - Uhrzeit: " + uhr);
                             }
@@ -4481,19 +4478,19 @@ namespace com.mivenia.gfx.dialogs
 						}
 
 					    {
-							string foo = exifAnalyzer.GetTagByNameIgnoreCase("SubjectDistance");
-							if(!string.IsNullOrEmpty(foo))
+							string subjectDistance = exifAnalyzer.GetTagByNameIgnoreCase("SubjectDistance");
+							if(!string.IsNullOrEmpty(subjectDistance))
 							{
-								foc = KuerzeBruch(foo, 10, "mm", "m");
+								foc = KuerzeBruch(subjectDistance, 10, "mm", "m");
 								Logger.Info("Fokus: " + foc);
 							}
 						}
 
                         {
-							string foo = exifAnalyzer.GetTagByNameIgnoreCase("FNumber");
-							if (!string.IsNullOrEmpty(foo))
+							string fNumber = exifAnalyzer.GetTagByNameIgnoreCase("FNumber");
+							if (!string.IsNullOrEmpty(fNumber))
 							{
-								fstop = KuerzeBruch(foo, 10);
+								fstop = KuerzeBruch(fNumber, 10);
 								Logger.Info("Blende: " + fstop);
 							}
 						}
@@ -4505,10 +4502,10 @@ namespace com.mivenia.gfx.dialogs
 						}
 
 						{
-							string foo = exifAnalyzer.GetTagByNameIgnoreCase("FocalLength");
-							if (!string.IsNullOrEmpty(foo))
+							string focalLength = exifAnalyzer.GetTagByNameIgnoreCase("FocalLength");
+							if (!string.IsNullOrEmpty(focalLength))
 							{
-								fl = KuerzeBruch(foo, 10, "mm");
+								fl = KuerzeBruch(focalLength, 10, "mm");
 								Logger.Info("Brennweite: " + fl);
 							}
 						}
@@ -4539,13 +4536,13 @@ namespace com.mivenia.gfx.dialogs
 						}
 
 						{
-							string foo = exifAnalyzer.DateTimeOriginal;
-							if (!string.IsNullOrEmpty(foo))
+							string dateTimeOriginal = exifAnalyzer.DateTimeOriginal;
+							if (!string.IsNullOrEmpty(dateTimeOriginal))
 							{
 								try
 								{
-									DateTime? dtFoo = StringManipulation.UmwandelnZuDatum(foo);
-									if (dtFoo == null)
+									DateTime? parsedDate = StringManipulation.UmwandelnZuDatum(dateTimeOriginal);
+									if (parsedDate == null)
 									{
 										DateTime tr = File.GetLastWriteTime(fileIn);
 
@@ -4562,8 +4559,8 @@ namespace com.mivenia.gfx.dialogs
 									}
 									else
 									{
-										datum = ConvertDate(dtFoo.Value);
-										uhr = ConvertTime(dtFoo.Value);
+										datum = ConvertDate(parsedDate.Value);
+										uhr = ConvertTime(parsedDate.Value);
 									}
 									Logger.Info("Bilddatum: " + datum + " - Uhrzeit: " + uhr);
 								}

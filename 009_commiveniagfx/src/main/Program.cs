@@ -17,9 +17,9 @@ namespace com.mivenia.gfx.main
         #region Variablen
 
         // Prüfung über das Mutex-Objekt (mit Objekt-Name), ob die Anwendung bereits gestartet wurde
-        private static bool _pobjIOwnMutex;
+        private static bool _ownsMutex;
         // Anwendungs-Referenz
-        private static DlgGfxMain _currentRunningVideoconverterMainApplication;
+        private static DlgGfxMain _mainDialog;
 
         #endregion
 
@@ -33,11 +33,11 @@ namespace com.mivenia.gfx.main
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
 
             // Globales Mutex-Objekt und prüfen ob die Anwendung bereits gestartet wurde
-            Mutex pbjMutex = new Mutex(true, "weldaRia", out _pobjIOwnMutex);
+            Mutex instanceMutex = new Mutex(true, "weldaRia", out _ownsMutex);
 
             // True only when this call created the named mutex and took ownership of it. Any later
             // process gets false and skips the whole startup.
-            if (_pobjIOwnMutex)
+            if (_ownsMutex)
             {
                
                 string parameter = "miveniaServer";
@@ -53,13 +53,13 @@ namespace com.mivenia.gfx.main
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 LogManager.ReadLogSettings();
-                _currentRunningVideoconverterMainApplication = new DlgGfxMain(parameter);
+                _mainDialog = new DlgGfxMain(parameter);
             // Blocks until the main window closes. The mutex object must stay reachable until
             // then, or it could be collected and released early, letting a second instance start.
-            Application.Run(_currentRunningVideoconverterMainApplication);
+            Application.Run(_mainDialog);
 
                 // Globales Mutex-Objekt wieder freigeben
-                GC.KeepAlive(pbjMutex);
+                GC.KeepAlive(instanceMutex);
             }
             else
             {

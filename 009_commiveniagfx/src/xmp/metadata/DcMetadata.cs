@@ -35,8 +35,8 @@ namespace com.mivenia.gfx.xmp.metadata
         {
             if (node==null)
             {
-                XmlNode n2 = CreateEmptyNode("xmlns:dc", "http://purl.org/dc/elements/1.1/", doc);
-                return new DcMetadata(n2, doc);
+                XmlNode newNode = CreateEmptyNode("xmlns:dc", "http://purl.org/dc/elements/1.1/", doc);
+                return new DcMetadata(newNode, doc);
             }
             else
             {

@@ -23,8 +23,8 @@ namespace com.mivenia.gfx.xmp.metadata
         {
             if (node==null)
             {
-                XmlNode n2 = CreateEmptyNode("xmlns:photomechanic", "http://ns.camerabits.com/photomechanic/1.0/", doc);
-                return new PhotoMechanicMetadata(n2, doc);
+                XmlNode newNode = CreateEmptyNode("xmlns:photomechanic", "http://ns.camerabits.com/photomechanic/1.0/", doc);
+                return new PhotoMechanicMetadata(newNode, doc);
             }
             else
             {
