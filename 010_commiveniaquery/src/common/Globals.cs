@@ -83,11 +83,7 @@ namespace com.mivenia.query.common
         {
             c.Enabled = b;
             if (c is System.Windows.Forms.PictureBox) c.Visible = b;
-            if (c is System.Windows.Forms.DataGridView)
-            {
-                System.Windows.Forms.DataGridView d = (System.Windows.Forms.DataGridView)c;
-                d.Visible = b;
-            }
+            if (c is System.Windows.Forms.DataGridView) c.Visible = b;
             foreach (System.Windows.Forms.Control ch in c.Controls)
             {
                 EnableControltree(ch, b);

@@ -386,7 +386,6 @@ namespace com.mivenia.query.core
         {
             using ( LogManager.GetTracer( Logger ) )
             {
-                string s;
                 string serviceProxy = "";
 
                 try
@@ -408,9 +407,7 @@ namespace com.mivenia.query.core
                     Logger.Error( "Problem beim Ermitteln des Service-Proxies: " + ex.Message );
                 }
 
-                s = serviceProxy;
-
-                return s;
+                return serviceProxy;
             }
         }
 
@@ -476,25 +473,25 @@ namespace com.mivenia.query.core
         {
             using ( LogManager.GetTracer(Logger ) )
             {
-                RenamefunktionsDelegate deffreeztool = new RenamefunktionsDelegate(RenameKeyword);
+                RenamefunktionsDelegate fkt = new RenamefunktionsDelegate(RenameKeyword);
 
                 switch ( modus )
                 {
                     case DbFunktion.Schlagworte:
-                        deffreeztool = RenameKeyword;
+                        fkt = RenameKeyword;
                         break;
                     case DbFunktion.Orte:
-                        deffreeztool = RenameOrt;
+                        fkt = RenameOrt;
                         break;
                     case DbFunktion.Kategorien:
-                        deffreeztool = RenameKategorie;
+                        fkt = RenameKategorie;
                         break;
                     default:
                         Logger.Error( "Unerwartete Funktion: " + modus );
                         break;
                 }
 
-                return deffreeztool;
+                return fkt;
             }
         }
 
@@ -538,25 +535,25 @@ namespace com.mivenia.query.core
         {
             using ( LogManager.GetTracer(Logger ) )
             {
-                var deffreeztool = new MovefunktionsDelegate(changeWort);
+                var fkt = new MovefunktionsDelegate(changeWort);
 
                 switch ( modus )
                 {
                     case DbFunktion.Schlagworte:
-                        deffreeztool = changeWort;
+                        fkt = changeWort;
                         break;
                     case DbFunktion.Orte:
-                        deffreeztool = changeOrt;
+                        fkt = changeOrt;
                         break;
                     case DbFunktion.Kategorien:
-                        deffreeztool = changeKategorie;
+                        fkt = changeKategorie;
                         break;
                     default:
                         Logger.Error( "Unerwartete Funktion: " + modus );
                         break;
                 }
 
-                return deffreeztool;
+                return fkt;
             }
         }
 
@@ -614,25 +611,25 @@ namespace com.mivenia.query.core
         {
             using ( LogManager.GetTracer( Logger) )
             {
-                var deffreeztool = new DeletefunktionsDelegate(delKategorie);
+                var fkt = new DeletefunktionsDelegate(delKategorie);
 
                 switch ( modus )
                 {
                     case DbFunktion.Schlagworte:
-                        deffreeztool = delSchlagwort;
+                        fkt = delSchlagwort;
                         break;
                     case DbFunktion.Orte:
-                        deffreeztool = delOrt;
+                        fkt = delOrt;
                         break;
                     case DbFunktion.Kategorien:
-                        deffreeztool = delKategorie;
+                        fkt = delKategorie;
                         break;
                     default:
                         Logger.Error( "Unerwartete Funktion: " + modus );
                         break;
                 }
 
-                return deffreeztool;
+                return fkt;
             }
         }
 
@@ -699,25 +696,25 @@ namespace com.mivenia.query.core
         {
             using ( LogManager.GetTracer( Logger) )
             {
-                var deffreeztool = new ReorgfunktionsDelegate(DBReorgWorte);
+                var fkt = new ReorgfunktionsDelegate(DBReorgWorte);
 
                 switch ( modus )
                 {
                     case DbFunktion.Schlagworte:
-                        deffreeztool = DBReorgWorte;
+                        fkt = DBReorgWorte;
                         break;
                     case DbFunktion.Orte:
-                        deffreeztool = DBReorgOrte;
+                        fkt = DBReorgOrte;
                         break;
                     case DbFunktion.Kategorien:
-                        deffreeztool = DBReorgKategorien;
+                        fkt = DBReorgKategorien;
                         break;
                     default:
                         Logger.Error( "Unerwartete Funktion: " + modus );
                         break;
                 }
 
-                return deffreeztool;
+                return fkt;
             }
         }
 
@@ -1046,19 +1043,19 @@ namespace com.mivenia.query.core
                 // The count stays 0 when the library call throws. If the library returns a
                 // non-zero code, the method only logs a warning and still returns whatever count
                 // was written.
-                int nRet = 0;
+                int anzahl = 0;
 
                 try
                 {
-                    int i = GetCountPicForBegriff( iTyp,
+                    int nRet = GetCountPicForBegriff( iTyp,
                                                        szSearch,
                                                        datumVon,
                                                        datumBis,
-                                                       ref nRet );
+                                                       ref anzahl );
 
-                    if ( i != 0 )
+                    if ( nRet != 0 )
                     {
-                        Logger.Warn( "Fehler in GetAnzahlBilderZuBegriff, Returnwert: " + i );
+                        Logger.Warn( "Fehler in GetAnzahlBilderZuBegriff, Returnwert: " + nRet );
                     }
                 }
                 catch ( Exception e )
@@ -1066,7 +1063,7 @@ namespace com.mivenia.query.core
                     Logger.Error( "Fehler in GetAnzahlBilderZuBegriff: " + e.Message );
                 }
 
-                return nRet;
+                return anzahl;
             }
         }
 
@@ -1349,9 +1346,7 @@ namespace com.mivenia.query.core
                         }
                     }
 
-                    string szHelp = "dynamicselect " + command;
-
-                    MarkBilderZuKriterien( szHelp );
+                    MarkBilderZuKriterien( "dynamicselect " + command );
                 }
                 catch ( Exception e )
                 {

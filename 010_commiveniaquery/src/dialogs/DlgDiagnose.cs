@@ -148,7 +148,7 @@ namespace com.mivenia.query.dialogs
                 // Without a configured proxy address, the web service keeps its default proxy.
                 if (!string.IsNullOrEmpty(proxyAddress))
                     _webService.Proxy = new System.Net.WebProxy(proxyAddress);
-                tabControlDiagnoseDatenSenden.SelectedIndexChanged += TabControlDiagnoseDatenSendenTabIndexChanged;
+                tabControlDiagnoseDatenSenden.SelectedIndexChanged += TabControlDiagnoseDatenSendenSelectedIndexChanged;
             }
         }
 
@@ -1343,7 +1343,7 @@ namespace com.mivenia.query.dialogs
             }
         }
 
-        private void TabControlDiagnoseDatenSendenTabIndexChanged(object sender, EventArgs e)
+        private void TabControlDiagnoseDatenSendenSelectedIndexChanged(object sender, EventArgs e)
         {
             using (LogManager.GetTracer(Logger))
             {
@@ -1923,7 +1923,7 @@ namespace com.mivenia.query.dialogs
 
                 // An existing node with the same text is reused, so duplicate or shared prefixes
                 // do not create a second branch.
-                TreeNode node = HasNode(tnc, partName);
+                TreeNode node = FindNode(tnc, partName);
 
                 if (node != null)
                 {
@@ -1980,7 +1980,7 @@ namespace com.mivenia.query.dialogs
             }
         }
 
-        private static TreeNode HasNode(TreeNodeCollection tnc, string name)
+        private static TreeNode FindNode(TreeNodeCollection tnc, string name)
         {
             using (LogManager.GetTracer(Logger))
             {
@@ -2427,9 +2427,9 @@ namespace com.mivenia.query.dialogs
                                 // This is integer division by 1,000,000, so it rounds down. A file
                                 // of 5,999,999 bytes gives 5 and is copied whole. A file of
                                 // 12,400,000 bytes gives 12 and takes the tail-only branch.
-                                long fs = fi.Length / 1000000;
+                                long sizeInMegaByte = fi.Length / 1000000;
 
-                                if (fs <= 5)
+                                if (sizeInMegaByte <= 5)
                                 {
                                     using (FileStream fileStream = File.OpenRead(additionalFile))
                                     {
@@ -2463,7 +2463,7 @@ namespace com.mivenia.query.dialogs
                                     // The question comes only after the tail has been copied. The
                                     // zip keeps those bytes even if the user answers Yes and the
                                     // file is deleted.
-                                    if (MessageBox.Show("Die mivenia Diagnosedatei ist sehr groß ( " + fs + " MegaByte )" + Environment.NewLine + "Möchten Sie die Datei löschen?", "Große Diagnosedatei", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                                    if (MessageBox.Show("Die mivenia Diagnosedatei ist sehr groß ( " + sizeInMegaByte + " MegaByte )" + Environment.NewLine + "Möchten Sie die Datei löschen?", "Große Diagnosedatei", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                     {
                                         try
                                         {

@@ -84,8 +84,8 @@ namespace com.mivenia.query.dialogs
 
 				var kategorienSchlagworteOrte =
 					Mivenia32.GetZugehoerigeBegriffe(typ, _datumVon, _datumBis, mindestanzahlBilder, person, schlagwort, ort, kategorie);
-				var anzahlKategorien = CountEnumerable(kategorienSchlagworteOrte);
-				if (anzahlKategorien > 50)
+				var anzahlBegriffe = CountEnumerable(kategorienSchlagworteOrte);
+				if (anzahlBegriffe > 50)
 				{
 					// ReSharper disable once LocalizableElement
 					if (MessageBox.Show(this, @"Mit der aktuellen Einstellung von mindestens " + mindestanzahlBilder
@@ -93,7 +93,7 @@ namespace com.mivenia.query.dialogs
 											  "mehr als 50 " + typ + " zur Ansicht hinzugefügt." + Environment.NewLine
 											  + "Derart große Grafiken sind unhandlich und haben eine lange Ladezeit." + Environment
 																										.NewLine
-											  + "Soll die Grafik um so viele Objekte (" + anzahlKategorien + ") erweitert werden?" +
+											  + "Soll die Grafik um so viele Objekte (" + anzahlBegriffe + ") erweitert werden?" +
 											  Environment.NewLine + "Klicken Sie nein, um die Ergänzung um Personen abzubrechen",
 						// ReSharper disable once LocalizableElement
 						@"Sehr große Grafik", MessageBoxButtons.YesNo, MessageBoxIcon.Question)
@@ -116,7 +116,7 @@ namespace com.mivenia.query.dialogs
 				}
 
 				ConnectListOfNodes(root, nodes, typ);
-				return anzahlKategorien;
+				return anzahlBegriffe;
 			}
 		}
 

@@ -187,10 +187,10 @@ namespace com.mivenia.query.dialogs
                 string baum = _currentTreeViewInContext.Nodes[0].Text;
                 // The dialog gets every term of the current tree, so only text found in that list
                 // can be entered. The root text names which tree it is.
-                DlgNew selectNode = new DlgNew(nodes, baum, "Bitte geben Sie den neuen Text ein.", false);
-                selectNode.Suchbegriff = selectedNode.Text;
+                DlgNew dlg = new DlgNew(nodes, baum, "Bitte geben Sie den neuen Text ein.", false);
+                dlg.Suchbegriff = selectedNode.Text;
 
-                if (selectNode.ShowDialog() != DialogResult.OK)
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
                     Logger.Info("Umbenennen durch Benutzer abgebrochen.");
                     return;
@@ -198,7 +198,7 @@ namespace com.mivenia.query.dialogs
 
                 // A new name equal to the old one would be a rename onto itself, so it is stopped
                 // before the database is touched.
-                if (selectedNode.Text.Equals(selectNode.Suchbegriff))
+                if (selectedNode.Text.Equals(dlg.Suchbegriff))
                 {
                     Logger.Warn("Umbenennen nicht möglich, da Quell- und Zielknoten identisch");
                     return;
@@ -206,14 +206,14 @@ namespace com.mivenia.query.dialogs
 
                 // The tree node is only renamed after RenameDb succeeds. After that the parent is
                 // sorted again so the new text lands in ordinal order.
-                bool bresult = RenameDb(selectedNode.Text, selectNode.Suchbegriff);
+                bool bresult = RenameDb(selectedNode.Text, dlg.Suchbegriff);
                 if (!bresult)
                 {
-                    Logger.Warn("Umbenennen fehlgeschlagen " + selectedNode.Text + " -> " + selectNode.Suchbegriff);
+                    Logger.Warn("Umbenennen fehlgeschlagen " + selectedNode.Text + " -> " + dlg.Suchbegriff);
                     return;
                 }
 
-                selectedNode.Text = selectNode.Suchbegriff;
+                selectedNode.Text = dlg.Suchbegriff;
                 SortTreeElement(selectedNode.Parent);
             }
         }
@@ -271,24 +271,24 @@ namespace com.mivenia.query.dialogs
 
                 // selectedNode Klasse erzeugen und Sammelliste übergeben. Somit kann nur in der Liste gefundene Text eingegeben werden.
                 string baum = _currentTreeViewInContext.Nodes[0].Text;
-                DlgNew selectNode = new DlgNew(
+                DlgNew dlg = new DlgNew(
                     nodes, 
                     baum,
                     "Bitte wählen Sie den übergeordneten Knoten.",
                     true);
 
-                if (selectNode.ShowDialog() != DialogResult.OK)
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
 
                 // The target is looked up by text from the root of the current tree, so the dialog
                 // text has to match a node in this tree.
-                TreeNode destNode = FindNode(_currentTreeViewInContext.Nodes[0], selectNode.Suchbegriff, false);
+                TreeNode destNode = FindNode(_currentTreeViewInContext.Nodes[0], dlg.Suchbegriff, false);
 
                 if (destNode == null)
                 {
-                    Logger.Warn("Verschieben nicht möglich, da Quellknoten nicht gefunen zu " + selectNode.Suchbegriff);
+                    Logger.Warn("Verschieben nicht möglich, da Quellknoten nicht gefunen zu " + dlg.Suchbegriff);
                     return;
                 }
 
@@ -311,7 +311,7 @@ namespace com.mivenia.query.dialogs
                 }
                 else
                 {
-                    Logger.Warn("Verschieben fehlgeschlagen von " + selectedNode.Text + " nach " + selectNode.Suchbegriff);
+                    Logger.Warn("Verschieben fehlgeschlagen von " + selectedNode.Text + " nach " + dlg.Suchbegriff);
                 }
             }
         }
@@ -968,13 +968,13 @@ namespace com.mivenia.query.dialogs
                     return;
                 }
                 List<string> nodes = new List<string>();
-                string markBit = "";
+                string baum = "";
                 Dictionary<string, Node> myMap = null;
                 if (_lastNodeSelected is OrtNode)
                 {
                     Logger.Info("Verschiebe Ortsknoten");
                     _currentTreeViewInContext = _tvOrte;
-                    markBit = "Orte";
+                    baum = "Orte";
                     myMap = _mapOrte;
                     foreach (Node node in NodesOrt)
                     {
@@ -990,7 +990,7 @@ namespace com.mivenia.query.dialogs
                 {
                     Logger.Info("Verschiebe Kategorieknoten");
                     _currentTreeViewInContext = _tvKategorien;
-                    markBit = "Kategorien";
+                    baum = "Kategorien";
                     myMap = _mapKategorien;
                     foreach (Node node in NodesKategorie)
                     {
@@ -1006,7 +1006,7 @@ namespace com.mivenia.query.dialogs
                 {
                     Logger.Info("Verschiebe Schlagwortknoten");
                     _currentTreeViewInContext = _tvWorte;
-                    markBit = "Schlagworte";
+                    baum = "Schlagworte";
                     myMap = _mapSchlagworte;
                     foreach (Node node in NodesSchlagwort)
                     {
@@ -1020,9 +1020,9 @@ namespace com.mivenia.query.dialogs
                 }
 
 
-                DlgNew selectNode = new DlgNew(nodes, markBit, "Bitte wählen Sie den neuen übergeordneten Knoten.", true);
+                DlgNew dlg = new DlgNew(nodes, baum, "Bitte wählen Sie den neuen übergeordneten Knoten.", true);
 
-                if (selectNode.ShowDialog() != DialogResult.OK)
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
                     Logger.Info("Verschieben abgebrochen");
                     return; 
@@ -1040,7 +1040,7 @@ namespace com.mivenia.query.dialogs
                     // The dialog only offers texts taken from the diagram nodes of the same type,
                     // so the chosen text is expected as a key in this map. A text that is not a
                     // key makes the indexer throw.
-                    Node newAncestor = myMap[selectNode.Suchbegriff];
+                    Node newAncestor = myMap[dlg.Suchbegriff];
                     Logger.Info("Verschieben zu neuem Vaterknoten: " + newAncestor.Text);
                     LinkNodes(_lastNodeSelected, newAncestor, "");
                     
@@ -1055,11 +1055,11 @@ namespace com.mivenia.query.dialogs
                         Logger.Error("Quellknoten nicht gefunden: " + _lastNodeSelected.InternalText);
                         return;
                     }
-                    TreeNode destNode = FindNode(_currentTreeViewInContext.Nodes[0], selectNode.Suchbegriff, false);
+                    TreeNode destNode = FindNode(_currentTreeViewInContext.Nodes[0], dlg.Suchbegriff, false);
 
                     if (destNode == null)
                     {
-                        Logger.Error("Zielknoten nicht gefunden: " + selectNode.Suchbegriff);
+                        Logger.Error("Zielknoten nicht gefunden: " + dlg.Suchbegriff);
                         return;
                     }
 

@@ -145,10 +145,10 @@ namespace com.mivenia.query.dialogs
             {
                 using(LogManager.GetTracer(Logger))
                 {
-                    string settingsMabb = GetFromRegistry(MiveniaSettingsMaxAnzahlTopBegriffe);
+                    string settingsMaxAnzahlTopBegriffe = GetFromRegistry(MiveniaSettingsMaxAnzahlTopBegriffe);
                     // With no stored value, the top terms default to 30. Load assigns this to
                     // _txtAnzahlTopBegriffe, whose range is set to 10..500 just before.
-                    return string.IsNullOrEmpty(settingsMabb) ? 30 : int.Parse(settingsMabb);
+                    return string.IsNullOrEmpty(settingsMaxAnzahlTopBegriffe) ? 30 : int.Parse(settingsMaxAnzahlTopBegriffe);
                 }
             }
             set
@@ -555,10 +555,10 @@ namespace com.mivenia.query.dialogs
                 if (e.Button != MouseButtons.Right)  // Contextmenü nur im Falle, dass die Rechte Maustaste gedrückt wurde
                     return;
 
-                Point ScreenPoint = new Point(e.X, e.Y);
+                Point clientPoint = new Point(e.X, e.Y);
                 // The mouse position is relative to the tree, which is what GetNodeAt expects.
                 // Clicking outside any node shows no menu.
-                TreeNode tn = tv.GetNodeAt(ScreenPoint);
+                TreeNode tn = tv.GetNodeAt(clientPoint);
                 if (tn == null)
                     return;
 
@@ -571,10 +571,10 @@ namespace com.mivenia.query.dialogs
                 // place to move to. This is combined with the permission-based value set by the caller.
                 // For example, a node at depth 2 (root, child, node) can move up, but a node at
                 // depth 1 cannot.
-                bool enableZurDasElternteil = (tn.Parent != null) && (tn.Parent.Parent != null);
-                eineEbeneHöherToolStripMenuItem.Enabled = eineEbeneHöherToolStripMenuItem.Enabled && enableZurDasElternteil;
+                bool hatGrosselternknoten = (tn.Parent != null) && (tn.Parent.Parent != null);
+                eineEbeneHöherToolStripMenuItem.Enabled = eineEbeneHöherToolStripMenuItem.Enabled && hatGrosselternknoten;
 
-                contextMenuStripTree.Show(tv, ScreenPoint);
+                contextMenuStripTree.Show(tv, clientPoint);
             }
         }
 
@@ -687,10 +687,9 @@ namespace com.mivenia.query.dialogs
                 if (_canvas.MouseAction != MouseAction.Pan)
                     _canvas.MouseAction = (_canvas.CanDrawNode) ? MouseAction.DrawNode : MouseAction.Drag;
 
-                Item i = _canvas.PointedItem;
                 // Anything other than a MiveniaNode, such as a link or empty space, clears the
                 // selection.
-                _lastNodeSelected = i is MiveniaNode ? i as MiveniaNode : null;
+                _lastNodeSelected = _canvas.PointedItem as MiveniaNode;
             }
         }
 

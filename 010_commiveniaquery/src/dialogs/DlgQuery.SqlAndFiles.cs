@@ -518,7 +518,7 @@ namespace com.mivenia.query.dialogs
 		}
 
 		//Read .pql file
-		private int Readfile(String name)
+		private int LeseAbfragen(String name)
 		{
 			using (LogManager.GetTracer(Logger))
 			{
@@ -562,17 +562,17 @@ namespace com.mivenia.query.dialogs
 		{
 			using (LogManager.GetTracer(Logger))
 			{
-				int length = Readfile(fileName);
+				int anzahlAbfragen = LeseAbfragen(fileName);
 
-				if (length > 0)
+				if (anzahlAbfragen > 0)
 				{
-					if (length == 1)
+					if (anzahlAbfragen == 1)
 					{
 						_statusLabel.Text = @"Es wurde eine Abfrage gelesen";
 					}
 					else
 					{
-						_statusLabel.Text = @"Es wurden " + length + @" Abfragen gelesen";
+						_statusLabel.Text = @"Es wurden " + anzahlAbfragen + @" Abfragen gelesen";
 					}
 					_cbStatements.Text = _cbStatements.Items[0].ToString(); //Default: first item
 					IsDirty = false;
@@ -741,19 +741,19 @@ namespace com.mivenia.query.dialogs
                             Logger.Warn(@"Unzip wurde abgrbrochen.");
                             return;
                         }
-						var directoryName = Path.GetFileName(theEntry.Name);
+						var fileName = Path.GetFileName(theEntry.Name);
 
-						if (directoryName != String.Empty)
+						if (fileName != String.Empty)
 						{
 							//Files entpacken
-							var filePathAndName = _localDownloadPath + @"\" + directoryName;
+							var filePathAndName = _localDownloadPath + @"\" + fileName;
                             if (File.Exists(filePathAndName))
                             {
                                 Logger.Info(@"Die Zieldatei '" + filePathAndName + @"' existiert bereits und wird zuvor gelöscht.");
                                 File.Delete(filePathAndName);
                             }
 							
-                            using (var streamWriter = File.Create(filePathAndName))
+                            using (var fileStream = File.Create(filePathAndName))
 							{
 								var data = new byte[2048];
 								while (true)
@@ -761,7 +761,7 @@ namespace com.mivenia.query.dialogs
 									var size = unzipStream.Read(data, 0, data.Length);
 									if (size > 0)
 									{
-										streamWriter.Write(data, 0, size);
+										fileStream.Write(data, 0, size);
 									}
 									else
 									{

@@ -48,21 +48,21 @@ namespace com.mivenia.query.dialogs
           if (Mivenia32.NeedsReorganisation() 
             && Mivenia32.CurrentUserMayReorgDB)
           {
-            string  SQL; 
+            string  meldung; 
 
-            SQL  = "Die Baumstruktur wurde geändert, das hat zur Folge, dass aktuell Bilder in der"      + System.Environment.NewLine; 
-            SQL += "Datenbank existieren können, die nicht mit allen relevanten Oberbegriffen beschriftet sind." + System.Environment.NewLine;
-            SQL += System.Environment.NewLine;
-            SQL += "Soll die Strukuränderung auf die Bildbeschriftung jetzt aktualisiert werden?"        + System.Environment.NewLine;
-            SQL += System.Environment.NewLine;
-            SQL += "Achtung: Je nach Umfang des Baumes kann diese Aktion mehrere Minuten dauern."        + System.Environment.NewLine;
-            SQL += "Sie können auch später alle Bäume auf einmal über das Menü Datenbank-Administration-Bäume aktualisieren korrigieren.";
+            meldung  = "Die Baumstruktur wurde geändert, das hat zur Folge, dass aktuell Bilder in der"      + System.Environment.NewLine; 
+            meldung += "Datenbank existieren können, die nicht mit allen relevanten Oberbegriffen beschriftet sind." + System.Environment.NewLine;
+            meldung += System.Environment.NewLine;
+            meldung += "Soll die Strukuränderung auf die Bildbeschriftung jetzt aktualisiert werden?"        + System.Environment.NewLine;
+            meldung += System.Environment.NewLine;
+            meldung += "Achtung: Je nach Umfang des Baumes kann diese Aktion mehrere Minuten dauern."        + System.Environment.NewLine;
+            meldung += "Sie können auch später alle Bäume auf einmal über das Menü Datenbank-Administration-Bäume aktualisieren korrigieren.";
 
 
             // Only Yes starts the reorganisation. No and Cancel skip it, but the exit still goes
             // ahead, because Result is set to true either way.
             if ( MessageBox.Show
-                    ( SQL,
+                    ( meldung,
                      "Baumstruktur Reorganisation",
                       MessageBoxButtons.YesNoCancel,
                       MessageBoxIcon.Question
@@ -904,9 +904,9 @@ namespace com.mivenia.query.dialogs
         // lNumber receives the count of marked images only when the query succeeds.
         if (Mivenia32.Query(txtAnfrage.Text, ref lNumber))
         {
-          string number = "Es wurden " + lNumber + " Bilder  markiert.";
-          Logger.Info(number);
-          _statusLabel.Text = number;
+          string statusMessage = "Es wurden " + lNumber + " Bilder  markiert.";
+          Logger.Info(statusMessage);
+          _statusLabel.Text = statusMessage;
 
           ShowMarked();
           // The new entry is put in front of the existing log, so the newest run is at the top.
@@ -914,7 +914,7 @@ namespace com.mivenia.query.dialogs
           _txtResult.Text = DateTime.Now + ": " + _currentQueryName + " ausgeführt " +
             Environment.NewLine + Environment.NewLine + " Parameter: " +
             GetParameter() +
-            Environment.NewLine + Environment.NewLine + " -> " + number + Environment.NewLine + Environment.NewLine +
+            Environment.NewLine + Environment.NewLine + " -> " + statusMessage + Environment.NewLine + Environment.NewLine +
             _txtResult.Text;
 
           _txtResult.Select(0, 0);

@@ -15,7 +15,7 @@ namespace com.mivenia.query.tools
         readonly object _value2;
         readonly string _columnName;
 
-        int _scrollResult;
+        int _sortResult;
         readonly ListSortDirection _direction;
 
         public SortableBindingListSortCompareEventArgs(object value1, object value2, string columnName, ListSortDirection direction)
@@ -28,10 +28,10 @@ namespace com.mivenia.query.tools
 
         public int SortResult
         {
-            get { return _scrollResult; }
+            get { return _sortResult; }
             set
             {
-                _scrollResult = value;
+                _sortResult = value;
             }
         }
 
