@@ -319,8 +319,7 @@ namespace com.mivenia.metadata
                 stdoutThread.Join();
                 // stderr is added after stdout. If a stream's reader thread never ran, its field
                 // is null or holds the text from an earlier call.
-                string output = _stdOut + _stdErr;
-                return output;
+                return _stdOut + _stdErr;
             }
         }
 

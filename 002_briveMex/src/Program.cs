@@ -8,7 +8,7 @@ namespace briveMex
 {
     static class Program
     {
-        static bool pobjIOwnMutex;
+        static bool ownsMutex;
         
         [STAThread]
         static void Main(string[] args)
@@ -17,10 +17,10 @@ namespace briveMex
             String cryptedPW = "";
             
             // The named mutex is requested already owned; if another instance holds it,
-            // pobjIOwnMutex is false and Main returns without showing any window.
-            Mutex ChkProgInst = new Mutex(true, "mivenia Backup", out pobjIOwnMutex);
+            // ownsMutex is false and Main returns without showing any window.
+            Mutex instanceMutex = new Mutex(true, "mivenia Backup", out ownsMutex);
 
-            if (pobjIOwnMutex) //Programm nicht mehrfach starten
+            if (ownsMutex) //Programm nicht mehrfach starten
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
@@ -43,7 +43,7 @@ namespace briveMex
                         dlgBackup.SetNewBackupPath(strNewBackupPath); // new path
                     }
 
-                    if (pobjIOwnMutex)
+                    if (ownsMutex)
                         Application.Run(dlgBackup);
                 }
                 catch (Exception exc)
@@ -57,7 +57,7 @@ namespace briveMex
 
                 // Keeps the mutex reachable until Application.Run returns; if it were collected
                 // earlier, a second instance could start.
-                System.GC.KeepAlive(ChkProgInst); // Mutex bis Programmende halten
+                System.GC.KeepAlive(instanceMutex); // Mutex bis Programmende halten
             }
         }
     }

@@ -53,8 +53,7 @@ namespace com.mivenia.framework.common
             {
                 // Hour and minute are not zero-padded and the date uses the current culture, so
                 // 9:05 becomes "9:5" after the short date.
-                string result = dt.ToShortDateString() + " " + dt.Hour + ":" + dt.Minute;
-                return result;
+                return dt.ToShortDateString() + " " + dt.Hour + ":" + dt.Minute;
             }
         }
 

@@ -173,9 +173,9 @@ namespace com.mivenia.video
                 // error and throws, so the constructor fails.
                 if (!_videoConverter.AVLibLoaded())
                 {
-                    var startupPath = Path.Combine(Application.StartupPath, "miveniaVideoDlls");
-                    Logger.Info("Loading miveniaVideo Dlls from "+startupPath);
-                    if (!_videoConverter.LoadAVLib(startupPath))
+                    var videoDllPath = Path.Combine(Application.StartupPath, "miveniaVideoDlls");
+                    Logger.Info("Loading miveniaVideo Dlls from "+videoDllPath);
+                    if (!_videoConverter.LoadAVLib(videoDllPath))
                     {
                         _errorOccured = true;
                         _errorMessage = _videoConverter.LastErrMsg;
@@ -556,8 +556,7 @@ namespace com.mivenia.video
                     var den = _videoConverter.AVPrope.FirstVideoStreamInfo.FrameRate.den;
                     // The exact fraction as text, e.g. "30000/1001", which is the form the output
                     // options take.
-                    string sRet = num + "/" + den;
-                    return sRet;
+                    return num + "/" + den;
                 }
             }
         }
@@ -574,8 +573,7 @@ namespace com.mivenia.video
                     Assert.AssertTrue(IsOpen, "Keine Datei geoeffnet");
                     // Zero when there is no audio stream, in which case FirstAudioStreamInfo is
                     // not read.
-                    var br = AudioStreamCount > 0 ? _videoConverter.AVPrope.FirstAudioStreamInfo.Bitrate : 0;
-                    return br;
+                    return AudioStreamCount > 0 ? _videoConverter.AVPrope.FirstAudioStreamInfo.Bitrate : 0;
                 }
             }
         }
@@ -590,8 +588,7 @@ namespace com.mivenia.video
                 using (LogManager.GetTracer(Logger))
                 {
                     Assert.AssertTrue(IsOpen, "Keine Datei geoeffnet");
-                    var sr = AudioStreamCount > 0 ? _videoConverter.AVPrope.FirstAudioStreamInfo.SampleRate : 0;
-                    return sr;
+                    return AudioStreamCount > 0 ? _videoConverter.AVPrope.FirstAudioStreamInfo.SampleRate : 0;
                 }
             }
         }
@@ -606,8 +603,7 @@ namespace com.mivenia.video
                 using (LogManager.GetTracer(Logger))
                 {
                     Assert.AssertTrue(IsOpen, "Keine Datei geoeffnet");
-                    var br = VideoStreamCount > 0 ? _videoConverter.AVPrope.FirstVideoStreamInfo.Bitrate : 0;
-                    return br;
+                    return VideoStreamCount > 0 ? _videoConverter.AVPrope.FirstVideoStreamInfo.Bitrate : 0;
                 }
             }
         }
@@ -1810,7 +1806,7 @@ namespace com.mivenia.video
                         // fps, 40,000 becomes 79,999, so the target lies just under two frames
                         // before the current position. Rates of 1 fps or less leave it at 0, and
                         // the target is then the current position itself.
-                        fromTimeIfOutput = (long)(1000000d / originRate);
+                        fromTimeIfOutput = (long)((double) VideoTimeBase / originRate);
                         fromTimeIfOutput = fromTimeIfOutput + fromTimeIfOutput - 1;
                     }
                     var fromTime = prevPts - fromTimeIfOutput;
@@ -1818,7 +1814,7 @@ namespace com.mivenia.video
                     // The backward step is 1 s while the target lies below 100 s, because 1 % of
                     // it is then below 1 s, and 10 s beyond that. A target at 50 s steps by 1 s; a
                     // target at 200 s steps by 10 s.
-                    addtime = addtime < 1000000 ? 1000000 : 10000000;
+                    addtime = addtime < VideoTimeBase ? VideoTimeBase : 10 * VideoTimeBase;
                     var totaltime = addtime;
                     StartLoop();
                     // The loop stops once a decoded frame lies at or before the target, or once
@@ -1976,12 +1972,11 @@ namespace com.mivenia.video
             {
                 // Example: 3,725,458,000 µs gives "01:02:05:458". Hours take more digits past 99,
                 // and negative positions yield negative fields.
-                var ret = string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D3}",
+                return string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D3}",
                                         position/VideoTimeBase/60/60,
                                         (position/VideoTimeBase/60)%60,
                                         position/VideoTimeBase%60,
                                         ((position%VideoTimeBase)*1000)/VideoTimeBase);
-                return ret;
             }
         }
 
@@ -2179,8 +2174,7 @@ namespace com.mivenia.video
                 using (var lib = new MediaInfo())
                 {
                     lib.Open(_currentVideoFileName);
-                    string sRet = lib.Inform();
-                    return sRet;
+                    return lib.Inform();
                 }
             }
         }

@@ -52,12 +52,12 @@ namespace com.mivenia.minoVan
                 // 07/2016, entferne Klammern, wenn der Begriff ganz in Klammern steht
                 if (!_isEmpty)
                 {
-                    string schlappEnthaltenEnglisch = "";
+                    string klammerfrei = "";
                     // A term wholly wrapped in one bracket pair is checked without it, e.g.
                     // "(Haus)" becomes "Haus".
-                    if (BegriffIstGeklammert(_currentWord, ref schlappEnthaltenEnglisch))
+                    if (BegriffIstGeklammert(_currentWord, ref klammerfrei))
                     {
-                        _currentWord = schlappEnthaltenEnglisch;
+                        _currentWord = klammerfrei;
                     }
                 }
                 // Splitting uses single spaces only; each part is trimmed and checked on its own.
@@ -259,14 +259,14 @@ namespace com.mivenia.minoVan
             _countCorrect = _countWrong = _countWrongCase = 0;
             _fileWithoutExtension = file;
             // Location is a file-system path on every platform, so no URI prefix has to be cut off.
-            string wakedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string dictDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // All dictionary files sit in the "dict" subfolder next to the assembly and share the
             // base name, with endings .a, .d, .t and the optional user file .u.
-            wakedir += "\\dict\\";
-            _fileNameAff = wakedir + _fileWithoutExtension + ".a";
-            _fileNameDic = wakedir + _fileWithoutExtension + ".d";
-            _fileNameThes = wakedir + _fileWithoutExtension + ".t";
-            _fileNameUser = wakedir + _fileWithoutExtension + ".u";
+            dictDirectory += "\\dict\\";
+            _fileNameAff = dictDirectory + _fileWithoutExtension + ".a";
+            _fileNameDic = dictDirectory + _fileWithoutExtension + ".d";
+            _fileNameThes = dictDirectory + _fileWithoutExtension + ".t";
+            _fileNameUser = dictDirectory + _fileWithoutExtension + ".u";
             if (!File.Exists(_fileNameAff))
             {
                 throw new ApplicationException("Die vom Thesaurus benötigte Datei '" + _fileNameAff + "' konnte nicht gefunden werden.");

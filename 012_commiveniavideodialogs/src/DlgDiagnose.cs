@@ -229,7 +229,7 @@ namespace com.mivenia.video.dialogs {
                 if (!String.IsNullOrEmpty(proxyadd)) {
                     _webService.Proxy = new WebProxy(proxyadd);
                 }
-                tabControlDiagnoseDatenSenden.SelectedIndexChanged += TabControlDiagnoseDatenSendenTabIndexChanged;
+                tabControlDiagnoseDatenSenden.SelectedIndexChanged += TabControlDiagnoseDatenSendenSelectedIndexChanged;
             }
         }
 
@@ -328,7 +328,7 @@ namespace com.mivenia.video.dialogs {
             }
         }
 
-        private void TabControlDiagnoseDatenSendenTabIndexChanged(object sender, EventArgs e) {
+        private void TabControlDiagnoseDatenSendenSelectedIndexChanged(object sender, EventArgs e) {
             using (LogManager.GetTracer(Logger)) {
             // Index 2 is tabPageDiagnoseData, the third page added in InitializeComponent. The
             // report is rebuilt on every entry to that page, which discards edits made after
@@ -844,28 +844,28 @@ namespace com.mivenia.video.dialogs {
 
         /// <summary>
         /// Adds one dotted name segment by segment: "com.mivenia.Foo" puts "com" here and recurses
-        /// with "mivenia.Foo" into its child nodes. HasNode keeps each segment unique per level,
+        /// with "mivenia.Foo" into its child nodes. FindNode keeps each segment unique per level,
         /// so shared namespaces merge into one branch. An empty name adds nothing.
         /// </summary>
         private static void AddToNamespaceTree(string cls, TreeNodeCollection tnc) {
             using (LogManager.GetTracer(Logger)) {
             if (cls.Length == 0) return;
             string part = cls; //Teilklasse oder Teilnamensraum
-            string[] _cls = cls.Split('.');
-            if (_cls.Length > 1) part = _cls[0]; // in dem fall muss der namensraum erst aufgebaut werden
+            string[] teile = cls.Split('.');
+            if (teile.Length > 1) part = teile[0]; // in dem fall muss der namensraum erst aufgebaut werden
 
-            TreeNode eintrag = HasNode(tnc, part);
+            TreeNode eintrag = FindNode(tnc, part);
 
             if (eintrag != null) {
                 // part.Length + 1 skips the segment and its dot.
-                if (_cls.Length > 1) {
+                if (teile.Length > 1) {
                     //rekursiv weitermachen
                     AddToNamespaceTree(cls.Substring(part.Length + 1), eintrag.Nodes);
                 }
             } else {
                 //neuen Klassennamenknoten in die Knotenliste des uebergeordneten Elements hinzufuegen
                 eintrag = tnc.Add(part);
-                if (_cls.Length > 1) {
+                if (teile.Length > 1) {
                     //rekursiv weitermachen
                     AddToNamespaceTree(cls.Substring(part.Length + 1), eintrag.Nodes);
                 }
@@ -904,7 +904,7 @@ namespace com.mivenia.video.dialogs {
             }
         }
 
-        private static TreeNode HasNode(TreeNodeCollection tnc, string name) {
+        private static TreeNode FindNode(TreeNodeCollection tnc, string name) {
             using (LogManager.GetTracer(Logger)) {
             foreach (TreeNode tn in tnc) {
                 if (tn.Text == name) return tn;
@@ -1274,7 +1274,7 @@ namespace com.mivenia.video.dialogs {
         /// <summary>
         /// Other code relies on this order. _tabControlDiagnose gets tabPageSupport last
         /// (BtnSendToSupportClick), and tabControlDiagnoseDatenSenden gets tabPageDiagnoseData
-        /// third (index 2 in TabControlDiagnoseDatenSendenTabIndexChanged). The _lstImagesTree
+        /// third (index 2 in TabControlDiagnoseDatenSendenSelectedIndexChanged). The _lstImagesTree
         /// slots 0 to 5 are folder, document, then the ERROR, WARN, INFO and DEBUG flags used by
         /// the tree code.
         /// </summary>

@@ -1166,26 +1166,26 @@ namespace com.mivenia.video.dialogs
         {
             using (LogManager.GetTracer(Logger))
             {
-                bool bvalidFile = false;
+                bool hasFiles = false;
                 lstFiles = new List<string>();
                 if (_applicationMode == ApplicationMode.Standard && ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy))
                 {
-                    IDataObject iddobj = e.Data;
-                    if (iddobj != null)
+                    IDataObject dataObject = e.Data;
+                    if (dataObject != null)
                     {
-                        var dldobjstrvalue = (string[])iddobj.GetData(DataFormats.FileDrop);
+                        var droppedFiles = (string[])dataObject.GetData(DataFormats.FileDrop);
 
-                        if (dldobjstrvalue != null)
+                        if (droppedFiles != null)
                         {
-                            foreach (var fi in dldobjstrvalue)
+                            foreach (var file in droppedFiles)
                             {
-                                lstFiles.Add(fi);
-                                bvalidFile = true;
+                                lstFiles.Add(file);
+                                hasFiles = true;
                             }
                         }
                     }
                 }
-                return bvalidFile;
+                return hasFiles;
             }
         }
 

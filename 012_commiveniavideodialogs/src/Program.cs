@@ -12,7 +12,7 @@ namespace com.mivenia.video.main
     static class Program
     {
         private static readonly ILog Logger = LogManager.GetLogger(typeof(Program));
-        private static bool _pobjIOwnMutex;
+        private static bool _ownsMutex;
 
         [STAThread]
         static void Main(string[] args)
@@ -20,8 +20,8 @@ namespace com.mivenia.video.main
             Application.ThreadException += ApplicationThreadException;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
 
-            Mutex pbjMutex = new Mutex(true, "elbeLio", out _pobjIOwnMutex);
-            if (!_pobjIOwnMutex) return;
+            Mutex instanceMutex = new Mutex(true, "elbeLio", out _ownsMutex);
+            if (!_ownsMutex) return;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -30,7 +30,7 @@ namespace com.mivenia.video.main
                 : args.Length == 1 ? new DlgVideoconverterMain(args[0])
                 : new DlgVideoconverterMain(args[0], args[1]);
             Application.Run(main);
-            GC.KeepAlive(pbjMutex);
+            GC.KeepAlive(instanceMutex);
         }
 
         private static void CurrentDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
