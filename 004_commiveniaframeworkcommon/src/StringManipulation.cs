@@ -372,23 +372,17 @@ namespace com.mivenia.framework.common
                         }
                         
                         //Datum umwandeln
+                        // An invalid month or day makes the DateTime constructor throw; that case
+                        // returns null.
+                        try
+                        {
                         if (einHeitenDatum[0].Length == 4)
                         {
                             int jahr = int.Parse(einHeitenDatum[0]);
                             int monat = int.Parse(einHeitenDatum[1]);
                             int tag = int.Parse(einHeitenDatum[2]);
 
-                            // An invalid month or day makes the DateTime constructor throw; that
-                            // case returns null.
-                            try
-                            {
-                                datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
-                            }
-                            catch (ArgumentOutOfRangeException)
-                            {
-                                Logger.Warn("Ungültiges Datum " + datumAlsString);
-                                return null;
-                            }
+                            datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
                         }
                         else
                         {
@@ -396,15 +390,13 @@ namespace com.mivenia.framework.common
                             int monat = int.Parse(einHeitenDatum[1]);
                             int tag = int.Parse(einHeitenDatum[0]);
 
-                            try
-                            {
-                                datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
-                            }
-                            catch (ArgumentOutOfRangeException)
-                            {
-                                Logger.Warn("Ungültiges Datum " + datumAlsString);
-                                return null;
-                            }
+                            datum = new DateTime(jahr, monat, tag, stunde, minute, sekunde);
+                        }
+                        }
+                        catch (ArgumentOutOfRangeException)
+                        {
+                            Logger.Warn("Ungültiges Datum " + datumAlsString);
+                            return null;
                         }
 
                     }
