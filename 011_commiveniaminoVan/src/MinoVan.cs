@@ -299,9 +299,10 @@ namespace com.mivenia.minoVan
 
         public void Dispose()
         {
-            // The user file is only rewritten when there are entries; FileMode.Create truncates
-            // it, and the line format matches what the constructor reads.
-            if (_lstSpellingEngineAdditions.Count > 0)
+            // The user file is rewritten when there are entries or it exists already, so removed
+            // entries do not come back; FileMode.Create truncates it, and the line format matches
+            // what the constructor reads.
+            if (_lstSpellingEngineAdditions.Count > 0 || File.Exists(_fileNameUser))
             {
                 using (var stream = new FileStream(_fileNameUser, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                 using (var sw = new StreamWriter(stream, Encoding.Default))
@@ -331,9 +332,12 @@ namespace com.mivenia.minoVan
                     // method returns false, but parts added before it stay in the engine and the
                     // list.
                     bool allAdded = false;
+                    string trimmed = "";
                     //erst prüfen
-                    foreach (string word in _lstMultipartWords)
+                    foreach (string begriff in _lstMultipartWords)
                     {
+                        // A part is added without its brackets, the way the check reads it.
+                        string word = BegriffIstGeklammert(begriff, ref trimmed) ? trimmed : begriff;
                         if (!_spellingEngine.Spell(word))
                         {
                             if (!_spellingEngine.Add(word))

@@ -144,6 +144,13 @@ namespace tests.Gfx
         }
 
         [Fact]
+        public void ZoomThatCannotWriteAnswersTheErrorText()
+        {
+            Assert.StartsWith("ERROR# - Fehler beim Zoomen.", Ask("zoom#$photo.jpg#$nodir/zoom.jpg#200#0#"));
+            Assert.StartsWith("ERROR# - Fehler beim Zoomen.", Ask("zoom#$photo.jpg##200#0#"));
+        }
+
+        [Fact]
         public void GetImageAttributesAnswersSizeGpsUnknownInFastModeAndColors()
         {
             Mode("nein");
@@ -211,6 +218,8 @@ namespace tests.Gfx
                 Assert.False(red(0, 150));
                 Assert.False(red(266, 0));
             }
+            // an empty text has no size to grow to: the picture is written as it was
+            Assert.Equal("OK#", Ask("annotate#$web.png#$unsigned.png##" + Font + "#50#0#0#1#0#0#1#9##", "web.png", "unsigned.png"));
         }
 
         [Fact]
@@ -256,8 +265,8 @@ namespace tests.Gfx
         public void GetIptcDataWithoutIptcTakesTheXmpFields()
         {
             File.Copy(Dir + "photo.jpg", Dir + "xmp.jpg", true);
-            Run("exiftool", "-q -overwrite_original -IPTC:all= \"-XMP-dc:Description=Am See\" -XMP-dc:Subject=Berg -XMP-dc:Subject=See " +
-                "-XMP-dc:Creator=Max,Muster -XMP-photoshop:City=Bonn " + Dir + "xmp.jpg");
+            Run("exiftool", "-q -overwrite_original -IPTC:all= \"-XMP-dc:Description=Am See\" -XMP-dc:Subject=Berg -XMP-dc:Subject=#See " +
+                "-XMP-dc:Creator=Max,Muster -XMP-photoshop:City=#Bonn " + Dir + "xmp.jpg");
             Assert.Equal(string.Join("#", "Am See", "Max,Muster", "", "", "Berg,See", "", "", "", "", "", "", "", "Bonn", "", "", "", "", "") + "#",
                 Ask("getIPTCData#$xmp.jpg#"));
         }

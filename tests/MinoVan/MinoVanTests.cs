@@ -144,6 +144,12 @@ namespace tests.MinoVan
                 Assert.True(minoVan.Add());
                 Assert.True(minoVan.IsCorrect);
                 Assert.Equal(new[] { "Mivenia" }, minoVan.UserDictionaryEntries);
+
+                // a part in brackets is checked without them, and added so
+                minoVan.CurrentWord = "Haus (Zwergel)";
+                Assert.True(minoVan.Add());
+                Assert.True(minoVan.IsCorrect);
+                Assert.Equal(new[] { "Mivenia", "Zwergel" }, minoVan.UserDictionaryEntries);
             }
         }
 
@@ -170,6 +176,13 @@ namespace tests.MinoVan
                 minoVan.CurrentWord = "Kastene";
                 Assert.False(minoVan.IsCorrect);
                 Assert.Equal(new[] { "Kasten", "Zwergel" }, minoVan.UserDictionaryEntries);
+                minoVan.SaveUserDictionary(new List<string>());
+            }
+            using (var minoVan = Open())
+            {
+                minoVan.CurrentWord = "Zwergel";
+                Assert.False(minoVan.IsCorrect);
+                Assert.Empty(minoVan.UserDictionaryEntries);
             }
         }
 

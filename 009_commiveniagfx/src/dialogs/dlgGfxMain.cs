@@ -1045,6 +1045,8 @@ namespace com.mivenia.gfx.dialogs
 							    {
 							        Logger.Info("Beende den GFX Kernel planmäßig durch Beenden von mivenia.");
 							        External.CloseHandle(mHandle);
+							        // The handle is closed already: the SafeFileHandle must not close it again.
+							        mHandle.SetHandleAsInvalid();
 							        // After this flag is set, DiagnoseError no longer brings the
 							        // window back while the application exits.
 							        _appIsShutDown = true;
@@ -1088,7 +1090,12 @@ namespace com.mivenia.gfx.dialogs
 				}
 				finally
 				{
-					External.CloseHandle(mHandle);
+					// A shutdown has closed the handle already.
+					if (!mHandle.IsClosed)
+					{
+						External.CloseHandle(mHandle);
+						mHandle.SetHandleAsInvalid();
+					}
 				}
 			}
 		}
@@ -1529,7 +1536,7 @@ namespace com.mivenia.gfx.dialogs
         /// Collapses each "\\" pair to one backslash, then restores the leading "\\" of a UNC path.
         /// Example: "\\srv\share\\img.jpg" becomes "\\srv\share\img.jpg", and "C:\\a\\b.jpg"
         /// becomes "C:\a\b.jpg". Replace works on non-overlapping pairs, so four backslashes become
-        /// two. The input must not be empty, because remain[0] throws.
+        /// two. An empty input stays empty.
         /// </summary>
         private static string UncRemoveDoubleSlashes(string strIn)
         {
@@ -1538,7 +1545,7 @@ namespace com.mivenia.gfx.dialogs
 				string remain = strIn.Replace(@"\\", @"\");
 				// handling start of server path => do not change to single '\'
 				// otherwise file not found!
-				if (remain[0].Equals('\\'))
+				if (remain.Length > 0 && remain[0].Equals('\\'))
 				{
 					remain = @"\" + remain;
 				}
@@ -2415,8 +2422,8 @@ namespace com.mivenia.gfx.dialogs
 					Logger.Info("Hinweise: " + strHinweise);
 
 					// Keywords and categories are not passed through CleanString again. Their IPTC
-					// entries were cleaned one by one above, and shell values are sent as
-					// GetExtendedProperty returned them.
+					// entries were cleaned one by one above; shell and XMP values (the XMP cities
+					// too) are sent as read, only without the field separator '#'.
 					if (string.IsNullOrEmpty(strSchlagworte))
 					{
 						if (fileInfosResolved)
@@ -2424,6 +2431,7 @@ namespace com.mivenia.gfx.dialogs
 							strSchlagworte = _fileInfoKeywords;
 						}
 					}
+					strSchlagworte = strSchlagworte.Replace("#", string.Empty);
 					Logger.Info("Schlagworte: " + strSchlagworte);
 
 					if (string.IsNullOrEmpty(strKategorien))
@@ -2433,6 +2441,8 @@ namespace com.mivenia.gfx.dialogs
 							strKategorien = _fileInfoCategories;
 						}
 					}
+					strKategorien = strKategorien.Replace("#", string.Empty);
+					strOrte = strOrte.Replace("#", string.Empty);
 					Logger.Info("Kategorien: " + strKategorien);
 
 					strTitel = CleanString(strTitel, 32);
@@ -2900,7 +2910,7 @@ namespace com.mivenia.gfx.dialogs
 				catch (Exception exc)
 				{
 					Logger.Error("Problem bei der grafischen Operation : " + exc.Message);
-					return;
+					throw;
 				}
 
 				if (newfile)
@@ -3847,7 +3857,8 @@ namespace com.mivenia.gfx.dialogs
 					    // font handles.
 					    p.Font = new Font(pfc.Families[0], (float) sz);
 						SizeF ext = (SizeF) Canvas.CalculateTextSize(p.Text, p.Font);
-						if (ext.Width < _imageViewer.Image.Width)
+						// An empty text has no width at any size: it is drawn at the first size.
+						if (ext.Width > 0 && ext.Width < _imageViewer.Image.Width)
 						{
 							sz++;
 						}
