@@ -22,6 +22,7 @@ namespace tests.Overview
         private DlgOverview _dlg;
         private readonly Dialogs _dialogs;
         private string _term, _file;
+        private int _fileType = -1;
         private readonly System.Collections.Generic.List<string> _shown = new System.Collections.Generic.List<string>();
         private DialogResult _answer = DialogResult.Yes;
 
@@ -39,6 +40,7 @@ namespace tests.Overview
                 _shown.Add(f.GetType().Name);
                 bool file = f.GetType().Name == "DialogForm" && f.Text.StartsWith("Als ");
                 if (f is DlgNew) Find<ComboBox>(f).Text = _term;
+                if (file && _fileType >= 0) ((ComboBox)Find<Control>(f, c => c is ComboBox cb && cb.DropDownStyle == ComboBoxStyle.DropDownList)).SelectedIndex = _fileType;
                 if (file) Find<Control>(f, c => c is ComboBox cb && cb.DropDownStyle == ComboBoxStyle.DropDown).Text = _file;
                 if (file) ((IButtonControl)f.AcceptButton).PerformClick();
                 return f is DlgNew || file ? DialogResult.OK : _answer;
@@ -255,6 +257,11 @@ namespace tests.Overview
             Assert.Equal(7, doc.GetElementsByTagName("path").Count);
             Assert.Equal(6, doc.GetElementsByTagName("line").Count);
             Assert.Equal(Texts, doc.GetElementsByTagName("text").Cast<System.Xml.XmlNode>().Select(t => t.InnerText).OrderBy(t => t));
+            // a format with no encoder (here EMF) is not written as PNG under its name
+            _fileType = 1;
+            _file = image + ".emf";
+            Click("toolStripButtonExportImage");
+            Assert.False(System.IO.File.Exists(_file));
         }
 
         [Fact]

@@ -829,6 +829,13 @@ namespace com.mivenia.query.dialogs
                             imgFormat = System.Drawing.Imaging.ImageFormat.Wmf;
                             break;
                     }
+                    // Save would write a format without an encoder (EMF, EXIF, ICO, WMF) as PNG.
+                    if (!Array.Exists(ImageCodecInfo.GetImageEncoders(), codec => codec.FormatID == imgFormat.Guid))
+                    {
+                        MessageBox.Show(@"Im Format " + imgFormat + @" kann das Bild nicht gespeichert werden.", @"Als Bild speichern",
+                                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     // Exports the content of the flow view into a Metafile  Image
                     mf.Save(saveFileDialog1.FileName, imgFormat);
                 }

@@ -655,8 +655,8 @@ namespace com.mivenia.query.dialogs
 
 		/// <summary>
 		/// For the "Datum" column the rows are compared by DatePublished, earlier first; descending
-		/// order negates the result. Handled is always set, so the list never falls back to its own
-		/// comparison.
+		/// order negates the result. Handled is set for that column only; the list compares the
+		/// other columns itself.
 		/// </summary>
 		private static void DlgQuerySortEvent(SortableBindingListSortCompareEventArgs args) {
 			if (args.ColumnName == "Datum") {
@@ -677,7 +677,7 @@ namespace com.mivenia.query.dialogs
 			if (args.Direction == ListSortDirection.Descending) {
 				args.SortResult *= -1;
 			}
-			args.Handled = true;
+			args.Handled = args.ColumnName == "Datum";
 		}
 
 		/// <summary>
